@@ -1,0 +1,53 @@
+using com.telrania.dice.legends.model.dto;
+using com.telrania.dice.legends.model.game.api;
+using com.telrania.dice.legends.service.network.api;
+using com.telrania.dice.legends.view.common.components;
+using com.telrania.dice.legends.view.common.components.api;
+using com.telrania.dice.legends.view.common.widgets;
+using com.telrania.dice.legends.view.overlay;
+using com.telrania.dice.legends.view.overlay.popup;
+using strange.extensions.command.impl;
+
+namespace com.telrania.dice.legends.controller.gameplay {
+
+  /// <summary>
+  /// Holds the leave-game popup handlers. OnCancel fails and releases the command.
+  /// </summary>
+  public class ShowLeaveGameDialogCommand : EventCommand {
+
+    [Inject]
+    public PopupSignal.ShowPopupSignal ShowPopupSignal { get; set; }
+
+    [Inject]
+    public PopupSignal.HidePopup HidePopupSignal { get; set; }
+
+    [Inject]
+    public IAssetRegistry PopupAssetRegistry { get; set; }
+
+    [Inject]
+    public IGameplayModel GameplayModel { get; set; }
+
+    [Inject]
+    public ISfsRoomProxy<GameRoomVariable> RoomModel { get; set; }
+
+    private void OnGameStatusChange(GameStatus status) {
+      // Reaching WAIT_CLIENT_READY closes any open dialog.
+      if (status == GameStatus.WAIT_CLIENT_READY) {
+        HidePopupSignal.Dispatch(AssetName.GetAssetName(Widget.Dialog));
+      }
+    }
+
+    private void OnCancel() {
+      Fail();
+      Release();
+    }
+
+    /// <summary>
+    /// Release also removes the game-status handler.
+    /// </summary>
+    public override void Release() {
+      base.Release();
+      RoomModel.RemoveVariableChangedHandler<GameStatus>(GameRoomVariable.GAME_STATUS, OnGameStatusChange);
+    }
+  }
+}

@@ -1,0 +1,19 @@
+using com.telrania.dice.legends.model.game.api;
+
+namespace com.telrania.dice.legends.model.game.common
+{
+    public class RollDiceTrigger
+    {
+        [Inject]
+        public IGameplayModel GameplayModel { set; get; }
+
+        /// <summary>
+        /// A roll that scores nothing goes to the farkle animation instead of the normal roll
+        /// state.
+        /// </summary>
+        public State GetDestinationState()
+        {
+            return GameplayModel.IsFarkle() ? State.FarkleAnimation : State.RollDice;
+        }
+    }
+}
