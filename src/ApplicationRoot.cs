@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.telrania.dice.legends.model.application;
 using com.telrania.dice.legends.model.config;
-using com.telrania.dice.legends.service.analytics.api;
 using com.telrania.dice.legends.service.network.api;
 using com.telrania.dice.legends.service.userservice.api;
 using com.telrania.dice.legends.util;
@@ -140,7 +139,7 @@ namespace com.telrania.dice.legends {
 
             DlLogger.LogInfo(DlLogger.LogCategory.Application, "Application pause: " + pauseStatus);
 
-            ApplicationState.Fire(pauseStatus ? ApplicationState.Trigger.Pause : ApplicationState.Trigger.UnPause);
+            ApplicationState.Fire(pauseStatus ? ApplicationState.Trigger.Pause : ApplicationState.Trigger.Unpause);
 
             // Only a resume on the Facebook platform goes on to report app activation.
             if (pauseStatus || PlatformProxy.ActivePlatformType != PlatformType.Facebook) return;

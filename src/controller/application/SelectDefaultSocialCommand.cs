@@ -26,7 +26,7 @@ namespace com.telrania.dice.legends.controller.application {
 
             // On a fresh install the sequence fails on purpose and the preloader state gets its
             // fail trigger.
-            if (LoginModel.SocialPlatform == SocialNetworkType.Installed) {
+            if (LoginModel.SocialPlatform == PlatformType.None) {
                 Client.SendEventHit("Install", "Installed", string.Empty);
                 Client.SendScreenHit("Loading_Installed");
                 Fail();

@@ -15,7 +15,7 @@ namespace com.telrania.dice.legends.controller.application {
             Retain();
             // Stays retained until the scene load calls Release; until the gameplay tutorial is
             // passed, the tutorial scene loads instead of the lobby.
-            AssetProvider.LoadSceneAsync(TutorialService.IsPassed(TutorialType.GameplayTutorial) ? Scene.Lobby.ToString() : Scene.TutorialJackpotGameplay.ToString(), Release);
+            AssetProvider.LoadSceneAsync(TutorialService.IsPassed(TutorialType.GameplayTutorial.ToString()) ? Scene.Lobby.ToString() : Scene.TutorialJackpotGameplay.ToString(), Release);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace com.telrania.dice.legends.controller.assetbundle {
     [Inject]
     public ApplicationSignal.MaintenanceMode MaintenanceModeSignal { get; set; }
 
-    private IAssetBundleLoader _loader;
+    private IAssetLoader _loader;
 
     public override void Execute() {
       // A manifest that is already loaded or already loading makes this a no-op, so repeated

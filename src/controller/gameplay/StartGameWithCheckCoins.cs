@@ -7,7 +7,6 @@ using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.common.components.api;
 using com.telrania.dice.legends.view.gameplay.common;
 using com.telrania.dice.legends.view.overlay;
-using Newtonsoft.Json.Linq;
 using Sfs2X.Entities.Data;
 using strange.extensions.command.impl;
 using UnityEngine;

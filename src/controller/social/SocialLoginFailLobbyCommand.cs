@@ -1,11 +1,10 @@
 using com.telrania.dice.legends.service.userservice.platform.facebook;
 using strange.extensions.command.impl;
-using com.telrania.dice.legends.view.overlay.PopupSignal;
+using static com.telrania.dice.legends.view.overlay.PopupSignal;
 using com.telrania.dice.legends.view.common.components.api;
 using com.telrania.dice.legends.view.overlay.popup;
 using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.widgets;
-using com.telrania.dice.legends.controller.login;
 
 namespace com.telrania.dice.legends.controller.social
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.telrania.dice.legends.service.assetmanagement.api;
-using com.telrania.dice.legends.service.game;
 using com.telrania.dice.legends.util;
 using Stateless;
 using UnityEngine;

@@ -5,7 +5,6 @@ using Sfs2X.Protocol.Serialization;
 using System.Linq;
 using Sfs2X.Util;
 using Sfs2X.Entities;
-using Sfs2X.Entities.Invitation;
 using Sfs2X.Entities.Variables;
 using Newtonsoft.Json;
 

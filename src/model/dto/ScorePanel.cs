@@ -2,7 +2,6 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Protocol.Serialization;
 using Sfs2X.Util;
 using Sfs2X.Entities;
-using Sfs2X.Entities.Invitation;
 using Sfs2X.Entities.Variables;
 using Newtonsoft.Json;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using com.telrania.dice.common.text.extensions;
-using tutorial;
 using UnityEngine;
 
 namespace com.telrania.dice.legends.model.ftue{

@@ -1,4 +1,3 @@
-using com.telrania.dice.legends.model.login.api;
 using com.telrania.dice.legends.service.persistentstorageproxy.api;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
 using com.telrania.dice.legends.service.userservice.api;
@@ -21,9 +20,11 @@ namespace com.telrania.dice.legends.model.login
         [PostConstruct]
         public void LoadStoredSocialPlatformType()
         {
-            // The stored int is cast back to PlatformType; guest login is used when nothing was
-            // saved.
-            SocialPlatform = PersistentStorage.HasKey(DataKey.ActiveLoginType) ? (PlatformType) PersistentStorage.LoadData<int>(DataKey.ActiveLoginType) : PlatformType.GUEST_LOGIN;
+            // The stored int is cast back to PlatformType; no platform is selected when nothing
+            // was saved.
+            SocialPlatform = PersistentStorage.HasKey(DataKey.ActiveLoginType) ? (PlatformType) PersistentStorage.LoadData<int>(DataKey.ActiveLoginType) : PlatformType.None;
+            // A config location kept on the device replaces the built-in network config URL.
+            ConfigPath = PersistentStorage.HasKey(DataKey.ConfigPath) ? PersistentStorage.LoadData<string>(DataKey.ConfigPath) : null;
         }
     }
 }

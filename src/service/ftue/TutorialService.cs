@@ -4,7 +4,7 @@ using com.telrania.dice.legends.service.network.requsetbuilder;
 using com.telrania.dice.legends.service.restclient;
 using com.telrania.dice.legends.model.ftue;
 using com.telrania.dice.legends.model.dto;
-using com.telrania.dice.legends.service.network.requsetbuilder.ClientServiceRequestBuilder;
+using static com.telrania.dice.legends.service.network.requsetbuilder.ClientServiceRequestBuilder;
 using com.telrania.dice.legends.service.persistentstorageproxy.api;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
 using strange.extensions.context.api;

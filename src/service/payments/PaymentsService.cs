@@ -16,7 +16,7 @@ using com.telrania.dice.legends.view.analytics.api;
 using com.telrania.dice.legends.view.common.components.api;
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.overlay.popup;
-using com.telrania.dice.legends.view.overlay.PopupSignal;
+using static com.telrania.dice.legends.view.overlay.PopupSignal;
 using com.telrania.dice.legends.view.pp;
 using Newtonsoft.Json;
 using OnePF;
@@ -400,7 +400,7 @@ namespace com.telrania.dice.legends.service.payments
                 {
                     AssetName = AssetName.GetAssetName(Widget.PurchaseSuccess),
                     AssetBundleName = PopupAssetRegistry.GetAssetBundle(AssetName.GetAssetName(Widget.PurchaseSuccess)),
-                    Payload = new PurchaseSuccessView.Settings(success: false, callback: callback),
+                    Payload = new PurchaseSuccessView.Settings(success: false, coins: 0, cost: 0, close: callback),
                     AppearMode = DialogContainer.AppearMode.ShowAbove
                 });
 		    }
@@ -424,9 +424,9 @@ namespace com.telrania.dice.legends.service.payments
                 AssetBundleName = PopupAssetRegistry.GetAssetBundle(AssetName.GetAssetName(Widget.PurchaseSuccess)),
                 Payload = new PurchaseSuccessView.Settings(
                     success:true, 
-                    amount:ProcessingItem.Amount,
+                    coins:ProcessingItem.Amount,
                     cost:ProcessingItem.Cost, 
-                    callback: () =>
+                    close: () =>
                               {
                                   AnalyticsTracker.HandleTrigger(AnalyticsTriggerType.Purchase, new AnalyticsEventValue
                                   (new Dictionary<AnalyticsEventAttributeType, object>

@@ -4,7 +4,7 @@ using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.lobby.api;
 using com.telrania.dice.legends.service.network.api;
 using com.telrania.dice.legends.service.searchgame.api;
-using ApplicationSignal;
+using static com.telrania.dice.legends.ApplicationSignal;
 
 namespace com.telrania.dice.legends.service.searchgame
 {

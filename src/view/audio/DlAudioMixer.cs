@@ -1,7 +1,6 @@
 using System;
 using com.telrania.dice.legends.model.audio;
 using com.telrania.dice.legends.util;
-using Generics.Model.Impl;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.Audio;

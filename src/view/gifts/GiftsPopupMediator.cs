@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using com.telrania.dice.legends.controller.common.commands.api;
 using com.telrania.dice.legends.service.gift.api;
 using com.telrania.dice.legends.service.gift.dto;
 using com.telrania.dice.legends.service.userservice.api;

@@ -2,11 +2,9 @@ using strange.extensions.context.impl;
 using strange.extensions.injector.api;
 
 using com.telrania.dice.legends.view.login.components;
-using com.telrania.dice.legends.view.lobby.aboutus;
 using com.telrania.dice.legends.view.audio;
 
 using UnityEngine;
-using com.telrania.dice.legends.view.audio.logic;
 
 namespace com.telrania.dice.legends.view.login
 {

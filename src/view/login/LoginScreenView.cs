@@ -1,6 +1,5 @@
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
-using Analytics;
 
 using com.telrania.dice.legends.util;
 

@@ -14,7 +14,6 @@ using com.telrania.dice.legends.view.pp;
 using com.telrania.dice.legends.view.profile;
 using strange.extensions.context.impl;
 using UnityEngine;
-using com.telrania.dice.legends.view.actions.services;
 
 namespace com.telrania.dice.legends.view.overlay
 {

@@ -46,7 +46,7 @@ namespace com.telrania.dice.legends.view.overlay
             SceneManager.activeSceneChanged -= FindAndMapCamera;
         }
 
-        private void FindAndMapCamera(Scene scene1, Scene scene2)
+        private void FindAndMapCamera(UnityEngine.SceneManagement.Scene scene1, UnityEngine.SceneManagement.Scene scene2)
         {
             // Picks the first camera whose culling mask includes the "UI" layer; if none matches,
             // worldCamera becomes null.

@@ -3,7 +3,6 @@ using strange.extensions.signal.impl;
 using com.telrania.dice.legends.model.user.api;
 using com.telrania.dice.legends.view.overlay.popup;
 using UnityEngine;
-using com.telrania.dice.legends.model.dto.push;
 using com.telrania.dice.legends.view.common.widgets;
 
 namespace com.telrania.dice.legends.view.overlay

@@ -1,7 +1,6 @@
 using com.telrania.dice.legends.service.payments.dto;
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.overlay.popup;
-using com.telrania.dice.legends.view.overlay.popup.dialogs;
 using UnityEngine;
 using UnityEngine.UI;
 

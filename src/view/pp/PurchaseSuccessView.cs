@@ -1,6 +1,5 @@
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.overlay.popup;
-using com.telrania.dice.legends.view.overlay.popup.dialogs;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,7 @@ using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.components.api;
 using com.telrania.dice.legends.view.common.widgets;
-using com.telrania.dice.legends.view.overlay.PopupSignal;
+using static com.telrania.dice.legends.view.overlay.PopupSignal;
 using com.telrania.dice.legends.view.overlay.popup;
 using Facebook.Unity;
 using strange.extensions.command.impl;

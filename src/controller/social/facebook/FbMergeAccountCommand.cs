@@ -13,7 +13,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using strange.extensions.command.impl;
-using com.telrania.dice.legends.view.overlay.PopupSignal;
+using static com.telrania.dice.legends.view.overlay.PopupSignal;
 using com.telrania.dice.legends.view.overlay.popup;
 using com.telrania.dice.legends.view.facebook;
 

@@ -5,7 +5,6 @@ using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.gameplay.common;
-using Telrania.Unity.UpdatablesFramework;
 using Stateless;
 using UnityEngine;
 

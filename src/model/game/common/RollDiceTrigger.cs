@@ -8,12 +8,11 @@ namespace com.telrania.dice.legends.model.game.common
         public IGameplayModel GameplayModel { set; get; }
 
         /// <summary>
-        /// A roll that scores nothing goes to the farkle animation instead of the normal roll
-        /// state.
+        /// A roll that scores nothing goes to Farkle instead of back to the turn.
         /// </summary>
         public State GetDestinationState()
         {
-            return GameplayModel.IsFarkle() ? State.FarkleAnimation : State.RollDice;
+            return GameplayModel.IsFarkle() ? State.Farkle : State.Turn;
         }
     }
 }

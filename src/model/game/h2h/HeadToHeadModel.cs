@@ -116,7 +116,7 @@ namespace com.telrania.dice.legends.model.game.h2h
             GameplayState.Fire(Trigger.GameReady);
 
             // Uses the opponent's selected dice item, or DefaultDice if none is selected.
-            var selectedDice = opponent.UserModel.Items.FirstOrDefault(i => i.ItemTemplate.Type == EquippableType.Dice && i.Selected) ?? DefaultDice;
+            var selectedDice = opponent.UserModel.Items.FirstOrDefault(i => i.ItemTemplate.Type == ItemType.DICE && i.Selected) ?? DefaultDice;
             CustomizableAssetProvider.LoadGameplayDice(selectedDice, opponent.UserModel);
         }
 

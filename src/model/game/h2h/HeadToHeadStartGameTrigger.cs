@@ -18,7 +18,7 @@ namespace com.telrania.dice.legends.model.game.h2h
         {
             // CurrentPlayer must already be set, which OnCurrentPlayerChanged does when the game
             // starts.
-            return GameplayModel.CurrentPlayer.IsItMe ? State.RollDice : State.Observe;
+            return GameplayModel.CurrentPlayer.IsItMe ? State.Turn : State.Observe;
         }
     }
 }

@@ -11,7 +11,7 @@ using com.telrania.dice.legends.model.tournament.api;
 using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.common.components.api;
 using com.telrania.dice.legends.view.gameplay.tournament.round.components;
-using com.telrania.dice.legends.view.overlay.PopupSignal;
+using static com.telrania.dice.legends.view.overlay.PopupSignal;
 using Sfs2X.Entities;
 using strange.extensions.dispatcher.api;
 using strange.extensions.injector.api;

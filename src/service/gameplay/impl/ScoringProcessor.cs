@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using com.telrania.dice.legends.model.gameplay;
 using com.telrania.dice.legends.service.gameplay.api;
 using UnityEngine;
 

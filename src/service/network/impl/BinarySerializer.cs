@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Sfs2X.Entities.Data;
 using strange.extensions.context.api;
 using strange.extensions.injector.api;
-using strange.extensions.pool.api;
 
 namespace com.telrania.dice.legends.service.network.impl
 {

@@ -207,23 +207,23 @@ namespace com.telrania.dice.legends.service.network.impl
 
 		public void AddResponseHandler(ServiceType service, Type messageType, Action<SerializableSFSType> handler)
 		{
-			_networkExtensions[service].AddResponseHandler(messageType, handler);
+			_networkExtensions[service].AddResponseHandler(messageType, handler, null, false);
 		}
 
 		public void RemoveResponseHandler(ServiceType service, Type messageType,
 			Action<SerializableSFSType> handler)
 		{
-			_networkExtensions[service].RemoveResponseHandler(messageType, handler);
+			_networkExtensions[service].RemoveResponseHandler(messageType, handler, null);
 		}
 
 		public void AddResponseHandler<T>(ServiceType service, Action<T> handler) where T : SerializableSFSType
 		{
-			_networkExtensions[service].AddResponseHandler(handler);
+			_networkExtensions[service].AddResponseHandler(handler, null, false);
 		}
 
 		public void RemoveResponseHandler<T>(ServiceType service, Action<T> handler) where T : SerializableSFSType
 		{
-			_networkExtensions[service].RemoveResponseHandler(handler);
+			_networkExtensions[service].RemoveResponseHandler(handler, null);
 		}
 
 		public void RemoveUser(User user)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.telrania.dice.legends.annotation;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.user;
 using com.telrania.dice.legends.model.user.api;
@@ -14,7 +13,7 @@ using com.telrania.dice.legends.view.analytics;
 using com.telrania.dice.legends.view.analytics.analyticsevent;
 using com.telrania.dice.legends.view.analytics.api;
 using UnityEngine;
-using ApplicationContext = com.telrania.dice.legends.context.ApplicationContext;
+using ApplicationContext = com.telrania.dice.legends.ApplicationContext;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using com.telrania.dice.legends.service.network.requsetbuilder;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO.IsolatedStorage;
 using System.Runtime.Serialization;
-using com.telrania.dice.legends.annotation;
 using com.telrania.dice.legends.service.persistentstorageproxy.api;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
 using com.telrania.dice.legends.service.userservice.api;

@@ -1,5 +1,4 @@
 using System;
-using com.telrania.dice.legends.annotation;
 using com.telrania.dice.legends.service.persistentstorageproxy.api;
 using com.telrania.dice.legends.service.userservice.api;
 using com.telrania.dice.legends.service.userservice.platform.guest;

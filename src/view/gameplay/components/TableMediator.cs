@@ -1,5 +1,4 @@
 using com.telrania.dice.legends.Assets.Scripts.view.gameplay.common;
-using com.telrania.dice.legends.model.dictionary.api;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.model.user.api;

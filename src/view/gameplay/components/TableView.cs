@@ -1,6 +1,5 @@
 using com.telrania.dice.legends.Assets.Scripts.view.gameplay.common;
 using com.telrania.dice.legends.model.user.api;
-using com.telrania.dice.legends.model.user.api.item;
 using com.telrania.dice.legends.view.common.collection.api;
 using com.telrania.dice.legends.view.gameplay.common.components.table;
 using System;

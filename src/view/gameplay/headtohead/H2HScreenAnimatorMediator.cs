@@ -1,7 +1,6 @@
 using com.telrania.dice.legends.model.game;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.view.gameplay.common;
-using com.telrania.dice.legends.view.popup.common;
 using strange.extensions.dispatcher.eventdispatcher.impl;
 using strange.extensions.mediation.impl;
 

@@ -1,6 +1,5 @@
 using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.gameplay.common;
-using com.telrania.dice.legends.view.popup.common.request;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.impl;

@@ -63,13 +63,13 @@ namespace com.telrania.dice.legends.view.gifts.collect
             if (_giftsPool == null)
             {
                 _giftsPool = new ExtrusivePool<GiftCollectItemView>(
-                    poolObjectsFactory: arg =>
+                    creator: arg =>
                     {
                         GameObject instance = Instantiate(_giftCollectItemPrefab).gameObject;
                         instance.transform.SetParent(_giftsToCollectContainer, false);
                         return instance.GetComponent<GiftCollectItemView>();
                     },
-                    activateNextAction: (item, enableing) =>
+                    setter: (item, enableing) =>
                                             {
                                                 item.gameObject.SetActive(enableing);
                                                 if (enableing)
@@ -84,18 +84,18 @@ namespace com.telrania.dice.legends.view.gifts.collect
                                                     item.CanRemove -= CheckAllCollected;
                                                 }
                                             },
-                    checkIsActive: (item, arg) => item.gameObject.activeSelf);
+                    checker: (item, arg) => item.gameObject.activeSelf);
             }
             if (_dailyGiftsPool == null)
             {
                 _dailyGiftsPool = new ExtrusivePool<DailyGiftItemView>(
-                    poolObjectsFactory: arg =>
+                    creator: arg =>
                     {
                         GameObject instance = Instantiate(_DailyGiftPrefab).gameObject;
                         instance.transform.SetParent(_giftsToCollectContainer, false);
                         return instance.GetComponent<DailyGiftItemView>();
                     },
-                    activateNextAction: (item, enableing) =>
+                    setter: (item, enableing) =>
                                             {
                                                 item.gameObject.SetActive(enableing);
                                                 if (enableing)
@@ -107,7 +107,7 @@ namespace com.telrania.dice.legends.view.gifts.collect
                                                     item.CanRemove -= CheckAllCollected;
                                                 }
                                             },
-                    checkIsActive: (item, arg) => item.gameObject.activeSelf);
+                    checker: (item, arg) => item.gameObject.activeSelf);
             }
             IsActive = false;
             // Both lists start as loading; the empty state shows only after both updates have

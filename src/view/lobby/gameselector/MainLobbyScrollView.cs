@@ -37,10 +37,10 @@ namespace com.telrania.dice.legends.view.lobby.gameselector
         public event Action Scroll;
         public event Action<GameTemplate> GameSelected;
 
-        [UsedImplicitly(ImplicitUseAccessFlags.All)]
+        [UsedImplicitly(ImplicitUseKindFlags.Access | ImplicitUseKindFlags.Assign)]
         public int PageSize { get; private set; }
 
-        [UsedImplicitly(ImplicitUseAccessFlags.All)]
+        [UsedImplicitly(ImplicitUseKindFlags.Access | ImplicitUseKindFlags.Assign)]
         public int ScrollPosition { get; private set; }
 
         public float JackpotUpdateTimeInterval

@@ -3,11 +3,9 @@ using com.telrania.dice.legends.view.analytics.api;
 using com.telrania.dice.legends.model.login;
 using com.telrania.dice.legends.service.userservice.api;
 using com.telrania.dice.legends.util;
-using com.telrania.dice.legends.view.analytics.utils;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using UnityEngine;
-using Analytics;
 
 namespace com.telrania.dice.legends.view.login.components
 {

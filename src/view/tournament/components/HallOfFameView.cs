@@ -5,7 +5,6 @@ using com.telrania.dice.legends.view.common.collection;
 using com.telrania.dice.legends.view.common.collection.api;
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.gameplay.jackpot.halloffame;
-using com.telrania.dice.legends.view.overlay.popup.components;
 using UnityEngine;
 using UnityEngine.UI;
 

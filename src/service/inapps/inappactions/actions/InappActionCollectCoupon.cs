@@ -5,7 +5,7 @@ namespace com.telrania.dice.legends.service.inapps.inappactions.actions
 	using com.telrania.dice.legends.service.gift.api;
 	using com.telrania.dice.legends.service.gift.dto;
 	using com.telrania.dice.legends.view.overlay.popup;
-	using com.telrania.dice.legends.view.overlay.PopupSignal;
+	using static com.telrania.dice.legends.view.overlay.PopupSignal;
 	using com.telrania.dice.legends.view.common.components;
 	using com.telrania.dice.legends.view.common.components.api;
 	using com.telrania.dice.legends.view.pp;

@@ -4,7 +4,7 @@ namespace com.telrania.dice.legends.service.inapps.inappactions.actions
 	using com.telrania.dice.legends.view.common.widgets;
 	using com.telrania.dice.legends.view.common.components.api;
 	using com.telrania.dice.legends.view.overlay.popup;
-	using com.telrania.dice.legends.view.overlay.PopupSignal;
+	using static com.telrania.dice.legends.view.overlay.PopupSignal;
 
 	public class InappActionShowPp : IInappAction
 	{

@@ -1,4 +1,3 @@
-using com.telrania.dice.legends.annotation;
 using com.telrania.dice.legends.service.persistentstorageproxy.api;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
 using Stateless;

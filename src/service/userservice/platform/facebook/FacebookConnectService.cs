@@ -1,4 +1,3 @@
-using com.telrania.dice.legends.annotation;
 using com.telrania.dice.legends.service.userservice.api;
 using com.telrania.dice.legends.view.analytics;
 using com.telrania.dice.legends.view.analytics.api;

@@ -1,4 +1,3 @@
-using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.view.common.widgets;
 using TMPro;
 using UnityEngine;
@@ -6,7 +5,7 @@ using UnityEngine;
 namespace com.telrania.dice.legends.view.common.components.notification
 {
     /// <summary>
-    /// Expects a FinishJackpotPush payload; any other type throws InvalidCastException.
+    /// Expects a JackpotResultNotification payload; any other type throws InvalidCastException.
     /// </summary>
     public class JackpotNotification : MonoBehaviour, IWidget
     {
@@ -17,7 +16,7 @@ namespace com.telrania.dice.legends.view.common.components.notification
         
         public void Setup(object data)
         {
-            var notification = (FinishJackpotPush) data;
+            var notification = (com.telrania.dice.legends.service.notification.impl.notification.JackpotResultNotification) data;
             _textField.text = string.Format("template:{0}", notification.GameTemplate.Id);
         }
     }

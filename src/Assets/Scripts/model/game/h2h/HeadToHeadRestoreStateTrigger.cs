@@ -30,12 +30,12 @@ namespace com.telrania.dice.legends.Assets.Scripts.model.game.h2h
                 case GameStatus.PREPARE_STARTED:
                     // In every pre-start status, having no opponent yet means matchmaking
                     // continues.
-                    return OpponentProxy.User == null ? State.Matchmaking : State.WaitingOpponent;
+                    return OpponentProxy.User == null ? State.Matchmaking : State.Entrance;
                 case GameStatus.STARTED:
                     // In a started game, only the current player acts; the other player observes.
                     if (GameplayModel.CurrentPlayer.IsItMe)
                     {
-                        return GameplayModel.IsFarkle() ? State.FarkleAnimation : State.RollDice;
+                        return GameplayModel.IsFarkle() ? State.Farkle : State.Turn;
                     }
                     return State.Observe;
                 case GameStatus.FINISH:

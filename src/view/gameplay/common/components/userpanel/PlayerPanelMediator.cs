@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.model.lobby.api;
 using com.telrania.dice.legends.model.user.api;
