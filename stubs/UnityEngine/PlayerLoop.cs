@@ -106,6 +106,7 @@ namespace UnityEngine
 			Engine.DestroyEverything();
 			Coroutines.Clear();
 			SceneManagerState.Reset();
+			SceneManager.ClearHandlers();
 			Time.Reset();
 			Input.Reset();
 			Application.OpenedUrls.Clear();

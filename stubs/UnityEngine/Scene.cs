@@ -269,7 +269,6 @@ namespace UnityEngine.SceneManagement
 			_names[DontDestroyOnLoadHandle] = "DontDestroyOnLoad";
 			_names[Engine.AssetScene] = null;
 			ActiveHandle = NewScene(InitialSceneName);
-			SceneManager.ClearHandlers();
 		}
 
 		internal static int NewScene(string name)

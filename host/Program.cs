@@ -1,0 +1,88 @@
+// The host: does the engine's part for this game and no more. It sets the persistent data folder, starts the
+// game-server stand-in and points the ConfigPath setting at it, creates the first scene's ApplicationRoot, answers each
+// scene load by building that scene's objects, plays the player's choice on the login screen, and runs frames at 30 a
+// second, printing the log, until stopped or for --seconds N.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using com.telrania.dice.legends.service.persistentstorageproxy.impl;
+using com.telrania.dice.legends.view.login.components;
+using LocalServer;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Program
+	{
+		private const float FrameTime = 1f / 30f;
+
+		public static int Main(string[] args)
+		{
+			double seconds = double.PositiveInfinity;
+			string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "dice-client");
+			string login = "guest";
+			for (int i = 0; i + 1 < args.Length; i += 2)
+			{
+				switch (args[i])
+				{
+					case "--seconds": seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+					case "--data": data = args[i + 1]; break;
+					case "--login": login = args[i + 1]; break;
+					default: Console.Error.WriteLine("usage: host [--seconds N] [--data FOLDER] [--login guest|facebook|none]"); return 2;
+				}
+			}
+
+			Start(data, Path.Combine(AppContext.BaseDirectory, "server-data"), login);
+			var clock = Stopwatch.StartNew();
+			Console.CancelKeyPress += (s, e) => { e.Cancel = true; seconds = 0; };
+			while (clock.Elapsed.TotalSeconds < seconds && !PlayerLoop.QuitRequested)
+			{
+				var frameStart = clock.Elapsed;
+				PlayerLoop.RunFrame(FrameTime);
+				var rest = TimeSpan.FromSeconds(FrameTime) - (clock.Elapsed - frameStart);
+				if (rest > TimeSpan.Zero) Thread.Sleep(rest);
+			}
+			PlayerLoop.SendApplicationQuit();
+			GameServerStandIn.Stop();
+			Console.WriteLine("[host] stopped after " + clock.Elapsed.TotalSeconds.ToString("0.0") + " s in scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			return 0;
+		}
+
+		/// <summary>Everything up to the first frame; the tests start the program through it too.</summary>
+		public static void Start(string persistentData, string serverData, string login)
+		{
+			Directory.CreateDirectory(persistentData);
+			Application.persistentDataPath = persistentData;
+			GameServerStandIn.Start(serverData);
+			Facebook.Unity.FacebookStandIn.Load(serverData);
+			PlayerPrefs.SetString(DataKey.ConfigPath.ToString(), GameServerStandIn.ConfigUrl);
+			PlayerPrefs.Save();
+			Console.WriteLine("[host] data " + persistentData + ", network config " + GameServerStandIn.ConfigUrl);
+
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				Console.WriteLine("[host] scene " + scene.name + " loaded");
+				var root = SceneBuilder.BuildScene(scene.name);
+				if (scene.name == "Login" && login != "none") TapLogin(root, login);
+			};
+			SceneBuilder.CreateApplicationRoot();
+		}
+
+		/// <summary>The player's tap on the login screen, a second after it shows.</summary>
+		private static void TapLogin(Component root, string login)
+		{
+			var buttons = root.GetComponentInChildren<LoginButtons>();
+			var button = SceneBuilder.Get<Button>(buttons, login == "facebook" ? "_facebookLogin" : "_guestLogin");
+			buttons.StartCoroutine(Tap(button));
+		}
+
+		private static System.Collections.IEnumerator Tap(Button button)
+		{
+			yield return new WaitForSeconds(1f);
+			Console.WriteLine("[host] the player taps " + button.name);
+			button.onClick.Invoke();
+		}
+	}
+}

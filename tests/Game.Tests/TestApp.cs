@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using LocalServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Starts the program from its ApplicationRoot the way the host does, on a new persistent folder and the stand-in's
+	/// data, and runs its frames. The engine, the contexts and the stand-in server are process-wide, so tests run one at a time.
+	/// </summary>
+	public static class TestApp
+	{
+		public static string ServerData
+		{
+			get { return Path.Combine(AppContext.BaseDirectory, "server-data"); }
+		}
+
+		/// <summary>A copy of the stand-in's data with some files replaced (path relative to the data folder, then content).</summary>
+		public static string DataWith(params string[] pathsAndContents)
+		{
+			var folder = NewFolder();
+			foreach (var file in Directory.GetFiles(ServerData, "*", SearchOption.AllDirectories))
+			{
+				var target = Path.Combine(folder, Path.GetRelativePath(ServerData, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				File.Copy(file, target);
+			}
+			for (int i = 0; i + 1 < pathsAndContents.Length; i += 2)
+			{
+				var target = Path.Combine(folder, pathsAndContents[i]);
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				if (pathsAndContents[i + 1] == null) File.Delete(target);
+				else File.WriteAllText(target, pathsAndContents[i + 1]);
+			}
+			return folder;
+		}
+
+		public static string NewFolder()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "dice-tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
+		/// <summary>
+		/// Starts the program. persistentData is the device's storage: a new folder is a fresh install, the folder of an
+		/// earlier start is the next start. login is the player's choice on the login screen (guest, facebook, none).
+		/// </summary>
+		public static string Start(string serverData = null, string persistentData = null, string login = "none")
+		{
+			PlayerLoop.Reset();
+			strange.extensions.context.impl.Context.Reset();
+			GameServerStandIn.Stop();
+			GameServerStandIn.Reset();
+			persistentData = persistentData ?? NewFolder();
+			Host.Program.Start(persistentData, serverData ?? ServerData, login);
+			ScenesLoaded.Clear();
+			SceneManager.sceneLoaded += (scene, mode) => ScenesLoaded.Add(scene.name);
+			return persistentData;
+		}
+
+		/// <summary>Runs frames of 1/30 s until the condition holds; HTTP answers come on other threads, so frames keep pace with them.</summary>
+		public static bool RunUntil(Func<bool> condition, double seconds = 20)
+		{
+			var clock = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (clock.Elapsed.TotalSeconds > seconds) return false;
+				PlayerLoop.RunFrame(1f / 30f);
+				Thread.Sleep(2);
+			}
+			return true;
+		}
+
+		public static void RunFor(double seconds)
+		{
+			RunUntil(() => false, seconds);
+		}
+
+		/// <summary>The scenes loaded since the last start, in order.</summary>
+		public static readonly List<string> ScenesLoaded = new List<string>();
+
+		public static string ActiveScene
+		{
+			get { return SceneManager.GetActiveScene().name; }
+		}
+
+		public static bool Asked(string requestBodyClass)
+		{
+			return GameServerStandIn.Requests.Any(r => r.BodyClass == requestBodyClass || (r.BodyClass ?? "").EndsWith("." + requestBodyClass));
+		}
+
+		public static T Find<T>() where T : UnityEngine.Object
+		{
+			return UnityEngine.Object.FindObjectOfType<T>();
+		}
+	}
+}
