@@ -7,6 +7,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
+using com.telrania.dice.legends.view.gameplay.common;
+using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.login.components;
 using LocalServer;
 using UnityEngine;
@@ -66,7 +68,9 @@ namespace Host
 				Console.WriteLine("[host] scene " + scene.name + " loaded");
 				var root = SceneBuilder.BuildScene(scene.name);
 				if (scene.name == "Login" && login != "none") TapLogin(root, login);
+				if (scene.name == "TutorialJackpotGameplay" && login != "none") root.GetComponentInChildren<ControlsBar>().StartCoroutine(PlayTutorial(root));
 			};
+			Placeholder.AssetMaker = SceneBuilder.MakeAsset;
 			SceneBuilder.CreateApplicationRoot();
 		}
 
@@ -76,6 +80,19 @@ namespace Host
 			var buttons = root.GetComponentInChildren<LoginButtons>();
 			var button = SceneBuilder.Get<Button>(buttons, login == "facebook" ? "_facebookLogin" : "_guestLogin");
 			buttons.StartCoroutine(Tap(button));
+		}
+
+		/// <summary>The player's taps in the gameplay tutorial: Roll and Save when its steps enable them, then the result's close.</summary>
+		private static System.Collections.IEnumerator PlayTutorial(Component root)
+		{
+			var controls = root.GetComponentInChildren<ControlsBar>();
+			yield return new WaitUntil(() => controls.ButtonRoll.interactable);
+			yield return Tap(controls.ButtonRoll);
+			yield return new WaitUntil(() => controls.ButtonSave.interactable);
+			yield return Tap(SceneBuilder.Get<Button>(controls.ButtonSave, "_targetButton"));
+			GameplayResultDialog result = null;
+			yield return new WaitUntil(() => (result = UnityEngine.Object.FindObjectOfType<GameplayResultDialog>()) != null);
+			yield return Tap(SceneBuilder.Get<Button>(result, "_closeButton"));
 		}
 
 		private static System.Collections.IEnumerator Tap(Button button)

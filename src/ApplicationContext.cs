@@ -1,6 +1,7 @@
 using System.Reflection;
 using com.telrania.dice.legends.controller.application;
 using com.telrania.dice.legends.controller.common;
+using com.telrania.dice.legends.controller.debug;
 using com.telrania.dice.legends.controller.network;
 using com.telrania.dice.legends.controller.preloader;
 using com.telrania.dice.legends.controller.social.facebook;
@@ -143,6 +144,7 @@ namespace com.telrania.dice.legends
 				.To<FbRequestSharingPermission>()
 				.To<FbShareOgCommand>();
 			commandBinder.Bind<PreloadScenesInBackgroundCommand>().To<PreloadScenesInBackgroundCommand>();
+			commandBinder.Bind<LoadDebugSceneCommand>().To<LoadDebugSceneCommand>();
 		}
 
 		private void MapSignals()

@@ -77,15 +77,15 @@ namespace com.telrania.dice.legends
 			}
 		}
 
-		public class HallOfFameModel : ScrollableListModel<IPlayerListItemModel>
+		public class HallOfFameModel : ScrollableListModel<JackpotHallOfFameDto>
 		{
 			public IEnumerable<JackpotHallOfFameDto> TopPlayers { get; set; }
 
 			/// <summary>
-			/// PageSize is 0 and LoadData ignores the page number, so every call appends a fixed
-			/// block of 10 entries whatever page is asked for.
+			/// LoadData ignores the page number, so every call appends a fixed block of 10 entries
+			/// whatever page is asked for.
 			/// </summary>
-			public override int PageSize { get { return 0; } }
+			public override int PageSize { get { return 10; } }
 
 			public override void LoadData( int page )
 			{
@@ -94,6 +94,7 @@ namespace com.telrania.dice.legends
 				var test = TopPlayers.ToList();
 				test.AddRange( GenerateUsers( 10 ) );
 				TopPlayers = test;
+				SetPlayers( test );
 			}
 		}
 

@@ -34,10 +34,17 @@ public static class AppsFlyer
 		Log("loadConversionData " + callbackObject + "." + callbackMethod + " / " + callbackFailedMethod);
 	}
 
+	/// <summary>
+	/// The rich events sent so far, in order, as "name key=value, ..." (not in the plugin's API; for tests).
+	/// </summary>
+	public static readonly List<string> TrackedEvents = new List<string>();
+
 	public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues)
 	{
-		Log("trackRichEvent " + eventName + " " +
-			(eventValues != null ? string.Join(", ", eventValues.Select(p => p.Key + "=" + p.Value)) : string.Empty));
+		var sent = eventName + " " +
+			(eventValues != null ? string.Join(", ", eventValues.Select(p => p.Key + "=" + p.Value)) : string.Empty);
+		lock (TrackedEvents) TrackedEvents.Add(sent.TrimEnd());
+		Log("trackRichEvent " + sent);
 	}
 
 	private static void Log(string message)

@@ -48,6 +48,8 @@ namespace LocalServer
 	/// "exit": {"room", "user" (id)}, a user leaving a room;
 	/// "push" / "pushes": {"cmd", "body", "serviceType"} or a list of them, replies with no uuid;
 	/// "steps": a list of answers run in turn;
+	/// "wait": seconds (engine time) before the client gets what follows, at least a frame, as a
+	///   server's later messages (the client handles a variable once per frame);
 	/// "lost": true drops the connection;
 	/// login only: "userName", "userId", "privilegeId", "zone", "data" (SFSObject) and
 	///   "error": {"code", "message"} for a failed login.
@@ -338,6 +340,9 @@ namespace LocalServer
 						{
 							Run(step, request);
 						}
+						break;
+					case "wait":
+						_client.Pause((float)value.GetDouble());
 						break;
 					case "lost":
 						if (value.ValueKind == JsonValueKind.True)

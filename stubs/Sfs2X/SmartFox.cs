@@ -277,15 +277,60 @@ namespace Sfs2X
 				Enqueue(() => new SFSEvent(SFSEvent.PING_PONG, new Dictionary<string, object> { { "lagValue", 0 } }));
 			}
 
-			Func<BaseEvent>[] pending;
+			var pending = new List<Func<BaseEvent>>();
 			lock (_queueLock)
 			{
-				pending = _queue.ToArray();
-				_queue.Clear();
+				while (_queue.Count > 0)
+				{
+					float seconds;
+					if (_pauses.TryGetValue(_queue.Peek(), out seconds))
+					{
+						// A pause holds the messages behind it at least until the next frame.
+						if (_pauseEnd == null)
+						{
+							_pauseEnd = UnityEngine.Time.time + seconds;
+							break;
+						}
+						if (UnityEngine.Time.time < _pauseEnd)
+						{
+							break;
+						}
+						_pauseEnd = null;
+						_pauses.Remove(_queue.Dequeue());
+						continue;
+					}
+					pending.Add(_queue.Dequeue());
+				}
 			}
 			foreach (var item in pending)
 			{
 				Deliver(item);
+			}
+		}
+
+		private sealed class PauseMarker
+		{
+			public BaseEvent Event()
+			{
+				return null;
+			}
+		}
+
+		private readonly Dictionary<Func<BaseEvent>, float> _pauses = new Dictionary<Func<BaseEvent>, float>();
+		private float? _pauseEnd;
+
+		/// <summary>
+		/// The server's messages sent after this reach the client the given (engine) seconds later, and at least
+		/// one frame later.
+		/// </summary>
+		internal void Pause(float seconds)
+		{
+			// Each pause is its own delegate (a lambda without captures would be one shared instance).
+			Func<BaseEvent> pause = new PauseMarker().Event;
+			lock (_queueLock)
+			{
+				_pauses[pause] = seconds;
+				_queue.Enqueue(pause);
 			}
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator (keeps its parameters), StateMachineBehaviour, legacy Animation, AnimationCurve and clips.
+// Stand-in for the Unity engine: Animator (keeps its parameters; runs the states of a controller that has any), StateMachineBehaviour, legacy Animation, AnimationCurve and clips.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,13 +36,56 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// What a controller asset holds, as far as a state machine with behaviours needs it: its states (the first is the
+	/// default one), each with its behaviours and transitions, and transitions from any state. A blank controller has none.
+	/// </summary>
 	public class RuntimeAnimatorController : Object
 	{
+		public readonly List<AnimatorState> States = new List<AnimatorState>();
+		public readonly List<AnimatorTransition> AnyStateTransitions = new List<AnimatorTransition>();
+
+		public AnimatorState State(string name, params StateMachineBehaviour[] behaviours)
+		{
+			var state = new AnimatorState { name = name };
+			state.behaviours.AddRange(behaviours);
+			States.Add(state);
+			return state;
+		}
+	}
+
+	public class AnimatorState
+	{
+		public string name;
+		/// <summary>An animation event of the state's clip: sent (SendMessage) to the animator's object when the state is entered.</summary>
+		public string eventFunction;
+		public object eventArgument;
+		public readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+		public readonly List<AnimatorTransition> transitions = new List<AnimatorTransition>();
+
+		/// <summary>Adds a transition to destination, taken when trigger is set (null: when the state has run exitTime seconds).</summary>
+		public AnimatorState To(string destination, string trigger, float exitTime = 0f)
+		{
+			transitions.Add(new AnimatorTransition { destination = destination, trigger = trigger, exitTime = exitTime });
+			return this;
+		}
+	}
+
+	/// <summary>Taken when its trigger is set (consuming it), its integer condition holds and its exit time has passed.</summary>
+	public class AnimatorTransition
+	{
+		public string destination;
+		public string trigger;
+		public string intParameter;
+		public int intValue;
+		public float exitTime;
 	}
 
 	/// <summary>
-	/// No state machine runs: the Animator keeps the parameters set on it (triggers stay set until ResetTrigger),
-	/// the last state passed to Play, speed and time. GetBool on a trigger tells whether it is set.
+	/// The Animator keeps the parameters set on it (triggers stay set until ResetTrigger or a transition takes them),
+	/// the last state passed to Play, speed and time. GetBool on a trigger tells whether it is set. When its controller
+	/// has states it runs them after each frame's Update: it enters the default state, calls the state's behaviours
+	/// (OnStateEnter, OnStateUpdate each frame, OnStateExit) and takes the first transition whose conditions hold.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -220,6 +263,51 @@ namespace UnityEngine
 
 		public void Update(float deltaTime)
 		{
+			var states = _controller == null ? null : _controller.States;
+			if (states == null || states.Count == 0) return;
+			var current = _state == null ? null : states.FirstOrDefault(x => x.name == _state);
+			if (current == null)
+			{
+				Enter(states[0]);
+				return;
+			}
+			_stateTime += deltaTime;
+			var info = GetCurrentAnimatorStateInfo(0);
+			foreach (var b in current.behaviours.ToArray()) b.OnStateUpdate(this, info, 0);
+			if (_state != current.name || gameObject == null) return;
+			var transition = current.transitions.Concat(_controller.AnyStateTransitions).FirstOrDefault(Holds);
+			if (transition == null) return;
+			if (transition.trigger != null) _triggers[transition.trigger] = false;
+			foreach (var b in current.behaviours.ToArray()) b.OnStateExit(this, info, 0);
+			Enter(states.First(x => x.name == transition.destination));
+		}
+
+		private float _stateTime;
+
+		private bool Holds(AnimatorTransition t)
+		{
+			bool set;
+			if (t.trigger != null && !(_triggers.TryGetValue(t.trigger, out set) && set)) return false;
+			if (t.intParameter != null && GetInteger(t.intParameter) != t.intValue) return false;
+			return _stateTime >= t.exitTime && (t.trigger != null || t.intParameter != null || t.exitTime > 0f);
+		}
+
+		private void Enter(AnimatorState state)
+		{
+			Play(state.name);
+			_stateTime = 0f;
+			var info = GetCurrentAnimatorStateInfo(0);
+			foreach (var b in state.behaviours.ToArray()) b.OnStateEnter(this, info, 0);
+			if (state.eventFunction != null && gameObject != null) gameObject.SendMessage(state.eventFunction, state.eventArgument);
+		}
+
+		/// <summary>Runs the state machines of the active animators; the player loop calls it after Update.</summary>
+		internal static void RunStateMachines(float deltaTime)
+		{
+			foreach (Animator a in Engine.FindObjects(typeof(Animator), false).ToArray())
+			{
+				if (!a._destroyed && a.isActiveAndEnabled && a._controller != null) a.Update(deltaTime * a.speed);
+			}
 		}
 
 		public float GetLayerWeight(int layerIndex)

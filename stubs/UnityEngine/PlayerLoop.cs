@@ -39,6 +39,8 @@ namespace UnityEngine
 				Engine.FlushDestroys();
 				Engine.RunPhase("Update");
 				Engine.FlushDestroys();
+				Animator.RunStateMachines(deltaTime);
+				Engine.FlushDestroys();
 				Coroutines.RunPhase(false);
 				Engine.FlushDestroys();
 				Engine.RunPhase("LateUpdate");

@@ -448,7 +448,8 @@ namespace UnityEngine
 
 		public Object LoadAsset(string assetName, Type type)
 		{
-			return Placeholder.Create(type, assetName) as Object;
+			var made = Placeholder.AssetMaker != null ? Placeholder.AssetMaker(assetName, type) : null;
+			return made ?? Placeholder.Create(type, assetName) as Object;
 		}
 
 		public AssetBundleRequest LoadAssetAsync<T>(string assetName) where T : Object
@@ -603,6 +604,9 @@ namespace UnityEngine
 	/// </summary>
 	public static class Placeholder
 	{
+		/// <summary>Makes the asset a bundle holds under a name (a prefab with its components), or null for a blank placeholder; set by the host.</summary>
+		public static Func<string, Type, Object> AssetMaker;
+
 		public static T Create<T>(string name)
 		{
 			return (T)Create(typeof(T), name);

@@ -112,6 +112,9 @@ namespace strange.extensions.injector.impl
 		// Where the binding is currently registered, so a later ToName/CrossContext/Bind can move it.
 		internal InjectionBinder registeredIn;
 		internal readonly List<BindingKey> registeredKeys = new List<BindingKey>();
+		// The bindings this one took a key from; they get it back when this one moves on (a new
+		// Bind of a bound type, then ToName, leaves the earlier unnamed binding in place).
+		internal readonly Dictionary<BindingKey, InjectionBinding> displaced = new Dictionary<BindingKey, InjectionBinding>();
 
 		internal InjectionBinding(InjectionBinder creator)
 		{
@@ -349,6 +352,11 @@ namespace strange.extensions.injector.impl
 			foreach (Type key in binding.keys)
 			{
 				var bindingKey = new BindingKey(key, binding.name);
+				InjectionBinding existing;
+				if (target._bindings.TryGetValue(bindingKey, out existing) && existing != binding)
+				{
+					binding.displaced[bindingKey] = existing;
+				}
 				target._bindings[bindingKey] = binding;
 				binding.registeredKeys.Add(bindingKey);
 			}
@@ -363,9 +371,15 @@ namespace strange.extensions.injector.impl
 				if (_bindings.TryGetValue(key, out existing) && existing == binding)
 				{
 					_bindings.Remove(key);
+					InjectionBinding earlier;
+					if (binding.displaced.TryGetValue(key, out earlier))
+					{
+						_bindings[key] = earlier;
+					}
 				}
 			}
 			binding.registeredKeys.Clear();
+			binding.displaced.Clear();
 			binding.registeredIn = null;
 		}
 

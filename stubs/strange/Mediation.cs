@@ -64,7 +64,7 @@ namespace strange.extensions.mediation.impl
 
 	/// <summary>
 	/// A view. When it wakes it registers with the context of the nearest ContextView up its
-	/// hierarchy (or the first context when there is none); that context injects it and makes its
+	/// hierarchy (or, from Start, the first context when there is none); that context injects it and makes its
 	/// mediators. When it is destroyed its mediators get OnRemove.
 	/// </summary>
 	public class View : MonoBehaviour, IView
@@ -110,9 +110,9 @@ namespace strange.extensions.mediation.impl
 		}
 
 		/// <summary>
-		/// Adds the view to its context, or removes it. A view under a ContextView whose context
-		/// does not exist yet waits: that context takes it when it starts, or the view tries again
-		/// in Start (finalTry), then falling back on the first context.
+		/// Adds the view to its context, or removes it. A view under no ContextView, or under one
+		/// whose context does not exist yet, waits: that context takes it when it starts, or the
+		/// view tries again in Start (finalTry), then falling back on the first context.
 		/// </summary>
 		protected virtual void bubbleToContext(MonoBehaviour view, bool toAdd, bool finalTry)
 		{
@@ -130,7 +130,7 @@ namespace strange.extensions.mediation.impl
 				((Context)contextView.context).AddView(this);
 				return;
 			}
-			if (contextView != null && !finalTry)
+			if (!finalTry)
 			{
 				return;
 			}

@@ -34,5 +34,37 @@ namespace Game.Tests
 			Assert.False(processor.AnyScoringCombination(new[] { 2, 3, 4, 6, 6, 3 }));
 			Assert.Null(processor.GetBestScoringMatchSet(new[] { 2, 3, 4, 6, 6, 3 }));
 		}
+
+		[Theory]
+		[InlineData(new[] { 1 }, typeof(ScoringDice), 100, 0)]
+		[InlineData(new[] { 5 }, typeof(ScoringDice), 50, 0)]
+		[InlineData(new[] { 1, 1, 1 }, typeof(MoreOfKind), 1000, 0)]
+		[InlineData(new[] { 3, 3, 3 }, typeof(MoreOfKind), 300, 0)]
+		[InlineData(new[] { 4, 4, 4, 4 }, typeof(MoreOfKind), 800, 0)]
+		[InlineData(new[] { 6, 6, 6, 6, 6 }, typeof(MoreOfKind), 1800, 0)]
+		[InlineData(new[] { 2, 2, 2, 2, 2, 2 }, typeof(MoreOfKind), 800, 0)]
+		[InlineData(new[] { 2, 2, 3, 3, 4, 4 }, typeof(ThreePair), 750, 0)]
+		[InlineData(new[] { 3, 1, 4, 6, 5, 2 }, typeof(Straight), 1000, 1000)]
+		public void EachCombinationScoresAllItsDiceAndOnlyTheStraightHasABonus(int[] dice, System.Type combination, int score, int bonus)
+		{
+			var processor = NewProcessor();
+			var best = processor.GetBestScoringMatchSet(dice).ToList();
+
+			var match = Assert.Single(best);
+			Assert.Equal(combination, match.Combination);
+			Assert.Equal(dice.OrderBy(d => d), match.Dice.OrderBy(d => d));
+			Assert.Equal(score, match.Score);
+			Assert.Equal(bonus, processor.GetBonusScore(best));
+		}
+
+		[Fact]
+		public void FourOfAKindAndAPairAreNotThreePairsAndLeaveThePairUnscored()
+		{
+			var best = NewProcessor().GetBestScoringMatchSet(new[] { 1, 1, 1, 1, 2, 2 }).ToList();
+
+			var ones = Assert.Single(best);
+			Assert.Equal(typeof(MoreOfKind), ones.Combination);
+			Assert.Equal(2000, ones.Score);
+		}
 	}
 }

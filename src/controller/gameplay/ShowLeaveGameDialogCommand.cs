@@ -11,7 +11,7 @@ using strange.extensions.command.impl;
 namespace com.telrania.dice.legends.controller.gameplay {
 
   /// <summary>
-  /// Holds the leave-game popup handlers. OnCancel fails and releases the command.
+  /// Shows the leave-game popup and holds its handlers. OnCancel fails and releases the command.
   /// </summary>
   public class ShowLeaveGameDialogCommand : EventCommand {
 
@@ -29,6 +29,20 @@ namespace com.telrania.dice.legends.controller.gameplay {
 
     [Inject]
     public ISfsRoomProxy<GameRoomVariable> RoomModel { get; set; }
+
+    /// <summary>
+    /// Asks whether to leave the game; Yes releases the command, so the sequence leaves the room
+    /// and exits to the lobby, No cancels it.
+    /// </summary>
+    public override void Execute() {
+      Retain();
+      RoomModel.AddVariableChangedHandler<GameStatus>(GameRoomVariable.GAME_STATUS, OnGameStatusChange);
+      ShowPopupSignal.Dispatch(new PopupData {
+        AssetName = AssetName.GetAssetName(Widget.Dialog),
+        AssetBundleName = PopupAssetRegistry.GetAssetBundle(AssetName.GetAssetName(Widget.Dialog)),
+        Payload = new Dialog.Settings("LEAVE THE GAME?", "Are you sure you want\nto leave the game?", Release, OnCancel, Dialog.ButtonsType.YesNo)
+      });
+    }
 
     private void OnGameStatusChange(GameStatus status) {
       // Reaching WAIT_CLIENT_READY closes any open dialog.

@@ -65,10 +65,10 @@ namespace com.telrania.dice.legends.controller.lobby
         private void RequestNextPage()
         {
             // Always asks for the page after the highest one requested so far, so pages already
-            // requested are not fetched again.
+            // requested are not fetched again. The service takes the page's first index.
             var nextPage = LobbyModel.RequestedPages.Max() + 1;
 
-            LobbyService.RequestTemplateRange(nextPage, _pageSize);
+            LobbyService.RequestTemplateRange(nextPage * _pageSize, _pageSize);
         }
 
         private void OnTemplateRangeLoaded()

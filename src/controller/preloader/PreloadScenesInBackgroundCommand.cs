@@ -12,10 +12,9 @@ namespace com.telrania.dice.legends.controller.preloader
 
         public override void Execute()
         {
-            // Only the screen hit is sent here; the scene list read from the event data is not
-            // passed on.
             GoogleAnalytics.Client.SendScreenHit("Loading_PreloadScenesInBackgroundCommand");
             var scenes = (IEnumerable<string>) evt.data;
+            BackgroundPreloader.PreloadScenes(scenes);
         }
     }
 }

@@ -2,7 +2,7 @@ namespace com.telrania.dice.legends.model.dto
 {
 	/// <summary>
 	/// Status of a game, kept by the server in the GAME_STATUS room and user variables as an int;
-	/// the order of the members gives the values. WIN is written only by the offline tutorial.
+	/// the order of the members gives the values.
 	/// </summary>
 	public enum GameStatus
 	{
@@ -10,7 +10,6 @@ namespace com.telrania.dice.legends.model.dto
 		WAIT_CLIENT_READY,
 		PREPARE_STARTED,
 		STARTED,
-		FINISH,
-		WIN
+		FINISH
 	}
 }

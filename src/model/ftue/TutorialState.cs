@@ -76,10 +76,9 @@ namespace com.telrania.dice.legends.model.ftue{
 
         public string Serialize()
         {
-            // The separating comma is always written, so the output never ends empty: e.g. passed
-            // {a} with active {b:2} gives "a,b:2", and nothing gives ",".
-            return String.Join(",", PassedTutorials.ToArray()) + "," +
-                   String.Join(",", ActiveTutorialState.Select(s => s.Key + ":" + s.Value).ToArray());
+            // Passed names first, then "name:value" items, e.g. passed {a} with active {b:2} gives
+            // "a,b:2", and nothing gives "".
+            return String.Join(",", PassedTutorials.Concat(ActiveTutorialState.Select(s => s.Key + ":" + s.Value)).ToArray());
         }
     }
 }

@@ -3,6 +3,7 @@ using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.ftue;
 using com.telrania.dice.legends.model.lobby.api;
 using com.telrania.dice.legends.model.user.api;
+using com.telrania.dice.legends.service.payments.api;
 using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.lobby;
 using Stateless;
@@ -63,6 +64,9 @@ namespace com.telrania.dice.legends.model.lobby
         [Inject(ContextKeys.CONTEXT_DISPATCHER)]
         public IEventDispatcher EventDispatcher { get; set; }
 
+        [Inject]
+        public IPaymentsService PaymentsService { get; set; }
+
         #endregion
 
         [PostConstruct]
@@ -89,8 +93,12 @@ namespace com.telrania.dice.legends.model.lobby
                 .OnExit(() => TutorialState.TutorialPassed -= OnTutorialPassed)
                 .PermitIf(Trigger.TutorialPassed, State.Idle, () => LobbyModel.SelectedGame == null);
 
-            // JoinGameplay leaves only on NotEnoughCoins.
-            _stateMachine.Configure(State.JoinGameplay).Permit(Trigger.NotEnoughCoins, State.Idle);
+            // JoinGameplay leaves only on NotEnoughCoins: the start found the coins short and the
+            // purchase it offered failed.
+            _stateMachine.Configure(State.JoinGameplay)
+                .OnEntry(() => PaymentsService.BuyItemFailed += OnNotEnoughCoins)
+                .OnExit(() => PaymentsService.BuyItemFailed -= OnNotEnoughCoins)
+                .Permit(Trigger.NotEnoughCoins, State.Idle);
 
             _stateMachine.OnTransitioned(t => DlLogger.LogInfo(DlLogger.LogCategory.Lobby, string.Format("lobby state {0} -> {1}", t.Source, t.Destination)));
 
@@ -105,6 +113,11 @@ namespace com.telrania.dice.legends.model.lobby
         private void OnTutorialPassed(string tutorialName)
         {
             _stateMachine.Fire(Trigger.TutorialPassed);
+        }
+
+        private void OnNotEnoughCoins()
+        {
+            _stateMachine.Fire(Trigger.NotEnoughCoins);
         }
 
         private void SelectGame(GameTemplate gameTemplate)

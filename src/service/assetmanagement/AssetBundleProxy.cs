@@ -368,7 +368,7 @@ namespace com.telrania.dice.legends.service.assetmanagement
 
         public bool IsBundleCached(string bundle)
         {
-            return Caching.IsVersionCached(bundle, Manifest.GetAssetBundleHash(bundle));
+            return Caching.IsVersionCached(FormatUrl(bundle), Manifest.GetAssetBundleHash(bundle));
         }
     }
 }

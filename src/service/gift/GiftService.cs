@@ -75,7 +75,7 @@ namespace com.telrania.dice.legends.service.gift
 				// gifts and the count.
 				this.GiftsModel.UpdateGifts (new List<CouponInfo> ());
 			}
-			else if(UserModel.UserId != -1)
+			else if(UserModel.UserId > 0)
 				SendCouponsRequest();
 			else
 				UserModel.ProfileChanged += GotProfileForCoupons;
@@ -93,8 +93,8 @@ namespace com.telrania.dice.legends.service.gift
 
 		private void SendCouponsRequest()
 		{
-			// UserId -1 means no profile has loaded yet, so the coupons request waits until one
-			// has.
+			// A UserId of 0 (never loaded) or -1 (cleared) means no profile has loaded yet, so the
+			// coupons request waits until one has.
 			string url = RequestBuilder.CreateRequest (CouponServiceRequestBuilder.RequestType.Coupons).Build ();
 
 			Rest.Get<CouponInfo[]>(url, null, r => {
@@ -103,12 +103,12 @@ namespace com.telrania.dice.legends.service.gift
 		}
 
 		/// <summary>
-		/// Same wait-for-profile rule as GetList: with UserId -1 the stats request is deferred to
+		/// Same wait-for-profile rule as GetList: with no UserId the stats request is deferred to
 		/// the next ProfileChanged.
 		/// </summary>
 		public void GetUserStat()
 		{
-			if(UserModel.UserId != -1)
+			if(UserModel.UserId > 0)
 				SendUserStatsRequest();
 			else
 				UserModel.ProfileChanged += GotProfileForUserStats;

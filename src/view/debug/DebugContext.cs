@@ -25,6 +25,7 @@ namespace com.telrania.dice.legends.view.debug
             commandBinder.Bind<IncreaseLevelCommand>().To<IncreaseLevelCommand>();
             commandBinder.Bind<PassTutorialCommand>().To<PassTutorialCommand>();
             commandBinder.Bind<StartApplicationCommand>().To<StartApplicationCommand>();
+            commandBinder.Bind<ClearCacheCommand>().To<ClearCacheCommand>();
 
             mediationBinder.Bind<ConsoleView>().ToMediator<ConsoleMediator>();
         }
@@ -38,6 +39,7 @@ namespace com.telrania.dice.legends.view.debug
             commandRegistry.RegisterCommand("levelup", typeof(IncreaseLevelCommand), null);
             commandRegistry.RegisterCommand("passtutorial", typeof(PassTutorialCommand), null);
             commandRegistry.RegisterCommand("restart", typeof(StartApplicationCommand), null);
+            commandRegistry.RegisterCommand("clearcache", typeof(ClearCacheCommand), null);
         }
     }
 }

@@ -37,9 +37,11 @@ namespace com.telrania.dice.legends.view.ftue
 
         protected override void Awake()
         {
-            base.Awake();
+            // The animator is taken first: registering with the context lets the mediator start the
+            // tutorial at once.
             _animator = GetComponent<Animator>();
             UnlockScreen();
+            base.Awake();
         }
 
         protected override void OnDestroy()

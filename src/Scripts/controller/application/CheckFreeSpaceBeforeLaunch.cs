@@ -26,13 +26,16 @@ namespace com.telrania.dice.legends.Scripts.controller.application
                 return;
             }
 
-            // Needs at least 65 minus Caching.spaceOccupied for SD quality; a large cache lowers
-            // the limit, even below zero.
-            bool isNotEnoughSD = RuntimeConfig.CurrentQuality == TextureQuality.Quality.SD.ToString() && availableSpace < (65L - Caching.spaceOccupied);
+            // Megabytes on both sides: the cache already holds part of what the app needs.
+            long occupiedSpace = Caching.spaceOccupied / (1024L * 1024L);
 
-            // LD needs 40 minus Caching.spaceOccupied; any other quality setting never triggers
+            // Needs at least 65 MB minus the cached megabytes for SD quality; a large cache lowers
+            // the limit, even below zero.
+            bool isNotEnoughSD = RuntimeConfig.CurrentQuality == TextureQuality.Quality.SD.ToString() && availableSpace < (65L - occupiedSpace);
+
+            // LD needs 40 MB minus the cached megabytes; any other quality setting never triggers
             // the error.
-            bool isNotEnoughLD = RuntimeConfig.CurrentQuality == TextureQuality.Quality.LD.ToString() && availableSpace < (40L - Caching.spaceOccupied);
+            bool isNotEnoughLD = RuntimeConfig.CurrentQuality == TextureQuality.Quality.LD.ToString() && availableSpace < (40L - occupiedSpace);
            
             if (isNotEnoughSD || isNotEnoughLD)
                 LoadingErrorSignal.Dispatch("Not enough disk space\nfor launch app");

@@ -149,7 +149,7 @@ namespace com.telrania.dice.legends.model.ftue.gameplay
             if (_playerModel.TotalScore >= GoalScore)
             {
                 PlayerProxy.SetVariable(GameUserVariable.GAME_STATUS,
-                    (int)GameStatus.WIN);
+                    (int)GameStatus.FINISH);
             }
 
             GameplayState.Fire(Trigger.Synchronize);
@@ -172,7 +172,7 @@ namespace com.telrania.dice.legends.model.ftue.gameplay
                 }
             };
 
-            Action<bool> onClose = a =>
+            Action onClose = () =>
             {
                 // Closing the popup stops the tutorial timer before dispatching the application
                 // restart.
@@ -184,7 +184,7 @@ namespace com.telrania.dice.legends.model.ftue.gameplay
             {
                 AssetName = AssetName.GetAssetName(Widget.FinishJackpotTutorialPopup),
                 AssetBundleName = PopupAssetRegistry.GetAssetBundle(AssetName.GetAssetName(Widget.FinishJackpotTutorialPopup)),
-                Payload = new GameplayResultDialog.Settings(false, true, Result, UserModel, onClose, null),
+                Payload = new GameplayResultDialog.Settings(false, true, Result, UserModel, null, onClose),
                 Container = ContextView.Transform
             });
         }

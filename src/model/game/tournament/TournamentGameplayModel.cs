@@ -10,6 +10,8 @@ using com.telrania.dice.legends.model.game.common;
 using com.telrania.dice.legends.model.tournament.api;
 using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.common.components.api;
+using com.telrania.dice.legends.view.common.widgets;
+using com.telrania.dice.legends.view.overlay.popup;
 using com.telrania.dice.legends.view.gameplay.tournament.round.components;
 using static com.telrania.dice.legends.view.overlay.PopupSignal;
 using Sfs2X.Entities;
@@ -24,6 +26,8 @@ namespace com.telrania.dice.legends.model.game.tournament
     /// One rating per room user, created when the user enters and removed only on dispose.
     /// </summary>
     private readonly IDictionary<User, IPlayerRating> _playerRating = new Dictionary<User, IPlayerRating>();
+
+    private bool _roundPopupShown;
 
     [Inject]
     public ShowPopupSignal ShowPopupSignal { get; set; }
@@ -46,6 +50,8 @@ namespace com.telrania.dice.legends.model.game.tournament
     protected override void OnJoinGameplayRoom()
     {
       base.OnJoinGameplayRoom();
+      // Every player plays his own turns, so the local player is always the one on turn.
+      CurrentPlayer = GetPlayerModel(UserModel.User);
       // The current status is applied first because the change handler fires only on later
       // changes.
       OnGameStateChanged(RoomModel.GetVariable<GameStatus>(GameRoomVariable.GAME_STATUS));
@@ -153,8 +159,35 @@ namespace com.telrania.dice.legends.model.game.tournament
       RatingListChanged += players => UpdateUserPlaceInPopup(players.First(p => p.User.IsItMe).Place);
     }
 
+    /// <summary>
+    /// The first call opens the round result; later calls move the place it shows.
+    /// </summary>
     private void UpdateUserPlaceInPopup(int place)
     {
+      if (!_roundPopupShown)
+      {
+        _roundPopupShown = true;
+        var finished = _playerRating.Keys.Select(u => u.GetVariable(GameUserVariable.GAME_STATUS.ToString()))
+          .Count(v => v != null && Convert.ToInt32(v.Value) == (int)GameStatus.FINISH);
+        ShowPopup(Widget.EndTournamentRoundPopup,
+          new FinishTournamentRoundDialog.Settings(_playerRating[UserModel.User].Score, place, _playerRating.Count - finished));
+        return;
+      }
+      var dialog = ContextView.Transform.GetComponentInChildren<FinishTournamentRoundDialog>();
+      if (dialog != null)
+        dialog.SetCurrentPosition(place);
+    }
+
+    private void ShowPopup(Widget widget, object settings)
+    {
+      var popupName = AssetName.GetAssetName(widget);
+      ShowPopupSignal.Dispatch(new PopupData
+      {
+        AssetName = popupName,
+        AssetBundleName = PopupAssetRegistry.GetAssetBundle(popupName),
+        Payload = settings,
+        Container = ContextView.Transform
+      });
     }
 
     private void OnGameFinished()
@@ -167,18 +200,19 @@ namespace com.telrania.dice.legends.model.game.tournament
       GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
       GoogleAnalytics.Client.SetEventCategory("Play Game");
       GoogleAnalytics.Client.SetEventAction(UserModel.User.Id.Equals(winnerId) ? "Win" : "No Win");
-      // The settings object is built but not passed anywhere in this method.
       var settings = new FinishTournamentGameDialog.Settings(Convert.ToInt64(prize),
         ratingPlace, UserModel.User.Id.Equals(winnerId), s =>
         {
           GoogleAnalytics.Client.SetEventLabel("Play Again");
-          Dispatcher.Dispatch(typeof(StartGameWithCheckCoins), LobbyModel.SelectedGame);
+          Dispatcher.Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(LobbyModel.SelectedGame));
         }, () =>
         {
           GoogleAnalytics.Client.SetEventLabel("Go To Lobby");
           Dispatcher.Dispatch(typeof(ExitToLobbyCommand));
         });
       GoogleAnalytics.Client.Send();
+      HidePopupSignal.Dispatch(AssetName.GetAssetName(Widget.EndTournamentRoundPopup));
+      ShowPopup(Widget.FinishTournamentIngamePopup, settings);
     }
 
     private void UpdateRatingList()
@@ -248,8 +282,9 @@ namespace com.telrania.dice.legends.model.game.tournament
 
     private void OnPlaceChanged(int place)
     {
+      // The server counts places from 1; ratings count them from 0, as the list order does.
       if (PlaceChanged != null)
-        PlaceChanged(place);
+        PlaceChanged(place - 1);
     }
 
     private void OnScoreChanged(int score)

@@ -5,12 +5,19 @@ namespace com.telrania.dice.legends.model.game.tournament
 {
   public class TournamentState : GameplayState
   {
-    public TournamentState() : base(State.Matchmaking)
+    public TournamentState() : base(State.Entrance)
     {
       Configure(State.Entrance)
+        .Ignore(Trigger.LoadingComplete)
         .Permit(Trigger.GameReady, State.Turn);
+      // Every player plays his own turns: a roll or a bank stays in the turn while the server
+      // answers, and only a roll that scores nothing leaves it for Farkle.
       Configure(State.Turn)
         .PermitReentry(Trigger.CollectDice)
+        .Ignore(Trigger.Synchronize)
+        .Ignore(Trigger.Restore)
+        .PermitIf(Trigger.RollDice, State.Farkle, () => RollDiceTrigger.GetDestinationState() == State.Farkle)
+        .IgnoreIf(Trigger.RollDice, () => RollDiceTrigger.GetDestinationState() != State.Farkle)
         .Permit(Trigger.Farkle, State.Farkle)
         .Permit(Trigger.OutOfTurns, State.Observe)
         .Permit(Trigger.FinishGame, State.Finish);
@@ -27,6 +34,13 @@ namespace com.telrania.dice.legends.model.game.tournament
         .Permit(Trigger.FinishGame, State.Finish);
       Configure(State.Finish)
         .PermitReentry(Trigger.Farkle);
+      // Late triggers, such as LoadingComplete for dice loaded after the entrance, are logged and
+      // dropped.
+      StateMachine.OnUnhandledTrigger((state, trigger) => util.DlLogger.Log(util.DlLogger.LogLevel.Warning,
+        util.DlLogger.LogCategory.Gameplay, string.Format("Unhandled trigger {0} in state {1}.", trigger, state)));
     }
+
+    [Inject]
+    public RollDiceTrigger RollDiceTrigger { get; set; }
   }
 }

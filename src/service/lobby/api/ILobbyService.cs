@@ -15,9 +15,9 @@ namespace com.telrania.dice.legends.service.lobby.api
         event Action<IEnumerable<GameTemplate>> GamesUnlocked;
 
         /// <summary>
-        /// Requests one page of templates; page index times pageSize gives the first item.
+        /// Requests the pages of templates that hold the pageSize items from index on.
         /// </summary>
-        void RequestTemplateRange(int page, int pageSize);
+        void RequestTemplateRange(int index, int pageSize);
         /// <summary>
         /// Requests the jackpot prizes of several templates in one call.
         /// </summary>

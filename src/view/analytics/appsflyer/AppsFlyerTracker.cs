@@ -49,8 +49,8 @@ namespace com.telrania.dice.legends.view.analytics.appsflyer
                 Instance = this;
 
                 _configuration = GetComponent<AppsFlyerConfiguration>();
-                // Runs after Instance is set. Each registered trigger is subscribed to TrackEvent
-                // as it is added.
+                // Runs after Instance is set. The registered triggers are subscribed to TrackEvent
+                // in OnEnable, which follows Awake.
                 _configuration.Configure(this);
             }
             else
@@ -140,8 +140,6 @@ namespace com.telrania.dice.legends.view.analytics.appsflyer
             {
                 _triggers.Add(trigger.TriggerType, new List<IAnalyticsTrigger> {trigger});
             }
-
-            trigger.Fire += TrackEvent;
         }
 
         public void TrackEvent(IAnalyticsTrigger trigger, IAnalyticsEventValue eventValue)

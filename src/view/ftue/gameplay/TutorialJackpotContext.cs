@@ -94,9 +94,9 @@ namespace com.telrania.dice.legends.view.ftue.gameplay
             // inventory.
             injectionBinder.Bind<UserItem>().ToValue(new UserItem(-1, 1, false, new ItemTemplate(-1, null, "dice_default", null, ItemType.DICE)));
 
-            // Zero tip delay shows tips at once; the int.MaxValue threshold below means no level
-            // ever reaches it.
-            injectionBinder.Bind<float>().ToName(GameplaySettings.TipDelay).ToValue(0f);
+            // A short tip delay shows tips almost at once (zero would turn them off); the
+            // int.MaxValue threshold below means no level ever reaches it.
+            injectionBinder.Bind<float>().ToName(GameplaySettings.TipDelay).ToValue(1f);
             injectionBinder.Bind<float>().ToName(GameplaySettings.FarkleExitTime).ToValue(2.5f);
             injectionBinder.Bind<int>().ToName(GameplaySettings.TipLevelThreshold).ToValue(int.MaxValue);
 
@@ -117,7 +117,7 @@ namespace com.telrania.dice.legends.view.ftue.gameplay
             injectionBinder.Bind<JackpotRestoreStateTrigger>().To<JackpotRestoreStateTrigger>();
             injectionBinder.Bind<RollDiceTrigger>().To<RollDiceTrigger>();
 
-            injectionBinder.Bind<ISfsUserProxy<GameUserVariable>>().To<SmartFoxUserProxy<GameUserVariable>>();
+            injectionBinder.Bind<ISfsUserProxy<GameUserVariable>>().To<SmartFoxUserProxy<GameUserVariable>>().ToName(PlayerType.Me).ToSingleton();
 
             mediationBinder.Bind<JackpotEntrance>().ToMediator<JackpotEntranceMediator>();
             mediationBinder.Bind<TableViewPort>().ToMediator<TableMediator>();

@@ -18,7 +18,7 @@ namespace com.telrania.dice.legends.view.gameplay.common {
         }
 
         private void OnButtonBack() {
-            dispatcher.Dispatch(typeof(ShowLeaveGameDialogCommand));
+            dispatcher.Dispatch(typeof(ExitToLobbyCommand));
         }
     }
 }

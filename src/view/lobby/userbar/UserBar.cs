@@ -19,6 +19,7 @@ namespace com.telrania.dice.legends.view.lobby.userbar
     {
         [SerializeField] private UserImage _userImage;
         [SerializeField] private Button _fbConnectButton;
+        [SerializeField] private Button _getChipsButton;
 
         [SerializeField] private TextMeshProUGUI _balance;
 
@@ -49,6 +50,7 @@ namespace com.telrania.dice.legends.view.lobby.userbar
             base.Awake();
             _profileButton.onClick.AddListener(OnProfileButton);
             _fbConnectButton.onClick.AddListener(OnFbClick);
+            _getChipsButton.onClick.AddListener(OnGetChipsButton);
         }
 
         public void SetFbButtonVisible(bool isFb)

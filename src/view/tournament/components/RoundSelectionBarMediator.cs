@@ -26,13 +26,13 @@ namespace com.telrania.dice.legends.view.tournament.components
         {
             View.SetGameTemplate(LobbyModel.SelectedGame);
             TournamentLobbyModel.RoundTemplatesChanged += OnRoundTemplatesChanged;
-            // Pressing Play starts a tournament search. The chosen template is not passed to the
-            // command.
+            // Pressing Play starts a tournament search for the chosen round.
             View.OnEnterRound += EnterRound;
         }
 
         private void EnterRound(RoundTemplate template)
         {
+            TournamentLobbyModel.SelectRound(template);
             dispatcher.Dispatch(typeof(SearchTournamentCommand));
         }
 

@@ -92,8 +92,7 @@ namespace com.telrania.dice.legends.model.game.h2h.impl
 
         /// <summary>
         /// Recovery for events that arrive out of order: restore to the state the server reports,
-        /// then replay the same trigger there. If the replayed trigger is still unhandled this
-        /// handler runs again.
+        /// then replay the same trigger there if that state takes it.
         /// </summary>
         private void ProcessUnhandledTrigger(State state, Trigger trigger)
         {
@@ -104,7 +103,8 @@ namespace com.telrania.dice.legends.model.game.h2h.impl
             if (CanFire(Trigger.Restore))
             {
                 Fire(Trigger.Restore);
-                Fire(trigger);
+                if (CanFire(trigger))
+                    Fire(trigger);
             }
             else
             {

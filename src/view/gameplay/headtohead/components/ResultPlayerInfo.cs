@@ -70,7 +70,9 @@ namespace com.telrania.dice.legends.view.gameplay.headtohead.components
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			_user.ImageChanged -= OnImageChanged;
+			// A panel of a solo result may have been given no user.
+			if (_user != null)
+				_user.ImageChanged -= OnImageChanged;
 		}
 
 		private void OnImageChanged(Texture2D texture)

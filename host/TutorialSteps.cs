@@ -1,0 +1,53 @@
+// The host's stand-in for the tutorials' animator controller assets: each tutorial's steps as states with the
+// behaviours (and their serialized fields) the asset would hold, and the trigger or time that passes each step.
+using com.telrania.dice.legends.view.ftue;
+using com.telrania.dice.legends.view.gameplay.common;
+using com.telrania.dice.legends.view.ftue.statemachinebehaviour;
+using UnityEngine;
+
+namespace Host
+{
+	public static class TutorialSteps
+	{
+		/// <summary>The offline jackpot tutorial: the player rolls, keeps the highlighted dice, and banks them.</summary>
+		public static void Gameplay(Component tutorial)
+		{
+			SceneBuilder.Set(tutorial, "_name", "GameplayTutorial");
+			var steps = Controller(tutorial, "GameplayTutorialSteps");
+			steps.State("Wait").To("Roll", "Start");
+			steps.State("Roll", Make<Checkpoint>(), Make<EnableControls>(b => { SceneBuilder.Set(b, "_rollButton", true); SceneBuilder.Set(b, "_shakeCup", true); })).To("FirstDice", "Next");
+			steps.State("FirstDice", Make<RollDice>(b => SceneBuilder.Set(b, "_dices", new[] { 1, 5, 2, 3, 4, 6 })), Make<DisableCollect>(),
+				Make<HighlightTableDice>(b => SceneBuilder.Set(b, "_dices", new[] { 0, 1 }))).To("Bank", null, 2f);
+			steps.State("Bank", Make<EnableControls>(b => SceneBuilder.Set(b, "_saveButton", true))).To("Done", "Next");
+			steps.State("Done", Make<PassTutorial>());
+		}
+
+		/// <summary>The jackpot screen's animator, on the scene root: the match-ready entrance ends with its animation event.</summary>
+		public static void JackpotScreen(Component screen)
+		{
+			foreach (var trigger in new[] { "_matchReadyTrigger", "_anotherPlayerWinTrigger", "_jackpotUpdatedTrigger", "_tintScreenTrigger" }) SceneBuilder.Set(screen, trigger, trigger.Substring(1));
+			var root = screen.transform.root;
+			var controller = Controller(root, "JackpotScreen");
+			SceneBuilder.Set(screen, "_animator", root.GetComponent<Animator>());
+			controller.State("Wait").To("Entrance", "matchReadyTrigger");
+			controller.State("Entrance").To("Game", null, 1f);
+			controller.State("Game").eventFunction = "FireAnimatorEvent";
+			controller.States[2].eventArgument = GameplayContextView.AnimatorEventType.AnimationComplete;
+		}
+
+		private static RuntimeAnimatorController Controller(Component owner, string name)
+		{
+			var animator = owner.GetComponent<Animator>() ?? owner.gameObject.AddComponent<Animator>();
+			var controller = new RuntimeAnimatorController { name = name };
+			animator.runtimeAnimatorController = controller;
+			return controller;
+		}
+
+		private static T Make<T>(System.Action<T> setup = null) where T : StateMachineBehaviour
+		{
+			var behaviour = ScriptableObject.CreateInstance<T>();
+			if (setup != null) setup(behaviour);
+			return behaviour;
+		}
+	}
+}

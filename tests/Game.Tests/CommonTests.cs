@@ -1,0 +1,198 @@
+using System.IO;
+using System.Linq;
+using com.telrania.dice.legends;
+using com.telrania.dice.legends.controller.debug;
+using com.telrania.dice.legends.model.game.jackpot.halloffame;
+using com.telrania.dice.legends.model.user.api;
+using com.telrania.dice.legends.service.network.api;
+using com.telrania.dice.legends.service.userservice.api;
+using com.telrania.dice.legends.view.common.collection.api;
+using com.telrania.dice.legends.view.gameplay.jackpot.topplayers;
+using com.telrania.dice.legends.view.util.console;
+using com.telrania.dice.legends.view.audio;
+using com.telrania.dice.legends.view.common;
+using com.telrania.dice.legends.view.common.components;
+using com.telrania.dice.legends.view.facebook;
+using com.telrania.dice.legends.view.overlay;
+using com.telrania.dice.legends.view.overlay.popup;
+using com.telrania.dice.legends.view.lobby;
+using Host;
+using LocalServer;
+using strange.extensions.context.api;
+using strange.extensions.context.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
+using strange.extensions.injector.api;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Audio, analytics, asset bundles, the overlay, cheats and debug, and the top-players test scene.</summary>
+	public class CommonTests
+	{
+		/// <summary>Starts the program as a guest and waits for the lobby's start chain to end (the gifts state).</summary>
+		internal static IInjectionBinder Lobby(string data = null, string device = null)
+		{
+			TestApp.Start(data, device, login: "guest");
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
+			return ((MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
+		}
+
+		private static int Tracked(string appsFlyerEvent)
+		{
+			lock (AppsFlyer.TrackedEvents) return AppsFlyer.TrackedEvents.Count(e => e == appsFlyerEvent);
+		}
+
+		[Fact]
+		public void EachAnalyticsEventIsSentOnceAndALevelUpOnlyForTheLevelsItCrosses()
+		{
+			lock (AppsFlyer.TrackedEvents) AppsFlyer.TrackedEvents.Clear();
+			var data = TestApp.DataWith();
+			var binder = Lobby(data);
+			Assert.Equal(1, Tracked("guest_login"));
+			Assert.Equal(1, Tracked("af_login"));
+			// The lobby's profile load was a level-up from 1 to 1: no level crossed.
+			Assert.Equal(0, AppsFlyer.TrackedEvents.Count(e => e.StartsWith("af_level_achieved")));
+
+			var profile = Path.Combine(data, "client/api/client/profile.json");
+			File.WriteAllText(profile, File.ReadAllText(profile).Replace("\"level\": 1", "\"level\": 5"));
+			binder.GetInstance<IUserService>().UpdateUserProfile();
+			// From 1 to 5 crosses the level-up triggers at 2 and 5, not the one at 10.
+			Assert.True(TestApp.RunUntil(() => Tracked("af_level_achieved af_level=5") == 2));
+			TestApp.RunFor(0.5);
+			Assert.Equal(2, AppsFlyer.TrackedEvents.Count(e => e.StartsWith("af_level_achieved")));
+		}
+
+		[Fact]
+		public void TheSettingsMenuMutesAndUnmutesTheChannelsWhichTheNextStartRestores()
+		{
+			var device = TestApp.NewFolder();
+			var binder = Lobby(device: device);
+			var mixer = SceneBuilder.Get<AudioMixer>(TestApp.Find<DlAudioMixer>(), "_audioMixer");
+			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
+			menu.gameObject.SetActive(true);
+			Assert.True(menu.MusicToggle.isOn && menu.SoundToggle.isOn);
+
+			menu.MusicToggle.isOn = false;
+			Assert.Equal("MuteMusic", mixer.CurrentSnapshot.name);
+			menu.SoundToggle.isOn = false;
+			Assert.Equal("Mute", mixer.CurrentSnapshot.name);
+			menu.MusicToggle.isOn = true;
+			Assert.Equal("MuteSound", mixer.CurrentSnapshot.name);
+			// A lowered music volume waits while the sound is muted and applies once it is back.
+			binder.GetInstance<SoundSignal.ReduceMusicVolume>().Dispatch(true);
+			Assert.Equal("MuteSound", mixer.CurrentSnapshot.name);
+			menu.SoundToggle.isOn = true;
+			Assert.Equal("ReduceMusic", mixer.CurrentSnapshot.name);
+			binder.GetInstance<SoundSignal.ReduceMusicVolume>().Dispatch(false);
+			Assert.Equal("Default", mixer.CurrentSnapshot.name);
+			menu.MusicToggle.isOn = false;
+
+			Lobby(device: device);
+			Assert.Equal("MuteMusic", SceneBuilder.Get<AudioMixer>(TestApp.Find<DlAudioMixer>(), "_audioMixer").CurrentSnapshot.name);
+			menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
+			menu.gameObject.SetActive(true);
+			Assert.False(menu.MusicToggle.isOn);
+			Assert.True(menu.SoundToggle.isOn);
+		}
+
+		private static string[] SceneBundles()
+		{
+			return GameServerStandIn.HttpRequests.Select(r => r.Path.Split('/').Last()).Where(b => b.StartsWith("scene_")).ToArray();
+		}
+
+		[Fact]
+		public void TheManifestAndCommonBundleLoadFirstThenTheScenesPreloadInOrderOnceInTheCache()
+		{
+			Caching.CleanCache();
+			TestApp.Start();
+			Assert.True(TestApp.RunUntil(() => SceneBundles().Length == 6));
+			var paths = GameServerStandIn.HttpRequests.Select(r => r.Path).ToList();
+			Assert.True(paths.FindIndex(p => p.EndsWith("/quality/SD")) < paths.FindIndex(p => p.EndsWith("/SD/common")));
+			Assert.True(paths.FindIndex(p => p.EndsWith("/SD/common")) < paths.FindIndex(p => p.EndsWith("/scene_lobby")));
+			Assert.Equal(new[] { "scene_lobby", "scene_jackpotlobby", "scene_jackpotgameplay", "scene_headtoheadgameplay", "scene_tournamentlobby", "scene_tournamentgameplay" }, SceneBundles());
+
+			// The next start finds them all in the cache.
+			TestApp.Start(login: "guest");
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
+			Assert.Empty(SceneBundles());
+		}
+
+		private static IInjectionBinder Root()
+		{
+			return ((MVCSContext)TestApp.Find<ApplicationRoot>().context).injectionBinder;
+		}
+
+		private static string Type(ConsoleView console, string line)
+		{
+			console.InputLine = line;
+			console.ProcessInput();
+			return SceneBuilder.Get<TMPro.TextMeshProUGUI>(console, "_output").text.Split('\n').Last();
+		}
+
+		[Fact]
+		public void TheDebugSceneRunsTheCheatCommandsTypedWithTheirArguments()
+		{
+			var user = Lobby().GetInstance<IUserModel>();
+			var level = user.Level;
+			Root().GetInstance<IEventDispatcher>(ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(LoadDebugSceneCommand));
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Debug" && TestApp.Find<ConsoleView>() != null));
+			var console = TestApp.Find<ConsoleView>();
+
+			Assert.Equal("Dispatched: levelup", Type(console, "levelup"));
+			Assert.Equal(level + 1, user.Level);
+			Assert.Equal("server takes 1 argument(s): Endpoint", Type(console, "server"));
+			var server = Root().GetInstance<IGameServer>();
+			Type(console, "server 127.0.0.1:9933");
+			Assert.True(TestApp.RunUntil(() => server.IsConnected && GameServerStandIn.Sessions.Count == 2));
+			Assert.Equal("Dispatched: clearcache", Type(console, "clearcache"));
+			Assert.False(PlayerPrefs.HasKey("ActiveLoginType"));
+		}
+
+		[Fact]
+		public void TheTopPlayersTestSceneShowsItsGeneratedEntriesAndPagesMore()
+		{
+			PlayerLoop.Reset();
+			Context.Reset();
+			var scene = (Top100Test)SceneBuilder.BuildScene("Top100");
+			var view = TestApp.Find<JackpotTopPlayersView>();
+			TestApp.RunFor(0.2);
+			// The 8 generated entries and the first page of 10.
+			Assert.Equal(18, view.UserContainers.Count);
+			((MVCSContext)scene.context).injectionBinder.GetInstance<IScrollableListModel<JackpotHallOfFameDto>>().LoadData(1);
+			Assert.Equal(28, view.UserContainers.Count);
+		}
+
+		private static T Shown<T>() where T : Component
+		{
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<T>() != null));
+			// A popup takes its buttons once it has shown.
+			TestApp.RunFor(0.2);
+			return TestApp.Find<T>();
+		}
+
+		[Fact]
+		public void TheOverlayShowsPopupsAboveQueuedOrAfterEachOtherInOrder()
+		{
+			var show = Lobby().GetInstance<PopupSignal.ShowPopupSignal>();
+			var first = new PopupData { AssetName = "Dialog", AssetBundleName = "prefabs", Payload = new Dialog.Settings("First", "", null) };
+			show.Dispatch(first);
+			var dialog = Shown<Dialog>();
+			// The same request again opens nothing more.
+			show.Dispatch(first);
+			TestApp.RunFor(0.2);
+			Assert.Single(Object.FindObjectsOfType<Dialog>());
+			show.Dispatch(new PopupData { AssetName = "FbSuccess", AssetBundleName = "prefabs", AppearMode = DialogContainer.AppearMode.Enqueue, Payload = new FbSuccessView.Settings(5, null) });
+			show.Dispatch(new PopupData { AssetName = "FbConnect", AssetBundleName = "prefabs", AppearMode = DialogContainer.AppearMode.ShowAbove, Payload = new FbConnectView.Settings(null, null) });
+			SceneBuilder.Get<Button>(Shown<FbConnectView>(), "_closeButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<FbConnectView>() == null));
+			Assert.Null(TestApp.Find<FbSuccessView>());
+			Assert.True(dialog.IsActive);
+
+			SceneBuilder.Get<Button>(dialog, "_okButton").onClick.Invoke();
+			Assert.Contains("5", SceneBuilder.Get<TMPro.TextMeshProUGUI>(Shown<FbSuccessView>(), "_text").text);
+		}
+	}
+}

@@ -1,0 +1,166 @@
+using System.Linq;
+using com.telrania.dice.legends.controller.social.facebook;
+using com.telrania.dice.legends.service.userservice.api;
+using com.telrania.dice.legends.service.userservice.platform.facebook;
+using com.telrania.dice.legends.view.common;
+using com.telrania.dice.legends.view.common.components;
+using com.telrania.dice.legends.view.facebook;
+using com.telrania.dice.legends.view.lobby;
+using Facebook.Unity;
+using Host;
+using strange.extensions.context.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
+using strange.extensions.injector.api;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using FbState = com.telrania.dice.legends.service.userservice.platform.facebook.FacebookConnectFsm.FbState;
+
+namespace Game.Tests
+{
+	/// <summary>Facebook from the lobby: connect and merge, log out to a guest, the reminder, invites, app requests and sharing.</summary>
+	public class FacebookTests
+	{
+		private const string User = "{\"user\": {\"id\": \"10001\", \"name\": \"Ann Lee\", \"first_name\": \"Ann\", \"last_name\": \"Lee\", \"birthday\": \"01/02/1990\", " +
+			"\"permissions\": [\"public_profile\", \"user_friends\"], \"friends\": [{\"id\": \"10002\", \"name\": \"Bo Ray\"}, {\"id\": \"10003\", \"name\": \"Cy Dee\"}]}}";
+
+		private static string Answer(string response, string fields = "")
+		{
+			return "{\"response\": {\"$C\": \"" + response + "\", " + fields + "\"result\": {\"errorCode\": 0, \"errorMessage\": null}}}";
+		}
+
+		private static string Data()
+		{
+			return TestApp.DataWith(FacebookStandIn.FileName, User,
+				"sfs/LoginSocialNetworkAccountRequest.json", Answer("LoginSocialNetworkAccountResponse", "\"margeStatus\": true, \"provideBonus\": true, "),
+				"sfs/LogoutSocialNetworkAccountRequest.json", Answer("LogoutSocialNetworkAccountResponse"));
+		}
+
+		private static ContextMenuView OpenMenu()
+		{
+			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
+			menu.gameObject.SetActive(true);
+			return menu;
+		}
+
+		private static void Tap<T>(string button) where T : Component
+		{
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<T>() != null));
+			// The popup takes its buttons once it has shown.
+			TestApp.RunFor(0.2);
+			SceneBuilder.Get<Button>(TestApp.Find<T>(), button).onClick.Invoke();
+		}
+
+		private static IEventDispatcher Dispatcher(IInjectionBinder binder)
+		{
+			return binder.GetInstance<IEventDispatcher>(ContextKeys.CONTEXT_DISPATCHER);
+		}
+
+		[Fact]
+		public void ConnectingFromTheMenuMergesTheGuestAccountAndLoggingOutGoesBackToAGuest()
+		{
+			lock (AppsFlyer.TrackedEvents) AppsFlyer.TrackedEvents.Clear();
+			var binder = CommonTests.Lobby(Data());
+			var fsm = binder.GetInstance<FacebookConnectFsm>();
+			var platform = binder.GetInstance<ISocialPlatformProxy>();
+			Assert.True(OpenMenu().FbConnectButton.gameObject.activeSelf);
+			OpenMenu().FbConnectButton.onClick.Invoke();
+			Assert.Equal(FbState.ConnectPopup, fsm.State);
+			Tap<FbConnectView>("_connectButton");
+
+			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.Connected));
+			Assert.True(TestApp.Asked("LoginSocialNetworkAccountRequest"));
+			Assert.Equal(PlatformType.Facebook, platform.ActivePlatformType);
+			Assert.Contains("facebook_login", AppsFlyer.TrackedEvents);
+			// The server gave a bonus: the success popup shows; the game server session is opened again.
+			Tap<FbSuccessView>("_okButton");
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<FbSuccessView>() == null));
+			Assert.True(TestApp.RunUntil(() => GameServerLogins() == 2));
+
+			// Logging out asks first; keeping the gifts keeps Facebook.
+			Assert.True(OpenMenu().FbDisconnectButton.gameObject.activeSelf);
+			OpenMenu().FbDisconnectButton.onClick.Invoke();
+			Tap<Dialog>("_yesButton");
+			TestApp.RunFor(0.5);
+			Assert.False(TestApp.Asked("LogoutSocialNetworkAccountRequest"));
+			Assert.Equal(PlatformType.Facebook, platform.ActivePlatformType);
+
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<Dialog>() == null));
+			OpenMenu().FbDisconnectButton.onClick.Invoke();
+			Tap<Dialog>("_noButton");
+			Assert.True(TestApp.RunUntil(() => platform.ActivePlatformType == PlatformType.Guest && GameServerLogins() == 3));
+			Assert.True(TestApp.Asked("LogoutSocialNetworkAccountRequest"));
+			Assert.Equal(FbState.Idle, fsm.State);
+			Assert.False(FB.IsLoggedIn);
+		}
+
+		[Fact]
+		public void TheReminderAsksAGuestToConnectAndNotAFacebookPlayer()
+		{
+			var binder = CommonTests.Lobby(Data());
+			var fsm = binder.GetInstance<FacebookConnectFsm>();
+			Dispatcher(binder).Dispatch(typeof(FbShowReminderPopup));
+			Assert.Equal(FbState.ReminderPopup, fsm.State);
+			Tap<FbConnectView>("_closeButton");
+			Assert.Equal(FbState.Idle, fsm.State);
+
+			Dispatcher(binder).Dispatch(typeof(FbShowReminderPopup));
+			Tap<FbConnectView>("_connectButton");
+			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.Connected));
+			Dispatcher(binder).Dispatch(typeof(FbShowReminderPopup));
+			Assert.Equal(FbState.Connected, fsm.State);
+		}
+
+		/// <summary>Runs the action and then frames for a while, and gives what the Facebook stand-in was asked meanwhile.</summary>
+		private static string[] FacebookCalls(System.Action action)
+		{
+			var console = System.Console.Out;
+			var log = new System.IO.StringWriter();
+			System.Console.SetOut(log);
+			try
+			{
+				action();
+				TestApp.RunFor(0.5);
+			}
+			finally
+			{
+				System.Console.SetOut(console);
+			}
+			return log.ToString().Split('\n').Where(l => l.StartsWith("[Facebook stand-in]")).Select(l => l.Substring(20).Trim()).ToArray();
+		}
+
+		[Fact]
+		public void InvitesAppRequestsAndSharesGoToFacebookAndAShareNeedsThePublishPermission()
+		{
+			TestApp.Start(Data(), login: "facebook");
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
+			var binder = ((strange.extensions.context.impl.MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
+
+			var calls = FacebookCalls(() => Dispatcher(binder).Dispatch(typeof(FbInviteFriends)));
+			Assert.StartsWith("Mobile.AppInvite http://127.0.0.1:", calls[0]);
+			Tap<Dialog>("_okButton");
+
+			IAppRequestResult sent = null;
+			Dispatcher(binder).Dispatch(typeof(FbSendNotificationCommand),
+				new FbSendNotificationCommand.Settings("Here are coins", "Gift", "gift", r => sent = r, new[] { "10003" }));
+			Assert.Equal(new[] { "10003" }, sent.To);
+
+			// The player has not granted publishing: asked for it and refused, nothing is shared.
+			var share = new FbShareOgCommand.OgActionObject("/me/dicelegends:won", "jackpot", "Ann", "Lucky Seven");
+			var root = ((strange.extensions.context.impl.MVCSContext)TestApp.Find<com.telrania.dice.legends.ApplicationRoot>().context).injectionBinder;
+			calls = FacebookCalls(() => Dispatcher(root).Dispatch(typeof(FbShareOgCommand), share));
+			Assert.Equal("LogInWithPublishPermissions publish_actions", calls[0]);
+			Assert.DoesNotContain(calls, c => c.StartsWith("API POST"));
+
+			FacebookStandIn.User.Permissions.Add("publish_actions");
+			calls = FacebookCalls(() => Dispatcher(root).Dispatch(typeof(FbShareOgCommand), share));
+			Assert.Equal("LogInWithPublishPermissions publish_actions", calls[0]);
+			Assert.Contains(calls, c => c.StartsWith("API POST /me/dicelegends:won jackpot=http://127.0.0.1:") && c.Contains("/social/og/jackpot_winner?user_name=Ann&game_title=Lucky%20Seven"));
+		}
+
+		private static int GameServerLogins()
+		{
+			return LocalServer.GameServerStandIn.Requests.Count(r => r.BodyClass != null && r.BodyClass.EndsWith("ProfileDataRequest"));
+		}
+	}
+}

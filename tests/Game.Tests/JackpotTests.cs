@@ -1,0 +1,236 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using com.telrania.dice.legends.controller.gameplay;
+using com.telrania.dice.legends.model.dto;
+using com.telrania.dice.legends.model.game.api;
+using com.telrania.dice.legends.model.lobby.api;
+using com.telrania.dice.legends.view.gameplay.components;
+using com.telrania.dice.legends.model.game.jackpot.halloffame;
+using com.telrania.dice.legends.view.common.collection.api;
+using com.telrania.dice.legends.view.gameplay.jackpot;
+using com.telrania.dice.legends.view.gameplay.jackpot.components;
+using com.telrania.dice.legends.view.gameplay.jackpot.halloffame;
+using com.telrania.dice.legends.view.gameplay.jackpot.topplayers;
+using com.telrania.dice.legends.view.gameplay.tournament.jackpot.components;
+using com.telrania.dice.legends.view.lobby;
+using Host;
+using LocalServer;
+using strange.extensions.context.api;
+using strange.extensions.context.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The jackpot game: from the lobby through a scripted game (data/jackpot/&lt;game&gt;) to its result and back.</summary>
+	public class JackpotTests
+	{
+		private static string TestFolder([CallerFilePath] string path = null)
+		{
+			return Path.GetDirectoryName(path);
+		}
+
+		/// <summary>The stand-in's data with the files of scripted games (data/jackpot/&lt;game&gt;, by path) and other files replaced.</summary>
+		private static string Data(string[] games, params string[] more)
+		{
+			var files = new List<string>();
+			foreach (var game in games)
+			{
+				var folder = Path.Combine(TestFolder(), "data", "jackpot", game);
+				foreach (var file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+				{
+					files.Add(Path.GetRelativePath(folder, file));
+					files.Add(File.ReadAllText(file));
+				}
+			}
+			return TestApp.DataWith(files.Concat(more).ToArray());
+		}
+
+		private static T Get<T>(UnityEngine.Component contextView, object name = null)
+		{
+			var binder = ((MVCSContext)((ContextView)contextView).context).injectionBinder;
+			return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
+		}
+
+		/// <summary>Starts the program, logs in as a guest and starts the lobby's jackpot game with the coin check.</summary>
+		private static JackpotScreenView StartFromLobby(string data)
+		{
+			TestApp.Start(data, login: "guest");
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
+			var lobby = TestApp.Find<LobbyScreenView>();
+			GameTemplate jackpot = null;
+			Assert.True(TestApp.RunUntil(() => Get<ILobbyModel>(lobby).TryGetTemplate(2, out jackpot)));
+			Get<IEventDispatcher>(lobby, ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(jackpot));
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "JackpotGameplay"));
+			return TestApp.Find<JackpotScreenView>();
+		}
+
+		private static bool InState(JackpotScreenView screen, State state)
+		{
+			return Get<IGameplayState>(screen).IsInState(state);
+		}
+
+		private static T Field<T>(UnityEngine.Object view, string field)
+		{
+			return SceneBuilder.Get<T>(view, field);
+		}
+
+		private static void RunFrames(int frames)
+		{
+			for (int i = 0; i < frames; i++) UnityEngine.PlayerLoop.RunFrame(1f / 30f);
+		}
+
+		/// <summary>Rolls with the roll button and waits for the roll's state: Turn, or Farkle then its wait.</summary>
+		private static void Roll(JackpotScreenView screen, State after)
+		{
+			TestApp.Find<ControlsBar>().ButtonRoll.onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => InState(screen, after)));
+		}
+
+		/// <summary>The won game: a farkle, the wait, the next turn's three ones banked; the result's coins, then the lobby.</summary>
+		private static JackpotResultDialog PlayTheWonGame(JackpotScreenView screen)
+		{
+			Assert.True(TestApp.RunUntil(() => InState(screen, State.Turn)));
+			Roll(screen, State.Farkle);
+			RunFrames(70);
+			Assert.True(InState(screen, State.Farkle));
+			Assert.True(TestApp.RunUntil(() => InState(screen, State.Turn)));
+			var model = Get<IGameplayModel>(screen);
+			Assert.Empty(model.SelectedDice);
+			Roll(screen, State.Turn);
+			model.SelectDie(1);
+			model.SelectDie(1);
+			model.SelectDie(1);
+			TestApp.Find<ControlsBar>().ButtonSave.onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotResultDialog>() != null));
+			return TestApp.Find<JackpotResultDialog>();
+		}
+
+		[Fact]
+		public void AGameIsWonAfterAFarkleAndItsResultLeadsBackToTheLobby()
+		{
+			var screen = StartFromLobby(Data(new[] { "won" }));
+			var dialog = PlayTheWonGame(screen);
+			Assert.Equal("WinJackpotPopup", dialog.name.Replace("(Clone)", ""));
+			Assert.Equal(12500.ToString("N0"), Field<TMPro.TextMeshProUGUI>(dialog, "_winAmount").text);
+			// The tween runs from the balance after the entry cost to the balance with the prize: 5000 - 50 + 12500.
+			Assert.Equal(17450f, Field<com.telrania.dice.legends.view.common.tween.Tween>(dialog, "_balance").L1);
+			Field<UnityEngine.UI.Button>(dialog, "_closeButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+		}
+
+		[Fact]
+		public void AFarkleThatEndsTheGameShowsTheLoseDialogAfterTheWait()
+		{
+			var screen = StartFromLobby(Data(new[] { "lost" }));
+			Assert.True(TestApp.RunUntil(() => InState(screen, State.Turn)));
+			Roll(screen, State.Farkle);
+			RunFrames(70);
+			Assert.True(InState(screen, State.Farkle));
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotResultDialog>() != null));
+			var dialog = TestApp.Find<JackpotResultDialog>();
+			Assert.True(InState(screen, State.Finish));
+			Assert.Equal("LoseJackpotPopup", dialog.name.Replace("(Clone)", ""));
+			Assert.Equal(0.ToString("N0"), Field<TMPro.TextMeshProUGUI>(dialog, "_winAmount").text);
+		}
+
+		[Fact]
+		public void ASearchErrorGoesBackToTheLobbyWithMaintenanceCode3()
+		{
+			StartFromLobby(Data(new string[0], "sfs/JackpotSearchGameRequest.json", null));
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("JackpotSearchGameRequest")));
+			RunFrames(10);
+			// The server answers once the scene has loaded.
+			GameServerStandIn.Session.RunAnswer("{ \"response\": { \"$C\": \"JackpotSearchGameResponse\", \"result\": { \"errorCode\": 1, \"errorMessage\": \"maintenance\" } } }",
+				GameServerStandIn.Requests.Last(r => r.BodyClass == "JackpotSearchGameRequest"));
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+			var popup = TestApp.Find<com.telrania.dice.legends.view.preloader.components.PreloaderPopupView>();
+			Assert.Contains("(3)", Field<UnityEngine.UI.Text>(popup, "_messageText").text);
+		}
+
+		private static string Text(UnityEngine.Object view, string field)
+		{
+			return Field<TMPro.TextMeshProUGUI>(view, field).text;
+		}
+
+		private static string[] Names(com.telrania.dice.legends.view.common.collection.PlayerCollection list)
+		{
+			return list.UserContainers.Select(row => Text((UnityEngine.Component)row, "_name")).ToArray();
+		}
+
+		[Fact]
+		public void TheHeaderFollowsThePotAndAnotherPlayersWinBecomesTheLastWinnerAfterItsAnimation()
+		{
+			var screen = StartFromLobby(Data(new[] { "won" }));
+			Assert.True(TestApp.RunUntil(() => InState(screen, State.Turn)));
+			var pot = Field<com.telrania.dice.legends.view.common.tween.Tween>(TestApp.Find<JackpotHeaderView>(), "_tween");
+			var lastWinner = TestApp.Find<JackpotLastWinner>();
+			Assert.Equal(12500f, pot.L1);
+			Assert.Equal("Ann", Text(lastWinner, "_name"));
+
+			GameServerStandIn.Session.RunAnswer("{ \"roomVariables\": { \"JACKPOT_BALANCE\": 5000.0, \"JACKPOT_LAST_WINNER\": [ { \"$C\": \"LastWinner\", " +
+				"\"userId\": 2003, \"firstName\": \"Cid\", \"userImage\": \"\", \"date\": 1700000500000, \"score\": 10100, \"winningSum\": 12500.0 } ] } }");
+			var anotherWin = TestApp.Find<JackpotAnotherPlayerWin>();
+			Assert.True(TestApp.RunUntil(() => Text(anotherWin, "_userName") == "Cid"));
+			Assert.Equal(5000.ToString("N0"), Text(anotherWin, "_jackpot"));
+			Assert.Equal(5000f, pot.L1);
+			Assert.Equal("Ann", Text(lastWinner, "_name"));
+			screen.FireAnimatorEvent(com.telrania.dice.legends.view.gameplay.common.GameplayContextView.AnimatorEventType.AnimationComplete);
+			Assert.Equal("Cid", Text(lastWinner, "_name"));
+		}
+
+		[Fact]
+		public void TheHallOfFameShowsTheTopThreeAndTheTop100PopupPagesTheWinners()
+		{
+			var screen = StartFromLobby(Data(new[] { "won" }));
+			var hallOfFame = TestApp.Find<JackpotHallOfFameView>();
+			Assert.True(TestApp.RunUntil(() => hallOfFame.UserContainers.Count == 3));
+			Assert.Equal(new[] { "Bob", "Ann", "Cid" }, Names(hallOfFame));
+			var top100Button = Field<UnityEngine.UI.Button>(hallOfFame, "_top100Button");
+			Assert.True(top100Button.gameObject.activeSelf);
+
+			top100Button.onClick.Invoke();
+			JackpotTopPlayersView top100 = null;
+			Assert.True(TestApp.RunUntil(() => (top100 = TestApp.Find<JackpotTopPlayersView>()) != null && top100.UserContainers.Count == 10));
+			// The next page lands after the first; a page already asked for is not asked again.
+			var model = Get<IScrollableListModel<JackpotHallOfFameDto>>(screen);
+			model.LoadData(1);
+			Assert.True(TestApp.RunUntil(() => top100.UserContainers.Count == 12));
+			model.LoadData(1);
+			model.LoadData(0);
+			RunFrames(10);
+			Assert.Equal(Enumerable.Range(1, 12), model.Players.Select(p => p.Place));
+			Assert.Equal(12, model.PlayerCount);
+			Assert.Equal(2, GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith("jackpot/hallOfFame")));
+		}
+
+		[Fact]
+		public void TheLiveFeedShowsTheLatestWinsAndAddsOnlyNewerOnesOnRefresh()
+		{
+			StartFromLobby(Data(new[] { "won" }, "client/api/client/jackpot/liveFeed.pruneDate=1700000000000.json",
+				"{ \"liveFeeds\": [ { \"userId\": 2004, \"firstName\": \"Dee\", \"userImage\": \"\", \"date\": 1700000500000, \"score\": 10050 }, " +
+				"{ \"userId\": 2002, \"firstName\": \"Ann\", \"userImage\": \"\", \"date\": 1700000000000, \"score\": 10350 } ] }"));
+			var feed = TestApp.Find<com.telrania.dice.legends.view.gameplay.jackpot.livefeed.JackpotLiveFeedView>();
+			Assert.True(TestApp.RunUntil(() => feed.UserContainers.Count == 2));
+			Assert.Equal(new[] { "Ann", "Bob" }, Names(feed));
+			// The view refreshes every 30 seconds, asking for wins after the newest it holds.
+			Assert.True(TestApp.RunUntil(() => feed.UserContainers.Count == 3));
+			Assert.Equal(new[] { "Dee", "Ann", "Bob" }, Names(feed));
+		}
+
+		[Fact]
+		public void AWonGameCountsForTheItemChallengeShownInTheResult()
+		{
+			var screen = StartFromLobby(Data(new[] { "won", "challenge" }));
+			PlayTheWonGame(screen);
+			JackpotChallengeView challenge = null;
+			Assert.True(TestApp.RunUntil(() => (challenge = TestApp.Find<JackpotChallengeView>()) != null && Text(challenge, "_lastWinnerName") == "Bob"));
+			// The win moves the condition from 1 to 2 of 3.
+			var progress = Field<com.telrania.dice.legends.view.common.tween.Tween>(challenge, "_progressTween");
+			Assert.Equal(1f, progress.L0);
+			Assert.Equal(2f, progress.L1);
+		}
+	}
+}

@@ -1,0 +1,248 @@
+using System;
+using System.Collections;
+using System.Linq;
+using com.telrania.dice.legends.model.challenge;
+using com.telrania.dice.legends.model.dto;
+using com.telrania.dice.legends.model.game.impl;
+using com.telrania.dice.legends.model.user.api;
+using com.telrania.dice.legends.service.lobby.api;
+using com.telrania.dice.legends.view.common.components;
+using com.telrania.dice.legends.view.common.components.notification;
+using com.telrania.dice.legends.view.common.widgets;
+using com.telrania.dice.legends.view.gameplay.common;
+using com.telrania.dice.legends.view.gifts.collect;
+using com.telrania.dice.legends.view.inapps;
+using com.telrania.dice.legends.view.lobby;
+using com.telrania.dice.legends.view.overlay;
+using com.telrania.dice.legends.view.overlay.popup;
+using com.telrania.dice.legends.view.pp;
+using Host;
+using LocalServer;
+using OnePF;
+using strange.extensions.context.impl;
+using strange.extensions.injector.api;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Lobby services from a started program: buying coins, gifts, in-app messages, coupon links, notifications, challenges.</summary>
+	public class LobbyServicesTests
+	{
+		private const string Messages = "inapp/messages.json";
+
+		/// <summary>Starts the program as a guest and waits for the lobby's start chain to end (the gifts state).</summary>
+		private static IInjectionBinder Lobby(string data = null)
+		{
+			OpenIAB.ResetTestPurchases();
+			TestApp.Start(data, login: "guest");
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
+			return ((MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
+		}
+
+		private static void ShowPopup(IInjectionBinder binder, Widget widget)
+		{
+			binder.GetInstance<PopupSignal.ShowPopupSignal>().Dispatch(new PopupData { AssetName = widget.GetAssetName(), AssetBundleName = "prefabs" });
+		}
+
+		private static int Posts(string path)
+		{
+			return GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith(path));
+		}
+
+		private static void Tap(Component view, string button)
+		{
+			SceneBuilder.Get<Button>(view, button).onClick.Invoke();
+		}
+
+		private static string PopupText<T>(string field) where T : Component
+		{
+			var view = TestApp.Find<T>();
+			return view == null ? null : SceneBuilder.Get<TextMeshProUGUI>(view, field).text;
+		}
+
+		/// <summary>Opens the payment page and taps its first option (sku chips_1000).</summary>
+		private static void BuyFirstOption(IInjectionBinder binder)
+		{
+			ShowPopup(binder, Widget.PaymentPage);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentItemView>() != null));
+			Tap(UnityEngine.Object.FindObjectsOfType<PaymentItemView>().Single(i => i.Item.Sku == "chips_1000"), "_buttonBuy");
+		}
+
+		[Fact]
+		public void AnUnpaidPurchaseOpensATransactionShowsTheFailureAndClosesThePreloaderWithoutUpdatingIt()
+		{
+			var binder = Lobby();
+			BuyFirstOption(binder);
+			Assert.True(TestApp.RunUntil(() => PopupText<PurchaseSuccessView>("_text") != null));
+			var create = GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("createTransaction.do"));
+			Assert.Contains("paymentOptionId=1", create.Body);
+			Assert.Equal("You purchased 0 coins for $0", PopupText<PurchaseSuccessView>("_text"));
+			Assert.Equal(0, Posts("updateTransaction.do"));
+
+			Tap(TestApp.Find<PurchaseSuccessView>(), "_okBtn");
+			TestApp.RunFor(0.5);
+			Assert.Null(binder.GetInstance<com.telrania.dice.legends.service.payments.api.IPaymentsService>().ProcessingItem);
+			Assert.False(TestApp.Find<com.telrania.dice.legends.view.overlay.preloader.IngamePreloaderView>().gameObject.activeInHierarchy
+				&& SceneBuilder.Get<GameObject>(TestApp.Find<com.telrania.dice.legends.view.overlay.preloader.IngamePreloaderView>(), "_spinner").activeSelf);
+		}
+
+		[Fact]
+		public void AMadePurchaseIsSentToTheServerConsumedAndShownWhenTheProfilePushComes()
+		{
+			var binder = Lobby();
+			OpenIAB.QueueTestPurchase("chips_1000");
+			BuyFirstOption(binder);
+			Assert.True(TestApp.RunUntil(() => Posts("updateTransaction.do") == 1));
+			var update = GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("updateTransaction.do"));
+			Assert.Contains("transactionTicket=70001", update.Body);
+			Assert.Contains("recovery=false", update.Body);
+			TestApp.RunFor(0.5);
+			Assert.Null(TestApp.Find<PurchaseSuccessView>());
+
+			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(6000, 1, 0), 1, 1000, 0, 2, 100, new ArrayList()));
+			Assert.True(TestApp.RunUntil(() => PopupText<PurchaseSuccessView>("_text") == "You purchased 1,000 coins for $0.99"));
+			Tap(TestApp.Find<PurchaseSuccessView>(), "_okBtn");
+			TestApp.RunFor(0.5);
+			Assert.Null(binder.GetInstance<com.telrania.dice.legends.service.payments.api.IPaymentsService>().ProcessingItem);
+
+			// Consumed: the next start finds nothing to recover.
+			Lobby();
+			Assert.Equal(0, Posts("updateTransaction.do"));
+		}
+
+		[Fact]
+		public void ThePaymentPageIsCachedForItsLifetimeThenLoadedAgain()
+		{
+			var binder = Lobby();
+			Assert.Equal(1, Posts("getPaymentPage.do"));
+			ShowPopup(binder, Widget.PaymentPage);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentItemView>() != null));
+			Assert.Equal(1, Posts("getPaymentPage.do"));
+
+			TestApp.Find<PaymentPageView>().Close();
+			PlayerLoop.RunFrame(301f);
+			ShowPopup(binder, Widget.PaymentPage);
+			Assert.True(TestApp.RunUntil(() => Posts("getPaymentPage.do") == 2));
+		}
+
+		[Fact]
+		public void TheDailyGiftIsListedAndCollected()
+		{
+			var data = TestApp.DataWith(
+				"sfs/GetDailyGiftRequest.json", "{ \"response\": { \"$C\": \"GetDailyGiftResponse\", \"gifts\": [ { \"$C\": \"DailyGift\", \"gitfAmount\": 250.0, \"senderName\": \"Daily\", \"senderAvatar\": null } ] } }",
+				"sfs/CollectDailyGiftRequest.json", "{ \"response\": { \"$C\": \"CollectDailyGiftResponse\", \"gitfToken\": null, \"result\": { \"$C\": \"ErrorData\", \"errorCode\": 0, \"errorMessage\": null } } }");
+			var binder = Lobby(data);
+			ShowPopup(binder, Widget.GiftsPopup);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<DailyGiftItemView>() != null && TestApp.Find<DailyGiftItemView>().DailyGift != null));
+			var gift = TestApp.Find<DailyGiftItemView>();
+			Assert.Equal(250.0, gift.DailyGift.GitfAmount);
+			Assert.Equal(1, binder.GetInstance<com.telrania.dice.legends.service.gift.api.IGiftsModel>().GiftsCount);
+
+			Tap(gift, "_collectButton");
+			Assert.True(TestApp.RunUntil(() => gift.IsCollected));
+			Assert.True(TestApp.Asked("CollectDailyGiftRequest"));
+		}
+
+		private const string InappMessage = "{{ \"service\": {{ \"code\": 0 }}, \"data\": [ {{ \"messageId\": 7, \"messageActionId\": {0}, \"actionData\": \"{1}\", \"messageType\": \"{2}\", \"messageUrl\": \"{{base}}inapp/image.png\", \"messageName\": \"m\" }} ] }}";
+
+		/// <summary>Starts with one in-app message of the given action, waits for it to show and taps it.</summary>
+		private static IInjectionBinder TapInapp(int action, string data, string type = "PROMOTION", params string[] more)
+		{
+			var files = new[] { Messages, string.Format(InappMessage, action, data, type), "inapp/image.png", "png" }.Concat(more).ToArray();
+			var binder = Lobby(TestApp.DataWith(files));
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<InappMessageView>() != null
+				&& SceneBuilder.Get<Button>(TestApp.Find<InappMessageView>(), "_bodyButton").interactable));
+			Assert.Same(TestApp.Find<DialogLayerView>().transform, TestApp.Find<InappMessageView>().transform.parent);
+			Tap(TestApp.Find<InappMessageView>(), "_bodyButton");
+			return binder;
+		}
+
+		[Fact]
+		public void AnInappMessageShowsAndItsPaymentPageActionOpensTheShop()
+		{
+			TapInapp(4, "");
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentPageView>() != null));
+		}
+
+		[Fact]
+		public void AnInappCouponActionCollectsTheCouponAndAnOpenRoomActionSelectsTheGame()
+		{
+			TapInapp(2, "C1");
+			Assert.True(TestApp.RunUntil(() => PopupText<PurchaseSuccessView>("_text") == "AWESOME!\n500 coins were added to your balance."));
+
+			var binder = TapInapp(201, "1", "PROMOTION", "client/api/client/game/template.json",
+				"{ \"gameTemplate\": { \"id\": 1, \"title\": \"Head to head\", \"cost\": 100.0, \"win\": 190.0, \"gameLevel\": 1, \"gameType\": 0, \"roundNumber\": 3, \"pointToWin\": 0, \"assetName\": \"h2h_1\", \"bundleName\": \"lobby_h2h\", \"items\": [] } }");
+			GameTemplate selected = null;
+			binder.GetInstance<LobbySignal.SelectGame>().AddListener(t => selected = t);
+			Assert.True(TestApp.RunUntil(() => selected != null));
+			Assert.Equal(1, selected.Id);
+		}
+
+		[Fact]
+		public void AnInappActionWithAnUnknownIdOnlyCollectsTheMessage()
+		{
+			TapInapp(99, "", "INFO");
+			Assert.True(TestApp.RunUntil(() => GameServerStandIn.HttpRequests.Any(r => r.Method == "POST" && r.Path.EndsWith("inapp/messages") && r.Query.Contains("message_id=7"))));
+			TestApp.RunFor(0.5);
+			Assert.Null(TestApp.Find<PaymentPageView>());
+			Assert.Null(TestApp.Find<PurchaseSuccessView>());
+		}
+
+		[Fact]
+		public void ACouponLinkIsCollectedAndASecondCollectSaysItWasAlreadyCollected()
+		{
+			BackgrounService.SetDeepLinkData("dice://open?CouponId=C1");
+			Lobby();
+			Assert.True(TestApp.RunUntil(() => PopupText<PurchaseSuccessView>("_text") == "AWESOME!\n500 coins were added to your balance."));
+			Assert.Contains("token=C1", GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("coupons/collect")).Body);
+
+			BackgrounService.SetDeepLinkData("dice://open?CouponId=C1");
+			Lobby(TestApp.DataWith("coupon/coupons/collect.json", null));
+			Assert.True(TestApp.RunUntil(() => PopupText<Dialog>("_text") == "This gift was already collected"));
+		}
+
+		[Fact]
+		public void LevelUpJackpotAndTournamentPushesShowInTheNotificationBar()
+		{
+			Lobby();
+			var template = new GameTemplate(3, "Jackpot", 50, 0, 1, GameType.JACKPOT, 1, 10000, "jackpot_1", "lobby_jackpot", new ArrayList());
+			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(7000, 2, 120), BalanceTransactionType.LEVEL_UP_BONUS, 2000, 100, 3, 300, new ArrayList()));
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<LevelUpNotificationView>() != null));
+			Assert.Equal("2", SceneBuilder.Get<TextMeshProUGUI>(TestApp.Find<LevelUpNotificationView>(), "_level").text);
+
+			GameServerStandIn.Session.Push("JACKPOT", new FinishJackpotPush(template));
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotNotification>() != null));
+			Assert.Equal("template:3", SceneBuilder.Get<TextMeshProUGUI>(TestApp.Find<JackpotNotification>(), "_textField").text);
+
+			var tournament = new GameTemplate(2, "Tournament", 200, 1000, 1, GameType.TOURNAMENT, 5, 0, "tournament_1", "lobby_tournament", new ArrayList());
+			GameServerStandIn.Session.Push("TOURNAMENT", new TournamentFinishGamePush(1, 1000, new RoundTemplate(), tournament));
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<TournamentNotification>() != null));
+			Assert.Equal("Tournament", SceneBuilder.Get<TextMeshProUGUI>(TestApp.Find<TournamentNotification>(), "_tournamentTitle").text);
+		}
+
+		[Fact]
+		public void AChallengeCountsAWonGameOfItsTemplateOnly()
+		{
+			const string templates = "{ \"page\": 0, \"gameTemplates\": [ { \"id\": 1, \"title\": \"Head to head\", \"cost\": 100.0, \"win\": 190.0, \"gameLevel\": 1, \"gameType\": 0, \"roundNumber\": 3, \"pointToWin\": 0, \"assetName\": \"h2h_1\", \"bundleName\": \"lobby_h2h\", \"items\": [ { \"itemTemplate\": { \"id\": 11, \"title\": \"Cup\", \"bundleName\": \"items\", \"previewBundleName\": \"items\", \"type\": 0 }, \"itemConditions\": [ { \"goal\": 2, \"progress\": 0, \"parameterType\": 0 } ] } ] } ] }";
+			var binder = Lobby(TestApp.DataWith("client/api/client/game/templates.json", templates));
+			binder.GetInstance<ILobbyService>().RequestTemplateRange(0, 10);
+			var challenges = binder.GetInstance<IChallengeModel>();
+			var cup = new ItemTemplate(11, "Cup", "items", "items", 0);
+			Assert.True(TestApp.RunUntil(() => { try { return challenges.GetChallengeProgress(cup) != null; } catch (System.Collections.Generic.KeyNotFoundException) { return false; } }));
+			var progress = challenges.GetChallengeProgress(cup);
+
+			var me = binder.GetInstance<IUserModel>();
+			var game = new GameTemplate { Id = 1 };
+			var finished = binder.GetInstance<GameplaySignal.GameFinished>();
+			finished.Dispatch(new GameResult { GameTemplate = new GameTemplate { Id = 2 }, Winner = me });
+			finished.Dispatch(new GameResult { GameTemplate = game, Winner = null });
+			Assert.Equal(0, progress.Conditions.Single().Progress);
+			finished.Dispatch(new GameResult { GameTemplate = game, Winner = me });
+			finished.Dispatch(new GameResult { GameTemplate = game, Winner = me });
+			Assert.True(progress.IsComplete);
+		}
+	}
+}
