@@ -43,9 +43,10 @@ namespace Host
 			SceneBuilder.Set(carousel, "_jackpotUpdateTimeInterval", 5f);
 		}
 
-		/// <summary>A game button: the header goes under its icon container; a locked game hangs a lock.</summary>
+		/// <summary>A game button: its background, the header goes under its icon container; a locked game hangs a lock.</summary>
 		public static void TemplateButton(Component button)
 		{
+			SceneBuilder.Child(button, "Background");
 			SceneBuilder.Set(button, "_iconContainer", SceneBuilder.Child(button, "_iconContainer"));
 			SceneBuilder.Set(button, "_lockPrefab", SceneBuilder.MakePrefab(typeof(Lock), "Lock", 2).gameObject);
 		}

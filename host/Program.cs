@@ -5,9 +5,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
 using com.telrania.dice.legends.view.gameplay.common;
+using com.telrania.dice.legends.view.ftue;
+using com.telrania.dice.legends.view.ftue.lobby;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.login.components;
 using LocalServer;
@@ -69,6 +73,7 @@ namespace Host
 				var root = SceneBuilder.BuildScene(scene.name);
 				if (scene.name == "Login" && login != "none") TapLogin(root, login);
 				if (scene.name == "TutorialJackpotGameplay" && login != "none") root.GetComponentInChildren<ControlsBar>().StartCoroutine(PlayTutorial(root));
+				if (scene.name == "Lobby" && login != "none") ((MonoBehaviour)root).StartCoroutine(PlayLobbyTutorial(root.GetComponentInChildren<LobbyTutorialController>()));
 			};
 			Placeholder.AssetMaker = SceneBuilder.MakeAsset;
 			SceneBuilder.CreateApplicationRoot();
@@ -82,17 +87,45 @@ namespace Host
 			buttons.StartCoroutine(Tap(button));
 		}
 
-		/// <summary>The player's taps in the gameplay tutorial: Roll and Save when its steps enable them, then the result's close.</summary>
+		/// <summary>The player's taps in the gameplay tutorial: Roll and Save when its steps enable them, the dice it highlights, then the result's close.</summary>
 		private static System.Collections.IEnumerator PlayTutorial(Component root)
 		{
 			var controls = root.GetComponentInChildren<ControlsBar>();
+			var table = root.GetComponent<GameplayContextView>().TableView;
+			TableDie[] highlighted = null;
+			root.GetComponentInChildren<GameplayTutorial>().TableDiceHighlightRequested += (dice, delay) => highlighted = dice.Select(i => table.GetDice().ElementAt(i)).ToArray();
 			yield return new WaitUntil(() => controls.ButtonRoll.interactable);
 			yield return Tap(controls.ButtonRoll);
+			yield return new WaitUntil(() => highlighted != null);
+			yield return new WaitForSeconds(1f);
+			foreach (var die in highlighted) TouchDice(table, die);
 			yield return new WaitUntil(() => controls.ButtonSave.interactable);
 			yield return Tap(SceneBuilder.Get<Button>(controls.ButtonSave, "_targetButton"));
 			GameplayResultDialog result = null;
 			yield return new WaitUntil(() => (result = UnityEngine.Object.FindObjectOfType<GameplayResultDialog>()) != null);
 			yield return Tap(SceneBuilder.Get<Button>(result, "_closeButton"));
+		}
+
+		/// <summary>The player's taps in the lobby tutorial: each button it brings above its blocker, until it is gone.</summary>
+		private static System.Collections.IEnumerator PlayLobbyTutorial(LobbyTutorialController tutorial)
+		{
+			var held = tutorial.transform.Cast<Transform>().ToList();
+			while (tutorial != null)
+			{
+				Transform guided = null;
+				yield return new WaitUntil(() => tutorial == null || (guided = tutorial.transform.Cast<Transform>().FirstOrDefault(t => !held.Contains(t) && t.GetComponentInChildren<Button>() != null)) != null);
+				if (guided == null) yield break;
+				held.Add(guided);
+				yield return Tap(guided.GetComponentInChildren<Button>());
+			}
+		}
+
+		/// <summary>A tap on a table die: the engine's raycast finds it and the table reports its touch.</summary>
+		private static void TouchDice(TableView table, TableDie die)
+		{
+			Console.WriteLine("[host] the player taps the die " + die.Face);
+			var touch = (Action<TableDie>)typeof(TableView).GetField("TouchDice", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(table);
+			if (touch != null) touch(die);
 		}
 
 		private static System.Collections.IEnumerator Tap(Button button)

@@ -1,9 +1,12 @@
 // The host's stand-in for the tutorials' animator controller assets: each tutorial's steps as states with the
 // behaviours (and their serialized fields) the asset would hold, and the trigger or time that passes each step.
+using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.view.ftue;
 using com.telrania.dice.legends.view.gameplay.common;
 using com.telrania.dice.legends.view.ftue.statemachinebehaviour;
+using com.telrania.dice.legends.view.ftue.statemachinebehaviour.lobby;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -19,6 +22,26 @@ namespace Host
 			steps.State("FirstDice", Make<RollDice>(b => SceneBuilder.Set(b, "_dices", new[] { 1, 5, 2, 3, 4, 6 })), Make<DisableCollect>(),
 				Make<HighlightTableDice>(b => SceneBuilder.Set(b, "_dices", new[] { 0, 1 }))).To("Bank", null, 2f);
 			steps.State("Bank", Make<EnableControls>(b => SceneBuilder.Set(b, "_saveButton", true))).To("Done", "Next");
+			steps.State("Done", Make<PassTutorial>());
+		}
+
+		/// <summary>
+		/// The lobby tutorial: once the lobby is set up and its head-to-head game is loaded it guides the profile button,
+		/// then the game's button, whose tap starts that game, and is passed.
+		/// </summary>
+		public static void Lobby(Component tutorial)
+		{
+			SceneBuilder.Set(tutorial, "_name", "LobbyTutorial");
+			SceneBuilder.Set(tutorial, "_gameLoadedTrigger", "GameLoaded");
+			SceneBuilder.Set(tutorial, "_h2hStartTrigger", "StartHeadToHead");
+			SceneBuilder.Set(tutorial, "_gameType", GameType.H2H);
+			tutorial.gameObject.AddComponent<Button>();
+			var steps = Controller(tutorial, "LobbyTutorialSteps");
+			steps.State("Wait").To("Loading", "Start");
+			steps.State("Loading").To("Profile", "GameLoaded");
+			steps.State("Profile", Make<Checkpoint>(), Make<ButtonGuide>(b => SceneBuilder.Set(b, "_buttonName", "_profileButton"))).To("SelectGame", "Next");
+			steps.State("SelectGame", Make<SelectGameGuide>(b => { SceneBuilder.Set(b, "_gameType", GameType.H2H); SceneBuilder.Set(b, "_highlightedBackground", Placeholder.Prefab("HighlightedBackground")); })).To("StartGame", "Next");
+			steps.State("StartGame", Make<StartHeadToHeadGame>()).To("Done", "Next");
 			steps.State("Done", Make<PassTutorial>());
 		}
 

@@ -87,7 +87,7 @@ namespace LocalServer
 				{
 					return;
 				}
-				ThreadPool.QueueUserWorkItem(_ => Serve(client));
+				new Thread(() => Serve(client)) { IsBackground = true, Name = "HTTP stand-in request" }.Start();
 			}
 		}
 

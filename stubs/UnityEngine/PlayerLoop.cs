@@ -29,6 +29,7 @@ namespace UnityEngine
 			try
 			{
 				Time.Advance(deltaTime);
+				WWW.PublishFinished();
 				SceneManagerState.ProcessPendingLoad();
 				Engine.FlushDestroys();
 				Engine.ProcessTimedDestroys();

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -19,7 +20,11 @@ namespace UnityEngine
 		private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
 		private readonly string _url;
-		private volatile bool _done;
+		// Set by the request's thread when it has finished; isDone follows it only at the start of the next frame, as the
+		// engine publishes a request's result between frames, never in the middle of one.
+		private volatile bool _finished;
+		private bool _done;
+		private static readonly List<WWW> _running = new List<WWW>();
 		private byte[] _bytes = new byte[0];
 		private string _error;
 		private readonly Dictionary<string, string> _responseHeaders = new Dictionary<string, string>();
@@ -43,13 +48,29 @@ namespace UnityEngine
 		{
 			_url = url;
 			var hdrs = headers == null ? new Dictionary<string, string>() : new Dictionary<string, string>(headers);
-			Task.Run(() => Run(postData, hdrs));
+			lock (_running) _running.Add(this);
+			// A thread of its own: a request that blocks never holds a pool thread the server's answer needs.
+			new Thread(() => Run(postData, hdrs)) { IsBackground = true, Name = "WWW" }.Start();
 		}
 
 		private WWW(string url, bool done)
 		{
 			_url = url;
-			_done = done;
+			_finished = done;
+			lock (_running) _running.Add(this);
+		}
+
+		/// <summary>Called by the player loop at the start of each frame: finished requests become done.</summary>
+		internal static void PublishFinished()
+		{
+			lock (_running)
+			{
+				foreach (var www in _running.Where(w => w._finished).ToList())
+				{
+					www._done = true;
+					_running.Remove(www);
+				}
+			}
 		}
 
 		private void Run(byte[] postData, Dictionary<string, string> headers)
@@ -119,7 +140,7 @@ namespace UnityEngine
 			}
 			finally
 			{
-				_done = true;
+				_finished = true;
 				var a = _onDone;
 				if (a != null) a();
 			}
@@ -243,7 +264,7 @@ namespace UnityEngine
 			{
 				if (www._error == null) Caching.Add(url, hash, www._bytes.Length);
 			};
-			if (www._done && www._error == null) Caching.Add(url, hash, www._bytes.Length);
+			if (www._finished && www._error == null) Caching.Add(url, hash, www._bytes.Length);
 			return www;
 		}
 

@@ -185,11 +185,11 @@ namespace Game.Tests
 		[Fact]
 		public void TheBonusCountsDownUntilItIsReady()
 		{
-			Lobby(TestApp.DataWith("client/api/client/bonus.json", "{ \"nextCollectBonus\": 2, \"countCollectBonus\": 0 }"));
+			Lobby(TestApp.DataWith("client/api/client/bonus.json", "{ \"nextCollectBonus\": 10, \"countCollectBonus\": 0 }"));
 			var panel = TestApp.Find<LobbyBonusPanelView>();
-			Assert.True(TestApp.RunUntil(() => Text(panel, "_timeText") == "NEXT BONUS 0:00:02"));
+			Assert.True(TestApp.RunUntil(() => Text(panel, "_timeText") == "NEXT BONUS 0:00:10"));
 			Assert.False(panel.CollectButton.interactable);
-			Assert.True(TestApp.RunUntil(() => panel.CollectButton.interactable, 5));
+			Assert.True(TestApp.RunUntil(() => panel.CollectButton.interactable, 10));
 			Assert.Equal("COLLECT", Text(panel, "_timeText"));
 		}
 

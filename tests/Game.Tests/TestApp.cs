@@ -19,18 +19,25 @@ namespace Game.Tests
 	/// </summary>
 	public static class TestApp
 	{
-		public static string ServerData
-		{
-			get { return Path.Combine(AppContext.BaseDirectory, "server-data"); }
-		}
+		/// <summary>
+		/// The stand-in's data with both tutorials passed, so that a start goes on to the lobby; a test of a first start's
+		/// tutorials gives the not-passed answer with DataWith.
+		/// </summary>
+		public static readonly string ServerData = Copy(Path.Combine(AppContext.BaseDirectory, "server-data"),
+			"client/api/client/profile/tutorial.GET.json", "{ \"status\": \"GameplayTutorial,LobbyTutorial\" }");
 
 		/// <summary>A copy of the stand-in's data with some files replaced (path relative to the data folder, then content).</summary>
 		public static string DataWith(params string[] pathsAndContents)
 		{
+			return Copy(ServerData, pathsAndContents);
+		}
+
+		private static string Copy(string source, params string[] pathsAndContents)
+		{
 			var folder = NewFolder();
-			foreach (var file in Directory.GetFiles(ServerData, "*", SearchOption.AllDirectories))
+			foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
 			{
-				var target = Path.Combine(folder, Path.GetRelativePath(ServerData, file));
+				var target = Path.Combine(folder, Path.GetRelativePath(source, file));
 				Directory.CreateDirectory(Path.GetDirectoryName(target));
 				File.Copy(file, target);
 			}

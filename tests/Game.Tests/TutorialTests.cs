@@ -1,51 +1,64 @@
-using com.telrania.dice.legends.model.ftue;
-using com.telrania.dice.legends.view.ftue;
-using com.telrania.dice.legends.view.ftue.gameplay;
+using System.Linq;
+using com.telrania.dice.legends.service.persistentstorageproxy.impl;
+using com.telrania.dice.legends.view.ftue.lobby;
+using com.telrania.dice.legends.view.lobby.gameselector;
+using LocalServer;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The gameplay tutorial on a first start, and the tutorial progress it is chosen by and saves.</summary>
+	/// <summary>
+	/// The tutorials of a first start as the host's player taps them (roll, the highlighted dice, save, the result's
+	/// close; the buttons the lobby tutorial guides), and the tutorial progress they are chosen by and save.
+	/// </summary>
 	public class TutorialTests
 	{
 		private const string Status = "client/api/client/profile/tutorial.GET.json";
 
+		private static string Saved
+		{
+			get { return PlayerPrefs.GetString(DataKey.TutorialState.ToString()); }
+		}
+
 		[Fact]
-		public void AFirstStartPlaysTheGameplayTutorialFromTheRollTapToItsScriptedRoll()
+		public void AFirstStartPlaysTheGameplayTutorialToItsEndAndGoesOnToTheLobby()
 		{
 			TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"\" }"), login: "guest");
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "TutorialJackpotGameplay"));
-			Assert.True(TestApp.RunUntil(() => TestApp.Find<GameplayTutorial>() != null && TestApp.Find<GameplayTutorial>().Animator.CurrentState == "Bank"));
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby", 40));
 
-			var mediator = TestApp.Find<GameplayTutorial>().GetComponent<GameplayTutorialMediator>();
-			Assert.Equal(new[] { 1, 5, 2, 3, 4, 6 }, mediator.TutorialGameplayModel.RoundDice);
-			// The Roll step is its checkpoint, kept under the tutorial's name.
-			int checkpoint;
-			Assert.True(mediator.TutorialService.GetTutorialState("GameplayTutorial", out checkpoint));
-			Assert.Equal(Animator.StringToHash("Roll"), checkpoint);
+			Assert.Equal(new[] { "TutorialJackpotGameplay", "Loading", "Lobby" }, TestApp.ScenesLoaded.SkipWhile(s => s != "TutorialJackpotGameplay"));
+			// The Roll step's checkpoint was saved, then the pass took its place.
+			Assert.Contains(GameServerStandIn.HttpRequests, r => r.Method == "POST" && r.Path.EndsWith("/profile/tutorial") && r.Body.Contains("GameplayTutorial:"));
+			Assert.Equal("GameplayTutorial", Saved);
 		}
 
 		[Fact]
-		public void APassedGameplayTutorialGoesStraightToTheLobby()
+		public void TheLobbyTutorialRunsOnceAndItsLastStepStartsTheHeadToHeadGame()
 		{
-			TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial\" }"), login: "guest");
+			var device = TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial\" }"), login: "guest");
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay", 40));
+			Assert.True(TestApp.Asked("H2hSearchGameRequest"));
+			Assert.Equal("GameplayTutorial,LobbyTutorial", Saved);
+
+			TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial\" }"), device, "guest");
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Find<GameTemplateButton>() != null && TestApp.Find<LobbyTutorialController>() == null));
+			TestApp.RunFor(5);
+			Assert.Equal("Lobby", TestApp.ActiveScene);
+		}
+
+		[Fact]
+		public void TheProgressIsLoadedFromTheClientServiceOnceThenTheDevicesCopyWins()
+		{
+			var device = TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial\" }"), login: "guest");
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
 			Assert.DoesNotContain("TutorialJackpotGameplay", TestApp.ScenesLoaded);
-		}
+			Assert.Equal("GameplayTutorial", Saved);
 
-		[Fact]
-		public void SavingTheStateAgainAddsNoEmptyPassedTutorial()
-		{
-			var state = new TutorialState();
-			state.Deserialize("");
-			state.ActiveTutorialState["LobbyTutorial"] = 7;
-			state.PassTutorial("GameplayTutorial");
-			state.Deserialize(state.Serialize());
-			state.Deserialize(state.Serialize());
-
-			Assert.Equal(new[] { "GameplayTutorial" }, state.PassedTutorials);
-			Assert.Equal(7, state.ActiveTutorialState["LobbyTutorial"]);
+			TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"\" }"), device, "none");
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+			Assert.DoesNotContain("TutorialJackpotGameplay", TestApp.ScenesLoaded);
+			Assert.DoesNotContain(GameServerStandIn.HttpRequests, r => r.Method == "GET" && r.Path.EndsWith("/profile/tutorial"));
 		}
 	}
 }

@@ -100,6 +100,12 @@ namespace com.telrania.dice.legends.service.bonus.impl
                 CoroutineManager.StopCoroutine(_waitBonusAvailable);
             }
 
+            // A new countdown makes the bonus unavailable until it ends, also when it was available
+            // before the state arrived.
+            if (!IsBonusAvailable && BonusAvailable != null)
+            {
+                BonusAvailable(false);
+            }
             _waitBonusAvailable = CoroutineManager.StartCoroutine(UpdateTime());
         }
 

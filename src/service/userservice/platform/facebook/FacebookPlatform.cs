@@ -1,5 +1,4 @@
 using System;
-using com.telrania.dice.legends.service.userservice.api;
 using com.telrania.dice.legends.util;
 using Facebook.Unity;
 using UnityEngine.SocialPlatforms;
@@ -11,12 +10,8 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
 	/// callback given to the constructor runs once it is ready (at once when it already is).
 	/// Achievements and leaderboards are not offered on Facebook: those calls answer empty.
 	/// </summary>
-	public class FacebookPlatform : ISocialPlatform, ISocialPlatformNotifier
+	public class FacebookPlatform : SignInPlatform
 	{
-		public event Action LoginSuccess;
-		public event Action LoginFailed;
-		public event Action LoginCanceled;
-
 		private readonly Action _onInitialized;
 		private readonly FacebookLocalUser _localUser;
 
@@ -57,7 +52,7 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
 			}
 		}
 
-		public ILocalUser localUser
+		public override ILocalUser localUser
 		{
 			get { return _localUser; }
 		}
@@ -66,13 +61,13 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
 		/// The callback runs before LoginSuccess, LoginFailed or LoginCanceled is raised, so the
 		/// result is recorded before the listeners of those events go on.
 		/// </summary>
-		public void Authenticate(ILocalUser user, Action<bool> callback)
+		public override void Authenticate(ILocalUser user, Action<bool> callback)
 		{
 			if (!FB.IsInitialized)
 			{
 				DlLogger.LogWarning(DlLogger.LogCategory.Login, "Facebook is not initialized");
 				callback(false);
-				Raise(LoginFailed);
+				RaiseLoginFailed();
 				return;
 			}
 
@@ -83,88 +78,17 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
 				var facebookUser = user as FacebookLocalUser;
 				if (success)
 				{
-					Raise(LoginSuccess);
+					RaiseLoginSuccess();
 				}
 				else if (facebookUser != null && facebookUser.LoginCanceled)
 				{
-					Raise(LoginCanceled);
+					RaiseLoginCanceled();
 				}
 				else
 				{
-					Raise(LoginFailed);
+					RaiseLoginFailed();
 				}
 			});
-		}
-
-		public void LoadFriends(ILocalUser user, Action<bool> callback)
-		{
-			user.LoadFriends(callback);
-		}
-
-		public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
-		{
-			callback(new IUserProfile[0]);
-		}
-
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			callback(false);
-		}
-
-		public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
-		{
-			callback(new IAchievementDescription[0]);
-		}
-
-		public void LoadAchievements(Action<IAchievement[]> callback)
-		{
-			callback(new IAchievement[0]);
-		}
-
-		public IAchievement CreateAchievement()
-		{
-			return null;
-		}
-
-		public void ReportScore(long score, string board, Action<bool> callback)
-		{
-			callback(false);
-		}
-
-		public void LoadScores(string leaderboardID, Action<IScore[]> callback)
-		{
-			callback(new IScore[0]);
-		}
-
-		public void LoadScores(ILeaderboard board, Action<bool> callback)
-		{
-			callback(false);
-		}
-
-		public ILeaderboard CreateLeaderboard()
-		{
-			return null;
-		}
-
-		public bool GetLoading(ILeaderboard board)
-		{
-			return false;
-		}
-
-		public void ShowAchievementsUI()
-		{
-		}
-
-		public void ShowLeaderboardUI()
-		{
-		}
-
-		private static void Raise(Action handler)
-		{
-			if (handler != null)
-			{
-				handler();
-			}
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using com.telrania.dice.legends.service.userservice.api;
 using com.telrania.dice.legends.util;
 using UnityEngine.SocialPlatforms;
 
@@ -9,12 +8,8 @@ namespace com.telrania.dice.legends.service.userservice.platform.guest
 	/// Sign-in as a guest: nothing outside the device is involved, so the sign-in always succeeds.
 	/// Achievements and leaderboards are not offered to guests: those calls answer empty.
 	/// </summary>
-	public class GuestPlatform : ISocialPlatform, ISocialPlatformNotifier
+	public class GuestPlatform : SignInPlatform
 	{
-		public event Action LoginSuccess;
-		public event Action LoginFailed;
-		public event Action LoginCanceled;
-
 		private readonly GuestLocalUser _localUser;
 
 		public GuestPlatform(GuestLocalUser localUser)
@@ -22,7 +17,7 @@ namespace com.telrania.dice.legends.service.userservice.platform.guest
 			_localUser = localUser;
 		}
 
-		public ILocalUser localUser
+		public override ILocalUser localUser
 		{
 			get { return _localUser; }
 		}
@@ -31,82 +26,22 @@ namespace com.telrania.dice.legends.service.userservice.platform.guest
 		/// The callback runs before LoginSuccess or LoginFailed is raised, so the result is
 		/// recorded before the listeners of those events go on.
 		/// </summary>
-		public void Authenticate(ILocalUser user, Action<bool> callback)
+		public override void Authenticate(ILocalUser user, Action<bool> callback)
 		{
 			user.Authenticate(success =>
 			{
 				DlLogger.LogInfo(DlLogger.LogCategory.Login, "Guest login: " + success);
 				callback(success);
 
-				var handler = success ? LoginSuccess : LoginFailed;
-				if (handler != null)
+				if (success)
 				{
-					handler();
+					RaiseLoginSuccess();
+				}
+				else
+				{
+					RaiseLoginFailed();
 				}
 			});
-		}
-
-		public void LoadFriends(ILocalUser user, Action<bool> callback)
-		{
-			user.LoadFriends(callback);
-		}
-
-		public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
-		{
-			callback(new IUserProfile[0]);
-		}
-
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			callback(false);
-		}
-
-		public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
-		{
-			callback(new IAchievementDescription[0]);
-		}
-
-		public void LoadAchievements(Action<IAchievement[]> callback)
-		{
-			callback(new IAchievement[0]);
-		}
-
-		public IAchievement CreateAchievement()
-		{
-			return null;
-		}
-
-		public void ReportScore(long score, string board, Action<bool> callback)
-		{
-			callback(false);
-		}
-
-		public void LoadScores(string leaderboardID, Action<IScore[]> callback)
-		{
-			callback(new IScore[0]);
-		}
-
-		public void LoadScores(ILeaderboard board, Action<bool> callback)
-		{
-			callback(false);
-		}
-
-		public ILeaderboard CreateLeaderboard()
-		{
-			return null;
-		}
-
-		public bool GetLoading(ILeaderboard board)
-		{
-			return false;
-		}
-
-		public void ShowAchievementsUI()
-		{
-		}
-
-		public void ShowLeaderboardUI()
-		{
 		}
 	}
 }
