@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using com.telrania.dice.legends.controller.gameplay;
+using com.telrania.dice.legends.controller.gameplay.cheat;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.view.common.components;
@@ -117,6 +118,21 @@ namespace Game.Tests
 		{
 			var panel = UnityEngine.Object.FindObjectsOfType<PlayerPanelView>().Single(p => p.PlayerIsMe == mine);
 			return SceneBuilder.Get<TextMeshProUGUI>(panel, "_score").text;
+		}
+
+		[Fact]
+		public void ACheatRollAsksTheServerForTheGivenDiceAlongWithTheKeptOnes()
+		{
+			StartFromLobby(TestApp.DataWith("sfs/GetCheatDiceRequest.json",
+				"{\"roomVariables\": {\"DICE\": [6, 6, 6, 6, 6, 6]}, \"response\": {\"$C\": \"GetDiceResponse\", \"dice\": [6, 6, 6, 6, 6, 6], \"zonkCombination\": false, \"result\": {\"errorCode\": 0}}}"));
+			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
+
+			Get<IEventDispatcher>(TestApp.Find<H2HScreenView>(), ContextKeys.CONTEXT_DISPATCHER)
+				.Dispatch(typeof(GetCheatDiceCommand), new GetCheatDiceCommand.Args(new[] { 6, 6, 6, 6, 6, 6 }));
+			Assert.True(TestApp.RunUntil(() => Model.RoundDice.SequenceEqual(new[] { 6, 6, 6, 6, 6, 6 }) && InState(State.Turn)));
+			var request = (GetCheatDiceRequest)GameServerStandIn.Requests.Single(r => r.BodyClass == "GetCheatDiceRequest").Body;
+			Assert.Equal(new[] { 6, 6, 6, 6, 6, 6 }, request.CheatDice);
+			Assert.Empty(request.Dice);
 		}
 
 		[Fact]
