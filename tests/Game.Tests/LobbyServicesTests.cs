@@ -10,12 +10,15 @@ using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.components.notification;
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.gameplay.common;
+using com.telrania.dice.legends.view.gifts;
 using com.telrania.dice.legends.view.gifts.collect;
+using com.telrania.dice.legends.view.gifts.send;
 using com.telrania.dice.legends.view.inapps;
 using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.overlay;
 using com.telrania.dice.legends.view.overlay.popup;
 using com.telrania.dice.legends.view.pp;
+using Facebook.Unity;
 using Host;
 using LocalServer;
 using OnePF;
@@ -33,11 +36,11 @@ namespace Game.Tests
 	{
 		private const string Messages = "inapp/messages.json";
 
-		/// <summary>Starts the program as a guest and waits for the lobby's start chain to end (the gifts state).</summary>
-		private static IInjectionBinder Lobby(string data = null)
+		/// <summary>Starts the program (as a guest by default) and waits for the lobby's start chain to end (the gifts state).</summary>
+		private static IInjectionBinder Lobby(string data = null, string login = "guest")
 		{
 			OpenIAB.ResetTestPurchases();
-			TestApp.Start(data, login: "guest");
+			TestApp.Start(data, login: login);
 			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
 			return ((MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
 		}
@@ -144,6 +147,69 @@ namespace Game.Tests
 			Tap(gift, "_collectButton");
 			Assert.True(TestApp.RunUntil(() => gift.IsCollected));
 			Assert.True(TestApp.Asked("CollectDailyGiftRequest"));
+		}
+
+		private const string FbUser = "{\"user\": {\"id\": \"10001\", \"name\": \"Ann Lee\", \"first_name\": \"Ann\", \"last_name\": \"Lee\", " +
+			"\"permissions\": [\"public_profile\", \"user_friends\"], \"friends\": [{\"id\": \"10002\", \"name\": \"Bo Ray\"}, {\"id\": \"10003\", \"name\": \"Cy Dee\"}]}}";
+
+		/// <summary>Starts as a Facebook player with two friends and opens the gifts popup.</summary>
+		private static IInjectionBinder GiftsPopup(string data)
+		{
+			var binder = Lobby(data, "facebook");
+			ShowPopup(binder, Widget.GiftsPopup);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftsDialogView>() != null));
+			return binder;
+		}
+
+		[Fact]
+		public void AReceivedGiftIsListedAndCollectedAndACollectOfAGiftAlreadyCollectedLeavesItUncollected()
+		{
+			var data = TestApp.DataWith(FacebookStandIn.FileName, FbUser,
+				"coupon/coupons.json", "[ { \"senderSnId\": \"10002\", \"token\": \"G1\", \"typeId\": 1, \"senderFirstName\": \"Bo\", \"quantity\": 100, \"multiplier\": 2, \"createDate\": 1 } ]",
+				"coupon/coupons/collect.json", "{ \"token\": \"G1\", \"senderSnId\": \"10002\", \"groupId\": 1, \"typeId\": 1, \"quantity\": 200 }");
+			var binder = GiftsPopup(data);
+			var model = binder.GetInstance<com.telrania.dice.legends.service.gift.api.IGiftsModel>();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftCollectItemView>() != null && TestApp.Find<GiftCollectItemView>().Coupon != null));
+			var row = TestApp.Find<GiftCollectItemView>();
+			Assert.Equal("sent you 200 coins", SceneBuilder.Get<TextMeshProUGUI>(row, "_giftInfo").text);
+			Assert.Equal(1, model.GiftsCount);
+			Tap(row, "_collectButton");
+			Assert.True(TestApp.RunUntil(() => row.IsCollected));
+			Assert.Contains("token=G1", GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("coupons/collect")).Body);
+			Assert.Equal(0, model.GiftsCount);
+
+			// The server lists it again but answers its collect with an error: the row and the count keep it.
+			System.IO.File.Delete(System.IO.Path.Combine(data, "coupon/coupons/collect.json"));
+			TestApp.Find<GiftsDialogView>().Close();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftsDialogView>() == null));
+			ShowPopup(binder, Widget.GiftsPopup);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftCollectItemView>() != null && TestApp.Find<GiftCollectItemView>().Coupon != null));
+			row = TestApp.Find<GiftCollectItemView>();
+			Tap(row, "_collectButton");
+			Assert.True(TestApp.RunUntil(() => Posts("coupons/collect") == 2));
+			TestApp.RunFor(0.5);
+			Assert.False(row.IsCollected);
+			Assert.Equal(1, model.GiftsCount);
+		}
+
+		[Fact]
+		public void AGiftSentToAFacebookFriendIsRecordedAndTheFriendMarkedSent()
+		{
+			var data = TestApp.DataWith(FacebookStandIn.FileName, FbUser,
+				"sfs/ValidateExistSnIdRequest.json", "{ \"response\": { \"$C\": \"ValidateExistSnIdResponse\", \"snIds\": { \"10002\": 3, \"10003\": 7 } } }",
+				"coupon/coupons/createSend.json", "{ \"token\": \"S1\", \"senderSnId\": \"10001\", \"typeId\": 1, \"receivers\": [ \"10002\" ] }");
+			GiftsPopup(data);
+			TestApp.Find<GiftsDialogView>().SetSendGifts();
+			Assert.True(TestApp.RunUntil(() => UnityEngine.Object.FindObjectsOfType<GiftSendItemView>().Count(i => i.User != null) == 2));
+			var rows = UnityEngine.Object.FindObjectsOfType<GiftSendItemView>();
+			Assert.Equal(new[] { 7, 3 }, rows.Select(r => r.User.Level));
+			var bo = rows.Single(r => r.User.UserProfile.id == "10002");
+			Tap(bo, "_button");
+			Assert.True(TestApp.RunUntil(() => bo.User.AlreadySent));
+			var send = GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("coupons/createSend"));
+			Assert.Contains("receiver=10002", send.Body);
+			Assert.Contains("typeId=1", send.Body);
+			Assert.True(TestApp.RunUntil(() => !bo.gameObject.activeSelf));
 		}
 
 		private const string InappMessage = "{{ \"service\": {{ \"code\": 0 }}, \"data\": [ {{ \"messageId\": 7, \"messageActionId\": {0}, \"actionData\": \"{1}\", \"messageType\": \"{2}\", \"messageUrl\": \"{{base}}inapp/image.png\", \"messageName\": \"m\" }} ] }}";
