@@ -30,20 +30,14 @@ namespace Game.Tests
 	/// <summary>The head-to-head match: from the lobby's start through the scripted match (stubs/Server/data/sfs) to its result and back.</summary>
 	public class HeadToHeadTests
 	{
-		private static T Get<T>(Component contextView, object name = null)
-		{
-			var binder = ((MVCSContext)((ContextView)contextView).context).injectionBinder;
-			return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
-		}
-
 		private static IGameplayState Machine
 		{
-			get { return Get<IGameplayState>(TestApp.Find<H2HScreenView>()); }
+			get { return TestApp.Instance<IGameplayState>(TestApp.Find<H2HScreenView>()); }
 		}
 
 		private static IGameplayModel Model
 		{
-			get { return Get<IGameplayModel>(TestApp.Find<H2HScreenView>()); }
+			get { return TestApp.Instance<IGameplayModel>(TestApp.Find<H2HScreenView>()); }
 		}
 
 		/// <summary>The lobby's head-to-head game, as the stand-in's template page gives it.</summary>
@@ -59,7 +53,7 @@ namespace Game.Tests
 			TestApp.Start(data, login: "guest");
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
 			var lobby = TestApp.Find<LobbyScreenView>();
-			Get<IEventDispatcher>(lobby, ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(Template()));
+			TestApp.Instance<IEventDispatcher>(lobby, ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(Template()));
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay"));
 		}
 
@@ -127,7 +121,7 @@ namespace Game.Tests
 				"{\"roomVariables\": {\"DICE\": [6, 6, 6, 6, 6, 6]}, \"response\": {\"$C\": \"GetDiceResponse\", \"dice\": [6, 6, 6, 6, 6, 6], \"zonkCombination\": false, \"result\": {\"errorCode\": 0}}}"));
 			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
 
-			Get<IEventDispatcher>(TestApp.Find<H2HScreenView>(), ContextKeys.CONTEXT_DISPATCHER)
+			TestApp.Instance<IEventDispatcher>(TestApp.Find<H2HScreenView>(), ContextKeys.CONTEXT_DISPATCHER)
 				.Dispatch(typeof(GetCheatDiceCommand), new GetCheatDiceCommand.Args(new[] { 6, 6, 6, 6, 6, 6 }));
 			Assert.True(TestApp.RunUntil(() => Model.RoundDice.SequenceEqual(new[] { 6, 6, 6, 6, 6, 6 }) && InState(State.Turn)));
 			var request = (GetCheatDiceRequest)GameServerStandIn.Requests.Single(r => r.BodyClass == "GetCheatDiceRequest").Body;
@@ -252,7 +246,7 @@ namespace Game.Tests
 			var result = TestApp.Find<GameplayResultDialog>();
 			Assert.Equal("LoseHeadToHeadPopup", result.name.Replace("(Clone)", ""));
 			Assert.Equal("3,000", Score(false));
-			Assert.Equal(4900, Get<com.telrania.dice.legends.model.user.api.IUserModel>(TestApp.Find<H2HScreenView>()).CoinsBalance);
+			Assert.Equal(4900, TestApp.Instance<com.telrania.dice.legends.model.user.api.IUserModel>(TestApp.Find<H2HScreenView>()).CoinsBalance);
 			TestApp.ScenesLoaded.Clear();
 			Tap(SceneBuilder.Get<Button>(result, "_replayButton"));
 			Assert.True(TestApp.RunUntil(() => TestApp.ScenesLoaded.Contains("HeadToHeadGameplay") && TestApp.ActiveScene == "HeadToHeadGameplay"));
@@ -267,7 +261,7 @@ namespace Game.Tests
 			GameServerStandIn.Session.Kill();
 			TestApp.RunFor(0.2);
 
-			Get<IEventDispatcher>(TestApp.Find<H2HScreenView>(), ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(com.telrania.dice.legends.controller.network.ReconnectGameServerCommand));
+			TestApp.Instance<IEventDispatcher>(TestApp.Find<H2HScreenView>(), ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(com.telrania.dice.legends.controller.network.ReconnectGameServerCommand));
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
 			Assert.Equal(2, GameServerStandIn.Requests.Count(r => r.BodyClass == "LoginRequest"));
 		}
@@ -278,10 +272,10 @@ namespace Game.Tests
 			StartFromLobby();
 			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
 			var screen = TestApp.Find<H2HScreenView>();
-			var me = Get<com.telrania.dice.legends.model.user.api.IUserModel>(screen);
+			var me = TestApp.Instance<com.telrania.dice.legends.model.user.api.IUserModel>(screen);
 
 			// LoadingComplete, which Turn does not take, restores the state the room tells (the player's turn) and is dropped.
-			Get<GameplaySignal.DiceAssetsLoaded>(screen).Dispatch(me, H2HScene.Dice("dice_default"));
+			TestApp.Instance<GameplaySignal.DiceAssetsLoaded>(screen).Dispatch(me, H2HScene.Dice("dice_default"));
 			Assert.True(InState(State.Turn));
 		}
 		[Fact]

@@ -48,12 +48,6 @@ namespace Game.Tests
 			return TestApp.DataWith(files.Concat(more).ToArray());
 		}
 
-		private static T Get<T>(UnityEngine.Component contextView, object name = null)
-		{
-			var binder = ((MVCSContext)((ContextView)contextView).context).injectionBinder;
-			return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
-		}
-
 		/// <summary>Starts the program, logs in as a guest and starts the lobby's jackpot game with the coin check.</summary>
 		private static JackpotScreenView StartFromLobby(string data)
 		{
@@ -61,15 +55,15 @@ namespace Game.Tests
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
 			var lobby = TestApp.Find<LobbyScreenView>();
 			GameTemplate jackpot = null;
-			Assert.True(TestApp.RunUntil(() => Get<ILobbyModel>(lobby).TryGetTemplate(2, out jackpot)));
-			Get<IEventDispatcher>(lobby, ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(jackpot));
+			Assert.True(TestApp.RunUntil(() => TestApp.Instance<ILobbyModel>(lobby).TryGetTemplate(2, out jackpot)));
+			TestApp.Instance<IEventDispatcher>(lobby, ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(jackpot));
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "JackpotGameplay"));
 			return TestApp.Find<JackpotScreenView>();
 		}
 
 		private static bool InState(JackpotScreenView screen, State state)
 		{
-			return Get<IGameplayState>(screen).IsInState(state);
+			return TestApp.Instance<IGameplayState>(screen).IsInState(state);
 		}
 
 		private static T Field<T>(UnityEngine.Object view, string field)
@@ -97,7 +91,7 @@ namespace Game.Tests
 			RunFrames(70);
 			Assert.True(InState(screen, State.Farkle));
 			Assert.True(TestApp.RunUntil(() => InState(screen, State.Turn)));
-			var model = Get<IGameplayModel>(screen);
+			var model = TestApp.Instance<IGameplayModel>(screen);
 			Assert.Empty(model.SelectedDice);
 			Roll(screen, State.Turn);
 			model.SelectDie(1);
@@ -195,7 +189,7 @@ namespace Game.Tests
 			JackpotTopPlayersView top100 = null;
 			Assert.True(TestApp.RunUntil(() => (top100 = TestApp.Find<JackpotTopPlayersView>()) != null && top100.UserContainers.Count == 10));
 			// The next page lands after the first; a page already asked for is not asked again.
-			var model = Get<IScrollableListModel<JackpotHallOfFameDto>>(screen);
+			var model = TestApp.Instance<IScrollableListModel<JackpotHallOfFameDto>>(screen);
 			model.LoadData(1);
 			Assert.True(TestApp.RunUntil(() => top100.UserContainers.Count == 12));
 			model.LoadData(1);

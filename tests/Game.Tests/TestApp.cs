@@ -106,6 +106,13 @@ namespace Game.Tests
 			return GameServerStandIn.Requests.Any(r => r.BodyClass == requestBodyClass || (r.BodyClass ?? "").EndsWith("." + requestBodyClass));
 		}
 
+		/// <summary>What the context of a scene's root view hands out for a type (and name).</summary>
+		public static T Instance<T>(Component contextView, object name = null)
+		{
+			var binder = ((strange.extensions.context.impl.MVCSContext)((strange.extensions.context.impl.ContextView)contextView).context).injectionBinder;
+			return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
+		}
+
 		public static T Find<T>() where T : UnityEngine.Object
 		{
 			return UnityEngine.Object.FindObjectOfType<T>();

@@ -38,12 +38,6 @@ namespace Game.Tests
 				.SelectMany(n => new[] { "sfs/" + n + ".json", File.ReadAllText(Path.Combine(Data(), n + ".json")) }).ToArray());
 		}
 
-		private static T Get<T>(Component contextView, object name = null)
-		{
-			var binder = ((MVCSContext)((ContextView)contextView).context).injectionBinder;
-			return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
-		}
-
 		private static string Text(Component view, string field)
 		{
 			return SceneBuilder.Get<TextMeshProUGUI>(view, field).text;
@@ -56,7 +50,7 @@ namespace Game.Tests
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
 			var page = JObject.Parse(File.ReadAllText(Path.Combine(TestApp.ServerData, "client/api/client/game/templates.json")));
 			var template = page["gameTemplates"].Select(t => t.ToObject<GameTemplate>()).First(t => t.GameType == GameType.TOURNAMENT);
-			Get<IEventDispatcher>(TestApp.Find<LobbyScreenView>(), ContextKeys.CONTEXT_DISPATCHER)
+			TestApp.Instance<IEventDispatcher>(TestApp.Find<LobbyScreenView>(), ContextKeys.CONTEXT_DISPATCHER)
 				.Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(template));
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "TournamentLobby" && TestApp.Asked("GameTemplateRoundRequest")));
 			TestApp.RunFor(0.3);
@@ -76,7 +70,7 @@ namespace Game.Tests
 			Play(StartInTournamentLobby(data), 1);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "TournamentGameplay" && TestApp.Find<TournamentScreenView>() != null));
 			var screen = TestApp.Find<TournamentScreenView>();
-			Assert.True(TestApp.RunUntil(() => Get<IGameplayState>(screen).IsInState(State.Turn)));
+			Assert.True(TestApp.RunUntil(() => TestApp.Instance<IGameplayState>(screen).IsInState(State.Turn)));
 			return screen;
 		}
 
@@ -127,7 +121,7 @@ namespace Game.Tests
 		public void ARoundIsPlayedRankedAndFinishedWithTheRoundAndGameResults()
 		{
 			var screen = StartRound(RoundData());
-			var model = Get<IGameplayModel>(screen);
+			var model = TestApp.Instance<IGameplayModel>(screen);
 			var controls = TestApp.Find<ControlsBar>();
 			Assert.Equal("Tournament", Text(TestApp.Find<Header>(), "_title"));
 
@@ -148,14 +142,14 @@ namespace Game.Tests
 			Assert.Equal("1,050", Text(round, "_score"));
 			Assert.Equal("- 2 -", Text(round, "_position"));
 			Assert.Contains(">2</color> more players", Text(round, "_playersNum"));
-			Assert.True(Get<IGameplayState>(screen).IsInState(State.Observe));
+			Assert.True(TestApp.Instance<IGameplayState>(screen).IsInState(State.Observe));
 
 			// The others finish: the game result with the server's place and prize, and the result notification.
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<FinishTournamentGameDialog>() != null && TestApp.Find<TournamentNotification>() != null));
 			var game = TestApp.Find<FinishTournamentGameDialog>();
 			Assert.Equal("2'nd PLACE", Text(game, "_placeText"));
 			Assert.Equal("250", Text(game, "_winCoins"));
-			Assert.True(Get<IGameplayState>(screen).IsInState(State.Finish));
+			Assert.True(TestApp.Instance<IGameplayState>(screen).IsInState(State.Finish));
 
 			// Play again: the coin check passes and the tournament lobby opens for the next round.
 			SceneBuilder.Get<Button>(game, "_replayButton").onClick.Invoke();
