@@ -42,19 +42,13 @@ namespace LocalServer
 		/// </summary>
 		public static object ToSfsValue(JsonElement element)
 		{
+			object scalar;
+			if (TryScalar(element, out scalar))
+			{
+				return scalar;
+			}
 			switch (element.ValueKind)
 			{
-				case JsonValueKind.Null:
-				case JsonValueKind.Undefined:
-					return null;
-				case JsonValueKind.True:
-					return true;
-				case JsonValueKind.False:
-					return false;
-				case JsonValueKind.String:
-					return element.GetString();
-				case JsonValueKind.Number:
-					return ToNumber(element);
 				case JsonValueKind.Array:
 					var array = new SFSArray();
 					foreach (var item in element.EnumerateArray())
@@ -63,11 +57,6 @@ namespace LocalServer
 					}
 					return array;
 				default:
-					object typed;
-					if (TryTypedScalar(element, out typed))
-					{
-						return typed;
-					}
 					if (element.TryGetProperty(ClassKey, out _))
 					{
 						return ToClass(element, null);
@@ -91,19 +80,13 @@ namespace LocalServer
 			{
 				return ToType(element, elementHint, null);
 			}
+			object scalar;
+			if (TryScalar(element, out scalar))
+			{
+				return scalar;
+			}
 			switch (element.ValueKind)
 			{
-				case JsonValueKind.Null:
-				case JsonValueKind.Undefined:
-					return null;
-				case JsonValueKind.True:
-					return true;
-				case JsonValueKind.False:
-					return false;
-				case JsonValueKind.String:
-					return element.GetString();
-				case JsonValueKind.Number:
-					return ToNumber(element);
 				case JsonValueKind.Array:
 					var list = new ArrayList();
 					foreach (var item in element.EnumerateArray())
@@ -112,11 +95,6 @@ namespace LocalServer
 					}
 					return list;
 				default:
-					object typed;
-					if (TryTypedScalar(element, out typed))
-					{
-						return typed;
-					}
 					if (element.TryGetProperty(ClassKey, out _))
 					{
 						return ToClass(element, null);
@@ -127,6 +105,37 @@ namespace LocalServer
 						table[property.Name] = ToPlainValue(property.Value, null);
 					}
 					return table;
+			}
+		}
+
+		/// <summary>
+		/// Null, true, false, a string, a number, or an object that wraps one typed number
+		/// (TryTypedScalar); false for arrays and other objects.
+		/// </summary>
+		private static bool TryScalar(JsonElement element, out object value)
+		{
+			value = null;
+			switch (element.ValueKind)
+			{
+				case JsonValueKind.Null:
+				case JsonValueKind.Undefined:
+					return true;
+				case JsonValueKind.True:
+					value = true;
+					return true;
+				case JsonValueKind.False:
+					value = false;
+					return true;
+				case JsonValueKind.String:
+					value = element.GetString();
+					return true;
+				case JsonValueKind.Number:
+					value = ToNumber(element);
+					return true;
+				case JsonValueKind.Object:
+					return TryTypedScalar(element, out value);
+				default:
+					return false;
 			}
 		}
 

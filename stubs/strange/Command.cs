@@ -49,10 +49,6 @@ namespace strange.extensions.command.api
 	{
 		ICommandBinding Bind<T>();
 		ICommandBinding Bind(object key);
-		ICommandBinding GetBinding<T>();
-		ICommandBinding GetBinding(object key);
-		void Unbind<T>();
-		void Unbind(object key);
 		void ReactTo(object key);
 		void ReactTo(object key, object data);
 		void ReleaseCommand(ICommand command);
@@ -282,23 +278,6 @@ namespace strange.extensions.command.impl
 				}
 			}
 			return binding;
-		}
-
-		public ICommandBinding GetBinding<T>()
-		{
-			return GetBinding(typeof(T));
-		}
-
-		public ICommandBinding GetBinding(object key)
-		{
-			CommandBinding binding;
-			_bindings.TryGetValue(key, out binding);
-			return binding;
-		}
-
-		public void Unbind<T>()
-		{
-			Unbind(typeof(T));
 		}
 
 		public void Unbind(object key)

@@ -71,15 +71,9 @@ namespace strange.extensions.injector.api
 		IInjectionBinding Bind<T>();
 		IInjectionBinding Bind(Type key);
 		IInjectionBinding GetBinding<T>();
-		IInjectionBinding GetBinding<T>(object name);
 		IInjectionBinding GetBinding(Type key);
-		IInjectionBinding GetBinding(Type key, object name);
 		T GetInstance<T>(object name);
 		object GetInstance(Type key, object name);
-		void Unbind<T>();
-		void Unbind<T>(object name);
-		void Unbind(Type key);
-		void Unbind(Type key, object name);
 	}
 
 	/// <summary>
@@ -405,19 +399,9 @@ namespace strange.extensions.injector.impl
 			return FindBinding(typeof(T), null);
 		}
 
-		public IInjectionBinding GetBinding<T>(object name)
-		{
-			return FindBinding(typeof(T), name);
-		}
-
 		public IInjectionBinding GetBinding(Type key)
 		{
 			return FindBinding(key, null);
-		}
-
-		public IInjectionBinding GetBinding(Type key, object name)
-		{
-			return FindBinding(key, name);
 		}
 
 		public T GetInstance<T>()
@@ -452,34 +436,6 @@ namespace strange.extensions.injector.impl
 			return binding.Provide(injector);
 		}
 
-		public void Unbind<T>()
-		{
-			Unbind(typeof(T), null);
-		}
-
-		public void Unbind<T>(object name)
-		{
-			Unbind(typeof(T), name);
-		}
-
-		public void Unbind(Type key)
-		{
-			Unbind(key, null);
-		}
-
-		public void Unbind(Type key, object name)
-		{
-			var bindingKey = new BindingKey(key, name);
-			if (_bindings.Remove(bindingKey))
-			{
-				return;
-			}
-			var cross = CrossContextBinder as InjectionBinder;
-			if (cross != null)
-			{
-				cross._bindings.Remove(bindingKey);
-			}
-		}
 	}
 
 	/// <summary>A binder's injector: resolves [Inject] members from that binder, then runs [PostConstruct].</summary>

@@ -49,10 +49,6 @@ namespace strange.extensions.mediation.api
 	{
 		IMediationBinding Bind<T>();
 		IMediationBinding Bind(Type viewType);
-		IMediationBinding GetBinding<T>();
-		IMediationBinding GetBinding(Type viewType);
-		void Unbind<T>();
-		void Unbind(Type viewType);
 		void Trigger(MediationEvent evt, IView view);
 	}
 }
@@ -262,28 +258,6 @@ namespace strange.extensions.mediation.impl
 			var binding = new MediationBinding(viewType);
 			_bindings[viewType] = binding;
 			return binding;
-		}
-
-		public IMediationBinding GetBinding<T>()
-		{
-			return GetBinding(typeof(T));
-		}
-
-		public IMediationBinding GetBinding(Type viewType)
-		{
-			MediationBinding binding;
-			_bindings.TryGetValue(viewType, out binding);
-			return binding;
-		}
-
-		public void Unbind<T>()
-		{
-			Unbind(typeof(T));
-		}
-
-		public void Unbind(Type viewType)
-		{
-			_bindings.Remove(viewType);
 		}
 
 		public void Trigger(MediationEvent evt, IView view)

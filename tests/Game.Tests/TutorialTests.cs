@@ -37,7 +37,8 @@ namespace Game.Tests
 		public void TheLobbyTutorialRunsOnceAndItsLastStepStartsTheHeadToHeadGame()
 		{
 			var device = TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial\" }"), login: "guest");
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay", 40));
+			// The pass is kept once the client service has answered its POST, which may come after the game's scene.
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay" && Saved == "GameplayTutorial,LobbyTutorial", 40));
 			Assert.True(TestApp.Asked("H2hSearchGameRequest"));
 			Assert.Equal("GameplayTutorial,LobbyTutorial", Saved);
 

@@ -30,22 +30,6 @@ namespace com.telrania.dice.legends.model.dto {
 			set { errorMessage = value; }
 		}
 
-		public int getErrorCode() {
-			return errorCode;
-		}
-
-		public void setErrorCode(int value) {
-			errorCode = value;
-		}
-
-		public string getErrorMessage() {
-			return errorMessage;
-		}
-
-		public void setErrorMessage(string value) {
-			errorMessage = value;
-		}
-
 		public override bool Equals(object obj) {
 			if (ReferenceEquals(null, obj)) return false;
 			if (ReferenceEquals(this, obj)) return true;

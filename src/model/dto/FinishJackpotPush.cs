@@ -21,14 +21,6 @@ namespace com.telrania.dice.legends.model.dto {
 			set { this.gameTemplate = value; }
 		}
 
-		public GameTemplate getGameTemplate() {
-			return this.gameTemplate;
-		}
-
-		public void setGameTemplate(GameTemplate value) {
-			this.gameTemplate = value;
-		}
-
 		public override bool Equals(object obj) {
 			if (ReferenceEquals(null, obj))
 			{

@@ -36,22 +36,6 @@ namespace com.telrania.dice.legends.model.dto {
 			set { this.itemConditions = value == null ? null : new ArrayList(value.ToList()); }
 		}
 
-		public ItemTemplate getItemTemplate() {
-			return this.itemTemplate;
-		}
-
-		public void setItemTemplate(ItemTemplate value) {
-			this.itemTemplate = value;
-		}
-
-		public ArrayList getItemConditions() {
-			return this.itemConditions;
-		}
-
-		public void setItemConditions(ArrayList value) {
-			this.itemConditions = value;
-		}
-
 		public override bool Equals(object obj) {
 			if (ReferenceEquals(null, obj))
 			{
