@@ -270,14 +270,24 @@ namespace Game.Tests
 			Assert.True(TestApp.RunUntil(() => PopupText<Dialog>("_text") == "This gift was already collected"));
 		}
 
+		private static string[] LevelsShown()
+		{
+			return UnityEngine.Object.FindObjectsOfType<LevelUpNotificationView>().Select(v => SceneBuilder.Get<TextMeshProUGUI>(v, "_level").text).ToArray();
+		}
+
 		[Fact]
 		public void LevelUpJackpotAndTournamentPushesShowInTheNotificationBar()
 		{
 			Lobby();
 			var template = new GameTemplate(3, "Jackpot", 50, 0, 1, GameType.JACKPOT, 1, 10000, "jackpot_1", "lobby_jackpot", new ArrayList());
+			// Two level-ups at once are shown one after the other, each with its own level.
 			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(7000, 2, 120), BalanceTransactionType.LEVEL_UP_BONUS, 2000, 100, 3, 300, new ArrayList()));
+			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(9000, 3, 320), BalanceTransactionType.LEVEL_UP_BONUS, 2000, 100, 3, 300, new ArrayList()));
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<LevelUpNotificationView>() != null));
-			Assert.Equal("2", SceneBuilder.Get<TextMeshProUGUI>(TestApp.Find<LevelUpNotificationView>(), "_level").text);
+			// A second later (30 frames) the first is still shown alone.
+			for (int i = 0; i < 30; i++) PlayerLoop.RunFrame(1f / 30f);
+			Assert.Equal(new[] { "2" }, LevelsShown());
+			Assert.True(TestApp.RunUntil(() => LevelsShown().SequenceEqual(new[] { "3" })));
 
 			GameServerStandIn.Session.Push("JACKPOT", new FinishJackpotPush(template));
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotNotification>() != null));

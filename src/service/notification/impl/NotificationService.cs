@@ -89,8 +89,8 @@ namespace com.telrania.dice.legends.service.notification.impl
 		}
 
 		/// <summary>
-		/// Matches exact type only, so subclasses are not handled; with remove set, handled items
-		/// leave the queue.
+		/// Hands the oldest notification of the exact type (subclasses are not handled) to the
+		/// handler; with remove set, it leaves the queue.
 		/// </summary>
 		public void HandleNotification(Action<object> handler, Type notificationType, bool remove)
 		{
@@ -101,12 +101,10 @@ namespace com.telrania.dice.legends.service.notification.impl
 					continue;
 
 				handler(notification);
-				if (!remove)
-					continue;
-
-				_notifications.RemoveAt(index);
-				// Steps back so the item shifted into this index is not skipped.
-				index--;
+				if (remove)
+					_notifications.RemoveAt(index);
+				// One notification per handler: the next of the type waits for its own widget.
+				return;
 			}
 		}
 	}

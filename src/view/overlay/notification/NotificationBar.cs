@@ -39,9 +39,9 @@ namespace com.telrania.dice.legends.view.overlay.notification
         {
             var notification = new Notification(prefab, onShow);
 
-            // An empty queue shows at once even if one is still on screen, so two can overlap;
-            // only a non-empty queue makes callers wait.
-            if (_notificationQueue.Count == 0)
+            // Shows at once only when the queue is empty and none is on screen; otherwise it waits
+            // its turn in the queue.
+            if (_notificationQueue.Count == 0 && _timeLeft <= 0)
                 ShowNotification(notification);
             else
                 _notificationQueue.Enqueue(notification);
