@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using com.telrania.dice.legends.controller.gameplay;
 using com.telrania.dice.legends.controller.gameplay.cheat;
 using com.telrania.dice.legends.model.dto;
@@ -75,17 +74,6 @@ namespace Game.Tests
 			button.onClick.Invoke();
 		}
 
-		/// <summary>The player's tap on table dice: the engine's raycast finds the die and the table reports its touch.</summary>
-		private static void Keep(params int[] faces)
-		{
-			var table = TestApp.Find<TableView>();
-			var touch = (Action<TableDie>)typeof(TableView).GetField("TouchDice", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(table);
-			foreach (var face in faces)
-			{
-				touch(table.GetDice().First(d => d.gameObject.activeSelf && d.Face == face));
-			}
-		}
-
 		/// <summary>Rolls and waits for the roll's dice on the table in the player's turn.</summary>
 		private static void Roll(params int[] dice)
 		{
@@ -142,10 +130,10 @@ namespace Game.Tests
 			var controls = TestApp.Find<ControlsBar>();
 
 			Roll(1, 1, 1, 5, 2, 3);
-			Keep(1, 1, 1, 5);
+			TestApp.Keep(1, 1, 1, 5);
 			Assert.True(controls.ButtonSave.interactable);
 			Roll(5, 3);
-			Keep(5);
+			TestApp.Keep(5);
 			Tap(controls.ButtonSave);
 			// The opponent's turn (three twos kept, then a farkle) is followed on the table, and the turn comes back.
 			Assert.True(TestApp.RunUntil(() => Model.SelectedDice.SequenceEqual(new[] { 2, 2, 2 })
@@ -159,7 +147,7 @@ namespace Game.Tests
 			Assert.Equal("1,000", Score(false));
 
 			Roll(1, 1, 1, 1, 5, 5);
-			Keep(1, 1, 1, 1, 5, 5);
+			TestApp.Keep(1, 1, 1, 1, 5, 5);
 			Tap(controls.ButtonSave);
 			Assert.True(TestApp.RunUntil(() => InState(State.Finish) && TestApp.Find<GameplayResultDialog>() != null));
 
@@ -167,6 +155,35 @@ namespace Game.Tests
 			Assert.Equal("WinHeadToHeadPopup", result.name.Replace("(Clone)", ""));
 			Tap(SceneBuilder.Get<Button>(result, "_closeButton"));
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+		}
+
+		[Fact]
+		public void ABonusRollAfterEveryDieIsKeptStartsTheDeckAgainAndIsBanked()
+		{
+			var data = Path.Combine(Path.GetDirectoryName(SourceFile()), "data", "h2h", "hotdice");
+			StartFromLobby(TestApp.DataWith(new[] { "GetDiceRequest", "CollectDiceRequest" }
+				.SelectMany(n => new[] { "sfs/" + n + ".json", File.ReadAllText(Path.Combine(data, "sfs", n + ".json")) }).ToArray()));
+			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
+
+			Roll(1, 2, 3, 4, 5, 6);
+			TestApp.Keep(1, 2, 3, 4, 5, 6);
+			Roll(1, 1, 1, 5, 5, 5);
+			TestApp.Keep(1, 1, 1, 5, 5, 5);
+			// The bonus roll's dice fill the deck's first row of six again; the rows below are empty.
+			var cells = SceneBuilder.Get<SelectedDiceView[]>(TestApp.Find<SelectedDiceDeckView>(), "_dice");
+			Assert.Equal(new[] { 1, 1, 1, 5, 5, 5 }, cells.Take(6).Select(d => d.Face).OrderBy(f => f));
+			Assert.All(cells.Skip(6), d => Assert.Equal(0, d.Face));
+			Assert.Equal(1500, Model.ScoringCombinations.Sum(c => c.Score));
+
+			Tap(TestApp.Find<ControlsBar>().ButtonSave);
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("CollectDiceRequest") && Score(true) == "2,500"));
+			var bank = (CollectDiceRequest)GameServerStandIn.Requests.Single(r => r.BodyClass == "CollectDiceRequest").Body;
+			Assert.Equal(new[] { 1, 1, 1, 5, 5, 5 }, bank.Dice.OrderBy(f => f));
+		}
+
+		private static string SourceFile([System.Runtime.CompilerServices.CallerFilePath] string path = null)
+		{
+			return path;
 		}
 
 		[Fact]
@@ -180,16 +197,16 @@ namespace Game.Tests
 
 			Roll(1, 1, 1, 5, 2, 3);
 			Assert.False(controls.ButtonRoll.interactable);
-			Keep(5);
+			TestApp.Keep(5);
 			Assert.True(controls.ButtonRoll.interactable);
 			Assert.False(controls.ButtonSave.interactable);
-			Keep(2);
+			TestApp.Keep(2);
 			Assert.False(controls.ButtonRoll.interactable);
 			Assert.False(controls.ButtonSave.interactable);
 			// The kept 2 goes back to the table from the deck.
 			Tap(SceneBuilder.Get<SelectedDiceView[]>(TestApp.Find<SelectedDiceDeckView>(), "_dice").Single(d => d.Face == 2).GetComponentInChildren<Button>());
 			Assert.Equal(5, TestApp.Find<TableView>().GetDice().Count(d => d.gameObject.activeSelf));
-			Keep(1, 1, 1);
+			TestApp.Keep(1, 1, 1);
 			Assert.Equal(1050, Model.ScoringCombinations.Sum(c => c.Score));
 			Assert.True(controls.ButtonSave.interactable);
 			// The kept dice went to the server as the room's SELECTED_DICE, one row per roll.

@@ -113,6 +113,18 @@ namespace Game.Tests
 			return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
 		}
 
+		/// <summary>The player's tap on table dice: the engine's raycast finds the die and the table reports its touch.</summary>
+		public static void Keep(params int[] faces)
+		{
+			var table = Find<com.telrania.dice.legends.view.gameplay.components.TableView>();
+			var touch = (Action<com.telrania.dice.legends.view.gameplay.components.TableDie>)table.GetType()
+				.GetField("TouchDice", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(table);
+			foreach (var face in faces)
+			{
+				touch(table.GetDice().First(d => d.gameObject.activeSelf && d.Face == face));
+			}
+		}
+
 		public static T Find<T>() where T : UnityEngine.Object
 		{
 			return UnityEngine.Object.FindObjectOfType<T>();

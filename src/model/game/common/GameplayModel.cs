@@ -237,14 +237,22 @@ namespace com.telrania.dice.legends.model.game.common
 
         /// <summary>
         /// A new roll: the first roll of a turn fills row 0 of the kept dice, every later one opens
-        /// the next row. An empty roll only empties the table.
+        /// the next row, and one after a bonus round (every die kept) starts a new set of rows from
+        /// row 0. An empty roll only empties the table.
         /// </summary>
         protected virtual void SetRoundDice(IEnumerable dice)
         {
             var roundDice = ToDice(dice);
             if (roundDice.Any())
             {
-                if (_rolled)
+                if (IsBonusRoundAvailable())
+                {
+                    _selectedDice.Clear();
+                    RollNumber = 0;
+                    if (Cleared != null)
+                        Cleared();
+                }
+                else if (_rolled)
                     ++RollNumber;
                 _rolled = true;
             }
