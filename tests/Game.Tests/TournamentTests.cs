@@ -5,6 +5,7 @@ using com.telrania.dice.legends.controller.gameplay;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.view.common.components.notification;
+using com.telrania.dice.legends.view.gameplay.common.components.userpanel;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.gameplay.tournament;
 using com.telrania.dice.legends.view.gameplay.tournament.round.components;
@@ -23,7 +24,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The tournament: its lobby with rounds and hall of fame, the round search, and a scripted round to its result.</summary>
+	/// <summary>The tournament: its lobby with rounds and hall of fame, the round search, and a scripted round on its table to its result.</summary>
 	public class TournamentTests
 	{
 		private static string Data([CallerFilePath] string source = null)
@@ -129,11 +130,14 @@ namespace Game.Tests
 			Assert.True(controls.ButtonRoll.interactable);
 			controls.ButtonRoll.onClick.Invoke();
 			Assert.True(TestApp.RunUntil(() => model.RoundDice.Count() == 6));
-			foreach (var face in new[] { 1, 1, 1, 5 }) model.SelectDie(face);
+			TestApp.Keep(1, 1, 1, 5);
+			Assert.Equal(new[] { 2, 3 }, TestApp.Find<TableView>().GetDice().Where(d => d.gameObject.activeSelf).Select(d => d.Face).OrderBy(d => d));
+			Assert.Equal(1050, model.ScoringCombinations.Sum(c => c.Score));
 			Assert.True(controls.ButtonSave.interactable);
 			controls.ButtonSave.onClick.Invoke();
 			Assert.True(TestApp.RunUntil(() => Ranking().Length == 3 && Ranking()[1].StartsWith("Guest")));
 			Assert.Equal(new[] { "Ann 1", "Guest 2", "Bob 3" }, Ranking());
+			Assert.Equal("1,050", Text(TestApp.Find<PlayerPanelView>(), "_score"));
 
 			// Turn 2: a farkle, and the player's turns are over: the round result waits for the others.
 			controls.ButtonRoll.onClick.Invoke();

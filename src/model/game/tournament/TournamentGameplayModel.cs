@@ -50,8 +50,6 @@ namespace com.telrania.dice.legends.model.game.tournament
     protected override void OnJoinGameplayRoom()
     {
       base.OnJoinGameplayRoom();
-      // Every player plays his own turns, so the local player is always the one on turn.
-      CurrentPlayer = GetPlayerModel(UserModel.User);
       // The current status is applied first because the change handler fires only on later
       // changes.
       OnGameStateChanged(RoomModel.GetVariable<GameStatus>(GameRoomVariable.GAME_STATUS));
@@ -108,6 +106,9 @@ namespace com.telrania.dice.legends.model.game.tournament
       // Entering a turn or observe state clears the round.
       GameplayState.Configure(State.Turn).OnEntry(Clear);
       GameplayState.Configure(State.Observe).OnEntry(Clear);
+      // Every player plays his own turns, so the local player is always the one on turn once the
+      // entrance ends, as in the jackpot mode.
+      GameplayState.Configure(State.Entrance).OnExit(() => CurrentPlayer = GetPlayerModel(UserModel.User));
     }
 
     private void OnUserStateChanged(GameStatus state)

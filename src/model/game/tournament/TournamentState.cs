@@ -1,3 +1,4 @@
+using System.Linq;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.model.game.common;
 
@@ -9,7 +10,11 @@ namespace com.telrania.dice.legends.model.game.tournament
     {
       Configure(State.Entrance)
         .Ignore(Trigger.LoadingComplete)
-        .Permit(Trigger.GameReady, State.Turn);
+        .PermitDynamic(Trigger.GameReady, () => LoadingAssets.Any() ? State.LoadingCustomizableAssets : State.Turn);
+      // A game that starts before the player's dice are loaded waits in the entrance until the
+      // frame after they are (every view has taken them by then).
+      Configure(State.LoadingCustomizableAssets).SubstateOf(State.Entrance)
+        .PermitIf(Trigger.ExitTime, State.Turn, () => !LoadingAssets.Any());
       // Every player plays his own turns: a roll or a bank stays in the turn while the server
       // answers, and only a roll that scores nothing leaves it for Farkle.
       Configure(State.Turn)
