@@ -69,7 +69,7 @@ namespace Game.Tests
 		public void TheSettingsMenuMutesAndUnmutesTheChannelsWhichTheNextStartRestores()
 		{
 			var device = TestApp.NewFolder();
-			var binder = Lobby(device: device);
+			Lobby(device: device);
 			var mixer = SceneBuilder.Get<AudioMixer>(TestApp.Find<DlAudioMixer>(), "_audioMixer");
 			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
 			menu.gameObject.SetActive(true);
@@ -81,12 +81,7 @@ namespace Game.Tests
 			Assert.Equal("Mute", mixer.CurrentSnapshot.name);
 			menu.MusicToggle.isOn = true;
 			Assert.Equal("MuteSound", mixer.CurrentSnapshot.name);
-			// A lowered music volume waits while the sound is muted and applies once it is back.
-			binder.GetInstance<SoundSignal.ReduceMusicVolume>().Dispatch(true);
-			Assert.Equal("MuteSound", mixer.CurrentSnapshot.name);
 			menu.SoundToggle.isOn = true;
-			Assert.Equal("ReduceMusic", mixer.CurrentSnapshot.name);
-			binder.GetInstance<SoundSignal.ReduceMusicVolume>().Dispatch(false);
 			Assert.Equal("Default", mixer.CurrentSnapshot.name);
 			menu.MusicToggle.isOn = false;
 

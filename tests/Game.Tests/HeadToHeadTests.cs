@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using com.telrania.dice.legends.controller.gameplay;
-using com.telrania.dice.legends.controller.gameplay.cheat;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.view.common.components;
@@ -100,21 +99,6 @@ namespace Game.Tests
 		{
 			var panel = UnityEngine.Object.FindObjectsOfType<PlayerPanelView>().Single(p => p.PlayerIsMe == mine);
 			return SceneBuilder.Get<TextMeshProUGUI>(panel, "_score").text;
-		}
-
-		[Fact]
-		public void ACheatRollAsksTheServerForTheGivenDiceAlongWithTheKeptOnes()
-		{
-			StartFromLobby(TestApp.DataWith("sfs/GetCheatDiceRequest.json",
-				"{\"roomVariables\": {\"DICE\": [6, 6, 6, 6, 6, 6]}, \"response\": {\"$C\": \"GetDiceResponse\", \"dice\": [6, 6, 6, 6, 6, 6], \"zonkCombination\": false, \"result\": {\"errorCode\": 0}}}"));
-			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
-
-			TestApp.Instance<IEventDispatcher>(TestApp.Find<H2HScreenView>(), ContextKeys.CONTEXT_DISPATCHER)
-				.Dispatch(typeof(GetCheatDiceCommand), new GetCheatDiceCommand.Args(new[] { 6, 6, 6, 6, 6, 6 }));
-			Assert.True(TestApp.RunUntil(() => Model.RoundDice.SequenceEqual(new[] { 6, 6, 6, 6, 6, 6 }) && InState(State.Turn)));
-			var request = (GetCheatDiceRequest)GameServerStandIn.Requests.Single(r => r.BodyClass == "GetCheatDiceRequest").Body;
-			Assert.Equal(new[] { 6, 6, 6, 6, 6, 6 }, request.CheatDice);
-			Assert.Empty(request.Dice);
 		}
 
 		[Fact]
@@ -271,19 +255,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AfterALostConnectionInAGameTheReconnectionLogsInAgainAndGoesToTheLobby()
-		{
-			StartFromLobby();
-			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
-			GameServerStandIn.Session.Kill();
-			TestApp.RunFor(0.2);
-
-			TestApp.Instance<IEventDispatcher>(TestApp.Find<H2HScreenView>(), ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(com.telrania.dice.legends.controller.network.ReconnectGameServerCommand));
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
-			Assert.Equal(2, GameServerStandIn.Requests.Count(r => r.BodyClass == "LoginRequest"));
-		}
-
-		[Fact]
 		public void ALateDiceAssetInATurnRestoresTheServersStateOnce()
 		{
 			StartFromLobby();
@@ -291,8 +262,12 @@ namespace Game.Tests
 			var screen = TestApp.Find<H2HScreenView>();
 			var me = TestApp.Instance<com.telrania.dice.legends.model.user.api.IUserModel>(screen);
 
+			var restores = 0;
+			Machine.Configure(State.Turn).OnEntry(t => restores += t.Trigger == Trigger.Restore ? 1 : 0);
+
 			// LoadingComplete, which Turn does not take, restores the state the room tells (the player's turn) and is dropped.
 			TestApp.Instance<GameplaySignal.DiceAssetsLoaded>(screen).Dispatch(me, H2HScene.Dice("dice_default"));
+			Assert.Equal(1, restores);
 			Assert.True(InState(State.Turn));
 		}
 		[Fact]

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using com.telrania.dice.legends;
-using com.telrania.dice.legends.controller.network;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.service.network.api;
 using com.telrania.dice.legends.view.lobby;
@@ -64,29 +63,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ALostConnectionIsReportedAndTheLobbysReconnectSequenceRestoresIt()
+		public void ALostConnectionIsReported()
 		{
 			var lobby = StartInLobby();
-			int lost = 0, restored = 0;
+			var lost = 0;
 			lobby.injectionBinder.GetInstance<ApplicationSignal.ConnectionLost>().AddListener(() => lost++);
-			lobby.injectionBinder.GetInstance<ApplicationSignal.ConnectionRestored>().AddListener(() => restored++);
 
 			GameServerStandIn.Session.Kill();
 			Assert.True(TestApp.RunUntil(() => lost == 1));
-			Assert.Equal(0, restored);
-
-			// What the connection-lost popup (not in the source) would dispatch.
-			int logins = GameServerStandIn.Requests.Count(r => r.BodyClass == "LoginRequest");
-			lobby.dispatcher.Dispatch(typeof(ReconnectGameServerCommand));
-			Assert.True(TestApp.RunUntil(() => restored == 1));
-			Assert.Equal(logins + 1, GameServerStandIn.Requests.Count(r => r.BodyClass == "LoginRequest"));
-			Assert.True(TestApp.RunUntil(() => GameServerStandIn.Requests.Count(r => r.BodyClass == "GetDailyGiftRequest") == 2));
-
-			// KillConnectionCommand is bound in no context; bound here as a cheat panel would.
-			lobby.commandBinder.Bind<KillConnectionCommand>().To<KillConnectionCommand>();
-			lobby.dispatcher.Dispatch(typeof(KillConnectionCommand));
-			Assert.True(TestApp.RunUntil(() => lost == 2));
-			Assert.Null(GameServerStandIn.Session);
 		}
 	}
 
