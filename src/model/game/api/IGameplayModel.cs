@@ -46,7 +46,8 @@ namespace com.telrania.dice.legends.model.game.api
         /// </summary>
         IEnumerable<ICombinationMatch> ScoringCombinations { get; }
         /// <summary>
-        /// Zero-based number of the current roll within the turn.
+        /// Zero-based number of the current roll within the turn, counted from 0 again after a bonus
+        /// round.
         /// </summary>
         int RollNumber { get; }
         /// <summary>

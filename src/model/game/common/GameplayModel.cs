@@ -31,7 +31,8 @@ namespace com.telrania.dice.legends.model.game.common
     public abstract class GameplayModel : IGameplayModel
     {
         /// <summary>
-        /// Kept dice, one row per roll of the current turn; the row of RollNumber is the current one.
+        /// Kept dice, one row per roll of the current turn (since its last bonus round); the row of
+        /// RollNumber is the current one.
         /// </summary>
         private readonly List<List<int>> _selectedDice = new List<List<int>>();
         private readonly IDictionary<User, IEnumerable<ScorePanel>> _roundHistory = new Dictionary<User, IEnumerable<ScorePanel>>();
