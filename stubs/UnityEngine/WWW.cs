@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW/WWWForm (real HTTP and file:// requests), asset bundles, Caching, Resources and blank asset placeholders (textures, sprites).
+// Stand-in for the Unity engine: WWW/WWWForm (real HTTP requests to this machine and file:// reads), asset bundles, Caching (on disk), Resources and blank asset placeholders (textures, sprites).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 	/// <summary>
-	/// A request done for real on a background task: GET, or POST when postData is given; file:// URLs are read
+	/// A request done for real on a background task: GET, or POST when postData is given, to this machine; file:// URLs are read
 	/// from disk. isDone turns true when it has finished; error is null on success, else e.g. "404 Not Found".
 	/// </summary>
 	public class WWW : CustomYieldInstruction, IDisposable
@@ -78,6 +78,12 @@ namespace UnityEngine
 			try
 			{
 				if (_url == null) throw new ArgumentNullException("url");
+				if (!_url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) && !IsThisMachine(new Uri(_url).Host))
+				{
+					// There is no internet here: a request to another machine fails as it does offline.
+					_error = "Cannot resolve destination host";
+					return;
+				}
 				if (_url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 				{
 					string path = new Uri(_url).LocalPath;
@@ -144,6 +150,12 @@ namespace UnityEngine
 				var a = _onDone;
 				if (a != null) a();
 			}
+		}
+
+		private static bool IsThisMachine(string host)
+		{
+			System.Net.IPAddress address;
+			return host == "localhost" || (System.Net.IPAddress.TryParse(host, out address) && System.Net.IPAddress.IsLoopback(address));
 		}
 
 		public string url
@@ -258,13 +270,14 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc)
 		{
-			if (Caching.IsVersionCached(url, hash)) return new WWW(url, true);
+			var file = Caching.FileOf(url, hash);
+			if (File.Exists(file)) return new WWW(url, true) { _bytes = File.ReadAllBytes(file) };
 			var www = new WWW(url);
 			www._onDone = () =>
 			{
-				if (www._error == null) Caching.Add(url, hash, www._bytes.Length);
+				if (www._error == null) Caching.Add(file, www._bytes);
 			};
-			if (www._finished && www._error == null) Caching.Add(url, hash, www._bytes.Length);
+			if (www._finished && www._error == null) Caching.Add(file, www._bytes);
 			return www;
 		}
 
@@ -375,10 +388,9 @@ namespace UnityEngine
 		public override int GetHashCode() { return (int)(_u0 ^ _u1 ^ _u2 ^ _u3); }
 	}
 
-	/// <summary>Counts the bundles fetched with WWW.LoadFromCacheOrDownload (no files are kept).</summary>
+	/// <summary>The bundles fetched with WWW.LoadFromCacheOrDownload, kept on disk from one start to the next: a file per bundle name and version under Application.persistentDataPath.</summary>
 	public static class Caching
 	{
-		private static readonly Dictionary<string, long> _cached = new Dictionary<string, long>();
 		private static readonly object _lock = new object();
 
 		public static long maximumAvailableDiskSpace { get; set; } = long.MaxValue;
@@ -395,7 +407,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				lock (_lock) return _cached.Values.Sum();
+				lock (_lock) return Directory.Exists(Folder) ? Directory.GetFiles(Folder, "*", SearchOption.AllDirectories).Sum(f => new FileInfo(f).Length) : 0L;
 			}
 		}
 
@@ -404,19 +416,29 @@ namespace UnityEngine
 			get { return Math.Max(0L, maximumAvailableDiskSpace - spaceOccupied); }
 		}
 
-		private static string Key(string url, Hash128 hash)
+		private static string Folder
 		{
-			return WWW.BundleNameOf(url) + "|" + hash;
+			get { return Path.Combine(Application.persistentDataPath, "UnityCache"); }
 		}
 
-		internal static void Add(string url, Hash128 hash, long size)
+		/// <summary>The file that holds a bundle's version: the bundle's name, then its hash.</summary>
+		internal static string FileOf(string url, Hash128 hash)
 		{
-			lock (_lock) _cached[Key(url, hash)] = size;
+			return Path.Combine(Folder, WWW.BundleNameOf(url), hash.ToString());
+		}
+
+		internal static void Add(string file, byte[] bytes)
+		{
+			lock (_lock)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(file));
+				File.WriteAllBytes(file, bytes);
+			}
 		}
 
 		public static bool IsVersionCached(string url, Hash128 hash)
 		{
-			lock (_lock) return _cached.ContainsKey(Key(url, hash));
+			lock (_lock) return File.Exists(FileOf(url, hash));
 		}
 
 		public static bool IsVersionCached(string url, int version)
@@ -426,7 +448,10 @@ namespace UnityEngine
 
 		public static bool CleanCache()
 		{
-			lock (_lock) _cached.Clear();
+			lock (_lock)
+			{
+				if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
+			}
 			return true;
 		}
 

@@ -106,18 +106,19 @@ namespace Game.Tests
 		[Fact]
 		public void TheManifestAndCommonBundleLoadFirstThenTheScenesPreloadInOrderOnceInTheCache()
 		{
-			Caching.CleanCache();
-			TestApp.Start();
+			var device = TestApp.Start();
 			Assert.True(TestApp.RunUntil(() => SceneBundles().Length == 6));
 			var paths = GameServerStandIn.HttpRequests.Select(r => r.Path).ToList();
 			Assert.True(paths.FindIndex(p => p.EndsWith("/quality/SD")) < paths.FindIndex(p => p.EndsWith("/SD/common")));
 			Assert.True(paths.FindIndex(p => p.EndsWith("/SD/common")) < paths.FindIndex(p => p.EndsWith("/scene_lobby")));
 			Assert.Equal(new[] { "scene_lobby", "scene_jackpotlobby", "scene_jackpotgameplay", "scene_headtoheadgameplay", "scene_tournamentlobby", "scene_tournamentgameplay" }, SceneBundles());
 
-			// The next start finds them all in the cache.
-			TestApp.Start(login: "guest");
+			// The next start on the device finds them all in its cache; another device has a cache of its own.
+			TestApp.Start(persistentData: device, login: "guest");
 			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
 			Assert.Empty(SceneBundles());
+			TestApp.Start();
+			Assert.True(TestApp.RunUntil(() => SceneBundles().Length == 6));
 		}
 
 		private static IInjectionBinder Root()
