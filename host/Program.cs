@@ -1,20 +1,28 @@
 // The host: does the engine's part for this game and no more. It sets the persistent data folder, starts the
 // game-server stand-in and points the ConfigPath setting at it, creates the first scene's ApplicationRoot, answers each
 // scene load by building that scene's objects, plays the player's choice on the login screen, and runs frames at 30 a
-// second, printing the log, until stopped or for --seconds N.
+// second, printing the log, until stopped or for --seconds N. --scene NAME plays that scene on its own; --console opens
+// the Debug scene's console once the lobby shows and types the lines of standard input into it.
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using com.telrania.dice.legends;
+using com.telrania.dice.legends.controller.debug;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
 using com.telrania.dice.legends.view.gameplay.common;
 using com.telrania.dice.legends.view.ftue;
 using com.telrania.dice.legends.view.ftue.lobby;
 using com.telrania.dice.legends.view.gameplay.components;
+using com.telrania.dice.legends.view.lobby.gameselector;
 using com.telrania.dice.legends.view.login.components;
+using com.telrania.dice.legends.view.util.console;
 using LocalServer;
+using strange.extensions.context.api;
+using strange.extensions.context.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,18 +37,26 @@ namespace Host
 			double seconds = double.PositiveInfinity;
 			string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "dice-client");
 			string login = "guest";
-			for (int i = 0; i + 1 < args.Length; i += 2)
+			string scene = null;
+			bool console = false;
+			for (int i = 0; i < args.Length; i++)
 			{
-				switch (args[i])
+				if (args[i] == "--console")
 				{
-					case "--seconds": seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
-					case "--data": data = args[i + 1]; break;
-					case "--login": login = args[i + 1]; break;
-					default: Console.Error.WriteLine("usage: host [--seconds N] [--data FOLDER] [--login guest|facebook|none]"); return 2;
+					console = true;
+					continue;
+				}
+				switch (i + 1 < args.Length ? args[i] : null)
+				{
+					case "--seconds": seconds = double.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
+					case "--data": data = args[++i]; break;
+					case "--login": login = args[++i]; break;
+					case "--scene": scene = args[++i]; break;
+					default: Console.Error.WriteLine("usage: host [--seconds N] [--data FOLDER] [--login guest|facebook|none] [--scene NAME] [--console]"); return 2;
 				}
 			}
 
-			Start(data, Path.Combine(AppContext.BaseDirectory, "server-data"), login);
+			Start(data, Path.Combine(AppContext.BaseDirectory, "server-data"), login, scene, console ? Console.In : null);
 			var clock = Stopwatch.StartNew();
 			Console.CancelKeyPress += (s, e) => { e.Cancel = true; seconds = 0; };
 			while (clock.Elapsed.TotalSeconds < seconds && !PlayerLoop.QuitRequested)
@@ -56,8 +72,12 @@ namespace Host
 			return 0;
 		}
 
-		/// <summary>Everything up to the first frame; the tests start the program through it too.</summary>
-		public static void Start(string persistentData, string serverData, string login)
+		/// <summary>
+		/// Everything up to the first frame; the tests start the program through it too. firstScene names a scene the engine
+		/// plays on its own instead of the first scene; keyboard, when given, is typed into the Debug scene's console,
+		/// which the debug build's trigger opens once the lobby shows.
+		/// </summary>
+		public static void Start(string persistentData, string serverData, string login, string firstScene = null, TextReader keyboard = null)
 		{
 			Directory.CreateDirectory(persistentData);
 			Application.persistentDataPath = persistentData;
@@ -67,6 +87,8 @@ namespace Host
 			PlayerPrefs.Save();
 			Console.WriteLine("[host] data " + persistentData + ", network config " + GameServerStandIn.ConfigUrl);
 
+			var consoleOpen = new ManualResetEventSlim();
+			if (keyboard != null) new Thread(() => Type(keyboard, consoleOpen)) { IsBackground = true, Name = "keyboard" }.Start();
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
 			{
 				Console.WriteLine("[host] scene " + scene.name + " loaded");
@@ -74,9 +96,53 @@ namespace Host
 				if (scene.name == "Login" && login != "none") TapLogin(root, login);
 				if (scene.name == "TutorialJackpotGameplay" && login != "none") root.GetComponentInChildren<ControlsBar>().StartCoroutine(PlayTutorial(root));
 				if (scene.name == "Lobby" && login != "none") ((MonoBehaviour)root).StartCoroutine(PlayLobbyTutorial(root.GetComponentInChildren<LobbyTutorialController>()));
+				if (scene.name == "Lobby" && keyboard != null && !consoleOpen.IsSet) ((MonoBehaviour)root).StartCoroutine(OpenConsole(root));
+				if (scene.name == "Debug" && keyboard != null)
+				{
+					consoleOpen.Set();
+					((MonoBehaviour)root).StartCoroutine(ShowConsole(root.GetComponentInChildren<ConsoleView>()));
+				}
 			};
 			Placeholder.AssetMaker = SceneBuilder.MakeAsset;
-			SceneBuilder.CreateApplicationRoot();
+			if (firstScene != null) UnityEngine.SceneManagement.SceneManager.LoadScene(firstScene);
+			else SceneBuilder.CreateApplicationRoot();
+		}
+
+		/// <summary>The debug build's trigger, once the lobby shows its games: the Debug scene with its console.</summary>
+		private static System.Collections.IEnumerator OpenConsole(Component lobby)
+		{
+			yield return new WaitUntil(() => lobby.GetComponentInChildren<GameTemplateButton>() != null);
+			yield return new WaitForSeconds(1f);
+			Console.WriteLine("[host] the debug trigger opens the console");
+			var root = (MVCSContext)UnityEngine.Object.FindObjectOfType<ApplicationRoot>().context;
+			root.injectionBinder.GetInstance<IEventDispatcher>(ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(LoadDebugSceneCommand));
+		}
+
+		/// <summary>The console's screen: each line it adds to its output is printed.</summary>
+		private static System.Collections.IEnumerator ShowConsole(ConsoleView console)
+		{
+			var output = SceneBuilder.Get<TMPro.TextMeshProUGUI>(console, "_output");
+			var shown = new string[0];
+			while (true)
+			{
+				var lines = string.IsNullOrEmpty(output.text) ? new string[0] : output.text.Split('\n');
+				// The output keeps its last lines: the lines shown before, less those it dropped, come first.
+				int dropped = Enumerable.Range(0, shown.Length + 1).First(k => shown.Skip(k).SequenceEqual(lines.Take(shown.Length - k)));
+				foreach (var line in lines.Skip(shown.Length - dropped)) Console.WriteLine("[console] " + line);
+				shown = lines;
+				yield return null;
+			}
+		}
+
+		/// <summary>The lines typed on the keyboard, each with its Enter, handed to the engine once the console is open.</summary>
+		private static void Type(TextReader keyboard, ManualResetEventSlim consoleOpen)
+		{
+			string line;
+			while ((line = keyboard.ReadLine()) != null)
+			{
+				consoleOpen.Wait();
+				Input.Type(line + "\n");
+			}
 		}
 
 		/// <summary>The player's tap on the login screen, a second after it shows.</summary>

@@ -467,8 +467,26 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; set; }
 
-		/// <summary>Characters typed this frame; cleared at the end of each frame.</summary>
+		private static readonly object _typing = new object();
+		private static string _typed = "";
+
+		/// <summary>Characters typed this frame: those typed since the last frame; cleared at the end of each frame.</summary>
 		public static string inputString { get; set; } = "";
+
+		/// <summary>The keyboard: characters typed now (on any thread) show in inputString at the start of the next frame.</summary>
+		public static void Type(string characters)
+		{
+			lock (_typing) _typed += characters;
+		}
+
+		internal static void BeginFrame()
+		{
+			lock (_typing)
+			{
+				inputString += _typed;
+				_typed = "";
+			}
+		}
 		public static bool multiTouchEnabled { get; set; }
 		public static bool backButtonLeavesApp { get; set; }
 
@@ -529,6 +547,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame();
+			lock (_typing) _typed = "";
 			_keysHeld.Clear();
 			_buttonsHeld.Clear();
 			mousePosition = Vector3.zero;

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Drives the engine one frame at a time. The host (and tests) call RunFrame; nothing waits in real time.
-	/// Order within a frame: Time advances, one queued scene load is done, timed Destroys fall due, Start
+	/// Order within a frame: Time advances, the keys typed since the last frame are read, one queued scene load is done, timed Destroys fall due, Start
 	/// (for behaviours not yet started), FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines,
 	/// then pending Destroys are carried out and one-frame Input states are cleared.
 	/// </summary>
@@ -29,6 +29,7 @@ namespace UnityEngine
 			try
 			{
 				Time.Advance(deltaTime);
+				Input.BeginFrame();
 				WWW.PublishFinished();
 				SceneManagerState.ProcessPendingLoad();
 				Engine.FlushDestroys();

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using com.telrania.dice.legends;
-using com.telrania.dice.legends.controller.debug;
 using com.telrania.dice.legends.model.game.jackpot.halloffame;
 using com.telrania.dice.legends.model.user.api;
 using com.telrania.dice.legends.service.network.api;
@@ -12,15 +11,14 @@ using com.telrania.dice.legends.view.util.console;
 using com.telrania.dice.legends.view.audio;
 using com.telrania.dice.legends.view.common;
 using com.telrania.dice.legends.view.common.components;
+using com.telrania.dice.legends.view.common.components.notification;
 using com.telrania.dice.legends.view.facebook;
 using com.telrania.dice.legends.view.overlay;
 using com.telrania.dice.legends.view.overlay.popup;
 using com.telrania.dice.legends.view.lobby;
 using Host;
 using LocalServer;
-using strange.extensions.context.api;
 using strange.extensions.context.impl;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.injector.api;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -126,43 +124,36 @@ namespace Game.Tests
 			return ((MVCSContext)TestApp.Find<ApplicationRoot>().context).injectionBinder;
 		}
 
-		private static string Type(ConsoleView console, string line)
+		private static string[] ConsoleOutput()
 		{
-			console.InputLine = line;
-			console.ProcessInput();
-			return SceneBuilder.Get<TMPro.TextMeshProUGUI>(console, "_output").text.Split('\n').Last();
+			return SceneBuilder.Get<TMPro.TextMeshProUGUI>(TestApp.Find<ConsoleView>(), "_output").text.Split('\n');
 		}
 
 		[Fact]
-		public void TheDebugSceneRunsTheCheatCommandsTypedWithTheirArguments()
+		public void TheDebugConsoleOpenedFromTheLobbyRunsTheCheatCommandsTypedWithTheirArguments()
 		{
-			var user = Lobby().GetInstance<IUserModel>();
-			var level = user.Level;
-			Root().GetInstance<IEventDispatcher>(ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(LoadDebugSceneCommand));
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Debug" && TestApp.Find<ConsoleView>() != null));
-			var console = TestApp.Find<ConsoleView>();
-
-			Assert.Equal("Dispatched: levelup", Type(console, "levelup"));
-			Assert.Equal(level + 1, user.Level);
-			Assert.Equal("server takes 1 argument(s): Endpoint", Type(console, "server"));
+			TestApp.Start(login: "guest", keyboard: new StringReader("levelup\nserver\nserver 127.0.0.1:9933\nclearcache\n"));
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<ConsoleView>() != null));
+			var level = Root().GetInstance<IUserModel>().Level;
+			Assert.True(TestApp.RunUntil(() => ConsoleOutput().Contains("> clearcache")));
+			Assert.Equal(new[] { "Type help for the list of commands.", "> levelup", "Dispatched: levelup", "> server", "server takes 1 argument(s): Endpoint",
+				"> server 127.0.0.1:9933", "Dispatched: server", "> clearcache", "Dispatched: clearcache" }, ConsoleOutput());
+			Assert.Equal((level + 1).ToString(), SceneBuilder.Get<TMPro.TextMeshProUGUI>(Shown<LevelUpNotificationView>(), "_level").text);
 			var server = Root().GetInstance<IGameServer>();
-			Type(console, "server 127.0.0.1:9933");
 			Assert.True(TestApp.RunUntil(() => server.IsConnected && GameServerStandIn.Sessions.Count == 2));
-			Assert.Equal("Dispatched: clearcache", Type(console, "clearcache"));
 			Assert.False(PlayerPrefs.HasKey("ActiveLoginType"));
 		}
 
 		[Fact]
 		public void TheTopPlayersTestSceneShowsItsGeneratedEntriesAndPagesMore()
 		{
-			PlayerLoop.Reset();
-			Context.Reset();
-			var scene = (Top100Test)SceneBuilder.BuildScene("Top100");
+			TestApp.Start(scene: "Top100");
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotTopPlayersView>() != null));
 			var view = TestApp.Find<JackpotTopPlayersView>();
 			TestApp.RunFor(0.2);
 			// The 8 generated entries and the first page of 10.
 			Assert.Equal(18, view.UserContainers.Count);
-			((MVCSContext)scene.context).injectionBinder.GetInstance<IScrollableListModel<JackpotHallOfFameDto>>().LoadData(1);
+			TestApp.Instance<IScrollableListModel<JackpotHallOfFameDto>>(TestApp.Find<Top100Test>()).LoadData(1);
 			Assert.Equal(28, view.UserContainers.Count);
 		}
 

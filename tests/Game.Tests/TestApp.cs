@@ -60,16 +60,17 @@ namespace Game.Tests
 
 		/// <summary>
 		/// Starts the program. persistentData is the device's storage: a new folder is a fresh install, the folder of an
-		/// earlier start is the next start. login is the player's choice on the login screen (guest, facebook, none).
+		/// earlier start is the next start. login is the player's choice on the login screen (guest, facebook, none);
+		/// scene and keyboard are the host's --scene and --console (the keyboard's lines).
 		/// </summary>
-		public static string Start(string serverData = null, string persistentData = null, string login = "none")
+		public static string Start(string serverData = null, string persistentData = null, string login = "none", string scene = null, TextReader keyboard = null)
 		{
 			PlayerLoop.Reset();
 			strange.extensions.context.impl.Context.Reset();
 			GameServerStandIn.Stop();
 			GameServerStandIn.Reset();
 			persistentData = persistentData ?? NewFolder();
-			Host.Program.Start(persistentData, serverData ?? ServerData, login);
+			Host.Program.Start(persistentData, serverData ?? ServerData, login, scene, keyboard);
 			ScenesLoaded.Clear();
 			SceneManager.sceneLoaded += (scene, mode) => ScenesLoaded.Add(scene.name);
 			return persistentData;
