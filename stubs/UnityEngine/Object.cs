@@ -99,7 +99,12 @@ namespace UnityEngine
 			if (ReferenceEquals(target, null)) return;
 			GameObject go = target as GameObject ?? (target is Component c ? c.gameObject : null);
 			if (ReferenceEquals(go, null)) return;
-			go = go.transform.root.gameObject;
+			// The engine keeps only root objects; on a child it warns and does nothing.
+			if (go.transform.parent != null)
+			{
+				Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+				return;
+			}
 			go._scene = SceneManagerState.DontDestroyOnLoadHandle;
 		}
 

@@ -138,7 +138,8 @@ namespace Game.Tests
 			Assert.True(TestApp.RunUntil(() => ConsoleOutput().Contains("> clearcache")));
 			Assert.Equal(new[] { "Type help for the list of commands.", "> levelup", "Dispatched: levelup", "> server", "server takes 1 argument(s): Endpoint",
 				"> server 127.0.0.1:9933", "Dispatched: server", "> clearcache", "Dispatched: clearcache" }, ConsoleOutput());
-			Assert.Equal((level + 1).ToString(), SceneBuilder.Get<TMPro.TextMeshProUGUI>(Shown<LevelUpNotificationView>(), "_level").text);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<LevelUpNotificationView>() != null));
+			Assert.Equal((level + 1).ToString(), SceneBuilder.Get<TMPro.TextMeshProUGUI>(TestApp.Find<LevelUpNotificationView>(), "_level").text);
 			var server = Root().GetInstance<IGameServer>();
 			Assert.True(TestApp.RunUntil(() => server.IsConnected && GameServerStandIn.Sessions.Count == 2));
 			Assert.False(PlayerPrefs.HasKey("ActiveLoginType"));

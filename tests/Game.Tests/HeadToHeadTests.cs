@@ -14,6 +14,7 @@ using com.telrania.dice.legends.view.gameplay.userpanel.components;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.gameplay.headtohead;
 using com.telrania.dice.legends.view.lobby;
+using com.telrania.dice.legends.view.lobby.gameselector;
 using Host;
 using LocalServer;
 using Newtonsoft.Json.Linq;
@@ -166,7 +167,12 @@ namespace Game.Tests
 			var result = TestApp.Find<GameplayResultDialog>();
 			Assert.Equal("WinHeadToHeadPopup", result.name.Replace("(Clone)", ""));
 			Tap(SceneBuilder.Get<Button>(result, "_closeButton"));
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+			// Back in one lobby only, whose game button starts the next game.
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Find<GameTemplateButton>() != null));
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<LobbyScreenView>());
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<MainLobbyScrollView>());
+			Tap(SceneBuilder.Get<Button>(TestApp.Find<MainLobbyScrollView>().GetComponentsInChildren<GameTemplateButton>().First(b => b.GameTemplate.Id == Template().Id), "_button"));
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay"));
 		}
 
 		[Fact]
