@@ -487,6 +487,7 @@ namespace UnityEngine
 				_typed = "";
 			}
 		}
+
 		public static bool multiTouchEnabled { get; set; }
 		public static bool backButtonLeavesApp { get; set; }
 

@@ -10,8 +10,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Drives the engine one frame at a time. The host (and tests) call RunFrame; nothing waits in real time.
-	/// Order within a frame: Time advances, the keys typed since the last frame are read, one queued scene load is done, timed Destroys fall due, Start
-	/// (for behaviours not yet started), FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines,
+	/// Order within a frame: Time advances, the keys typed since the last frame are read, one queued scene load is done,
+	/// timed Destroys fall due, Start (for behaviours not yet started), FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines,
 	/// then pending Destroys are carried out and one-frame Input states are cleared.
 	/// </summary>
 	public static class PlayerLoop
