@@ -87,7 +87,10 @@ namespace Host
 			buttons.StartCoroutine(Tap(button));
 		}
 
-		/// <summary>The player's taps in the gameplay tutorial: Roll and Save when its steps enable them, the dice it highlights, then the result's close.</summary>
+		/// <summary>
+		/// The player's taps in the gameplay tutorial: Roll and Save when its steps enable them, the dice it highlights, then
+		/// the result's button that the dialog joins to the tutorial's close (its replay slot).
+		/// </summary>
 		private static System.Collections.IEnumerator PlayTutorial(Component root)
 		{
 			var controls = root.GetComponentInChildren<ControlsBar>();
@@ -103,7 +106,7 @@ namespace Host
 			yield return Tap(SceneBuilder.Get<Button>(controls.ButtonSave, "_targetButton"));
 			GameplayResultDialog result = null;
 			yield return new WaitUntil(() => (result = UnityEngine.Object.FindObjectOfType<GameplayResultDialog>()) != null);
-			yield return Tap(SceneBuilder.Get<Button>(result, "_closeButton"));
+			yield return Tap(SceneBuilder.Get<Button>(result, "_replayButton"));
 		}
 
 		/// <summary>The player's taps in the lobby tutorial: each button it brings above its blocker, until it is gone.</summary>

@@ -279,7 +279,7 @@ namespace Game.Tests
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<LevelUpNotificationView>() != null));
 			Assert.Equal("2", SceneBuilder.Get<TextMeshProUGUI>(TestApp.Find<LevelUpNotificationView>(), "_level").text);
 
-			GameServerStandIn.Session.Push("JACKPOT", new FinishJackpotPush(template));
+			GameServerStandIn.Session.Push("TOURNAMENT", new FinishJackpotPush(template));
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotNotification>() != null));
 			Assert.Equal("template:3", SceneBuilder.Get<TextMeshProUGUI>(TestApp.Find<JackpotNotification>(), "_textField").text);
 

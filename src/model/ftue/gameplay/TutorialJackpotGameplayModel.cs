@@ -172,7 +172,7 @@ namespace com.telrania.dice.legends.model.ftue.gameplay
                 }
             };
 
-            Action onClose = () =>
+            Action<bool> onClose = a =>
             {
                 // Closing the popup stops the tutorial timer before dispatching the application
                 // restart.
@@ -184,7 +184,7 @@ namespace com.telrania.dice.legends.model.ftue.gameplay
             {
                 AssetName = AssetName.GetAssetName(Widget.FinishJackpotTutorialPopup),
                 AssetBundleName = PopupAssetRegistry.GetAssetBundle(AssetName.GetAssetName(Widget.FinishJackpotTutorialPopup)),
-                Payload = new GameplayResultDialog.Settings(false, true, Result, UserModel, null, onClose),
+                Payload = new GameplayResultDialog.Settings(false, true, Result, UserModel, onClose, null),
                 Container = ContextView.Transform
             });
         }

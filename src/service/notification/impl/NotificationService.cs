@@ -24,14 +24,9 @@ namespace com.telrania.dice.legends.service.notification.impl
 			_notificationCreators = new Dictionary<ServiceType, INotificationCreator[]>()
 			{
 				{
-					ServiceType.JACKPOT, new INotificationCreator[]
-					{
-						new JackpotNotificationCreator()
-					}
-				},
-				{
 					ServiceType.TOURNAMENT, new INotificationCreator[]
 					{
+						new JackpotNotificationCreator(),
 						new TournamentNotificationCreator()
 					}
 				},

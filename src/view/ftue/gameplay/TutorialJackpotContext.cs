@@ -94,9 +94,9 @@ namespace com.telrania.dice.legends.view.ftue.gameplay
             // inventory.
             injectionBinder.Bind<UserItem>().ToValue(new UserItem(-1, 1, false, new ItemTemplate(-1, null, "dice_default", null, ItemType.DICE)));
 
-            // A short tip delay shows tips almost at once (zero would turn them off); the
-            // int.MaxValue threshold below means no level ever reaches it.
-            injectionBinder.Bind<float>().ToName(GameplaySettings.TipDelay).ToValue(1f);
+            // Zero tip delay turns the gameplay tips off (the tutorial's steps highlight the dice);
+            // the int.MaxValue threshold below means no level ever reaches it.
+            injectionBinder.Bind<float>().ToName(GameplaySettings.TipDelay).ToValue(0f);
             injectionBinder.Bind<float>().ToName(GameplaySettings.FarkleExitTime).ToValue(2.5f);
             injectionBinder.Bind<int>().ToName(GameplaySettings.TipLevelThreshold).ToValue(int.MaxValue);
 

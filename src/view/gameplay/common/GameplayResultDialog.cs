@@ -142,8 +142,7 @@ namespace com.telrania.dice.legends.view.gameplay.common
 				}
 			}
 
-			// A solo game has one player: the jackpot result names only its winner or its loser.
-			if (_winner != null && result.Winner != null)
+			if (_winner != null)
 			{
                 // Scores are written only for NORMAL finishes, so abnormal endings keep whatever
                 // the prefab shows. A missing ScoreTable shows 0.
@@ -157,7 +156,7 @@ namespace com.telrania.dice.legends.view.gameplay.common
 					_winner.SetLevelProgress(user.Level, user.LevelProgress, result.LevelProgressDelta);
 				}
 			}
-			if (_looser != null && result.Loser != null)
+			if (_looser != null)
 			{
 				if(args.GameResult.GameFinishType == GameFinishType.NORMAL)
 				    _looser.SetScore(result.ScoreTable == null ? 0 : result.ScoreTable[result.Loser]);

@@ -70,9 +70,7 @@ namespace com.telrania.dice.legends.view.gameplay.headtohead.components
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			// A panel of a solo result may have been given no user.
-			if (_user != null)
-				_user.ImageChanged -= OnImageChanged;
+			_user.ImageChanged -= OnImageChanged;
 		}
 
 		private void OnImageChanged(Texture2D texture)
