@@ -12,6 +12,7 @@ using com.telrania.dice.legends.view.util.console;
 using com.telrania.dice.legends.view.audio;
 using com.telrania.dice.legends.view.common;
 using com.telrania.dice.legends.view.common.components;
+using com.telrania.dice.legends.view.common.components.notification;
 using com.telrania.dice.legends.view.facebook;
 using com.telrania.dice.legends.view.overlay;
 using com.telrania.dice.legends.view.overlay.popup;
@@ -142,7 +143,9 @@ namespace Game.Tests
 			var console = TestApp.Find<ConsoleView>();
 
 			Assert.Equal("Dispatched: levelup", Type(console, "levelup"));
-			Assert.Equal(level + 1, user.Level);
+			// The faked push reaches the overlay's notification bar, which outlives the lobby.
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<LevelUpNotificationView>() != null));
+			Assert.Equal((level + 1).ToString(), SceneBuilder.Get<TMPro.TextMeshProUGUI>(TestApp.Find<LevelUpNotificationView>(), "_level").text);
 			Assert.Equal("server takes 1 argument(s): Endpoint", Type(console, "server"));
 			var server = Root().GetInstance<IGameServer>();
 			Type(console, "server 127.0.0.1:9933");
