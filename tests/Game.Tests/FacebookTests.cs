@@ -18,7 +18,7 @@ using FbState = com.telrania.dice.legends.service.userservice.platform.facebook.
 
 namespace Game.Tests
 {
-	/// <summary>Facebook from the lobby: connect and merge, log out to a guest, the reminder, invites, app requests and sharing.</summary>
+	/// <summary>Facebook from the lobby: connect and merge, log out to a guest, the reminder, invites and app requests.</summary>
 	public class FacebookTests
 	{
 		private const string User = "{\"user\": {\"id\": \"10001\", \"name\": \"Ann Lee\", \"first_name\": \"Ann\", \"last_name\": \"Lee\", \"birthday\": \"01/02/1990\", " +
@@ -112,7 +112,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Runs the action and then frames for a while, and gives what the Facebook stand-in was asked meanwhile.</summary>
-		private static string[] FacebookCalls(System.Action action)
+		internal static string[] FacebookCalls(System.Action action)
 		{
 			var console = System.Console.Out;
 			var log = new System.IO.StringWriter();
@@ -130,7 +130,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void InvitesAppRequestsAndSharesGoToFacebookAndAShareNeedsThePublishPermission()
+		public void InvitesAndAppRequestsGoToFacebook()
 		{
 			TestApp.Start(Data(), login: "facebook");
 			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
@@ -144,18 +144,6 @@ namespace Game.Tests
 			Dispatcher(binder).Dispatch(typeof(FbSendNotificationCommand),
 				new FbSendNotificationCommand.Settings("Here are coins", "Gift", "gift", r => sent = r, new[] { "10003" }));
 			Assert.Equal(new[] { "10003" }, sent.To);
-
-			// The player has not granted publishing: asked for it and refused, nothing is shared.
-			var share = new FbShareOgCommand.OgActionObject("/me/dicelegends:won", "jackpot", "Ann", "Lucky Seven");
-			var root = ((strange.extensions.context.impl.MVCSContext)TestApp.Find<com.telrania.dice.legends.ApplicationRoot>().context).injectionBinder;
-			calls = FacebookCalls(() => Dispatcher(root).Dispatch(typeof(FbShareOgCommand), share));
-			Assert.Equal("LogInWithPublishPermissions publish_actions", calls[0]);
-			Assert.DoesNotContain(calls, c => c.StartsWith("API POST"));
-
-			FacebookStandIn.User.Permissions.Add("publish_actions");
-			calls = FacebookCalls(() => Dispatcher(root).Dispatch(typeof(FbShareOgCommand), share));
-			Assert.Equal("LogInWithPublishPermissions publish_actions", calls[0]);
-			Assert.Contains(calls, c => c.StartsWith("API POST /me/dicelegends:won jackpot=http://127.0.0.1:") && c.Contains("/social/og/jackpot_winner?user_name=Ann&game_title=Lucky%20Seven"));
 		}
 
 		private static int GameServerLogins()

@@ -49,9 +49,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>Starts the program, logs in as a guest and starts the lobby's jackpot game with the coin check.</summary>
-		private static JackpotScreenView StartFromLobby(string data)
+		private static JackpotScreenView StartFromLobby(string data, string login = "guest")
 		{
-			TestApp.Start(data, login: "guest");
+			TestApp.Start(data, login: login);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
 			var lobby = TestApp.Find<LobbyScreenView>();
 			GameTemplate jackpot = null;
@@ -113,6 +113,19 @@ namespace Game.Tests
 			Assert.Equal(17450f, Field<com.telrania.dice.legends.view.common.tween.Tween>(dialog, "_balance").L1);
 			Field<UnityEngine.UI.Button>(dialog, "_closeButton").onClick.Invoke();
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+		}
+
+		[Fact]
+		public void AWonGameSharedFromItsResultReachesFacebook()
+		{
+			var dialog = PlayTheWonGame(StartFromLobby(Data(new[] { "won" }), "facebook"));
+			Facebook.Unity.FacebookStandIn.User.Permissions.Add("publish_actions");
+			var share = Field<UnityEngine.UI.Toggle>(dialog, "_shareToggle");
+			Assert.True(share.gameObject.activeInHierarchy);
+			share.isOn = true;
+			var calls = FacebookTests.FacebookCalls(() => Field<UnityEngine.UI.Button>(dialog, "_replayButton").onClick.Invoke());
+			Assert.Equal("LogInWithPublishPermissions publish_actions", calls[0]);
+			Assert.Contains(calls, c => c.StartsWith("API POST /me/dicelegends:won jackpot=http://127.0.0.1:") && c.Contains("/social/og/jackpot_winner?user_name=Guest&game_title=Jackpot"));
 		}
 
 		[Fact]

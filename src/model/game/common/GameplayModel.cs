@@ -87,7 +87,11 @@ namespace com.telrania.dice.legends.model.game.common
         [Inject]
         public IUserService UserService { get; set; }
 
-        [Inject(ContextKeys.CONTEXT_DISPATCHER)]
+        /// <summary>
+        /// The cross-context dispatcher: it reaches the gameplay context's commands and those bound
+        /// only in the application context, such as the share of a won game.
+        /// </summary>
+        [Inject(ContextKeys.CROSS_CONTEXT_DISPATCHER)]
         public IEventDispatcher Dispatcher { get; set; }
 
         [Inject]
