@@ -45,6 +45,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WithoutInternetTheLaunchStopsOnItsMessage()
+		{
+			UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
+			try
+			{
+				TestApp.Start();
+				Assert.True(TestApp.RunUntil(() => Message() != null && Message().StartsWith("No internet connection.")), Message());
+				Assert.Empty(TestApp.ScenesLoaded);
+			}
+			finally
+			{
+				UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
+			}
+		}
+
+		[Fact]
 		public void AFailedClientServiceLoginShowsCode8()
 		{
 			TestApp.Start(TestApp.DataWith("client/api/client/login.json", null), login: "guest");
