@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using com.telrania.dice.legends.controller.gameplay;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
-using com.telrania.dice.legends.model.lobby.api;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.model.game.jackpot.halloffame;
 using com.telrania.dice.legends.view.common.collection.api;
@@ -14,12 +12,9 @@ using com.telrania.dice.legends.view.gameplay.jackpot.components;
 using com.telrania.dice.legends.view.gameplay.jackpot.halloffame;
 using com.telrania.dice.legends.view.gameplay.jackpot.topplayers;
 using com.telrania.dice.legends.view.gameplay.tournament.jackpot.components;
-using com.telrania.dice.legends.view.lobby;
+using com.telrania.dice.legends.view.lobby.gameselector;
 using Host;
 using LocalServer;
-using strange.extensions.context.api;
-using strange.extensions.context.impl;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using Xunit;
 
 namespace Game.Tests
@@ -48,16 +43,16 @@ namespace Game.Tests
 			return TestApp.DataWith(files.Concat(more).ToArray());
 		}
 
-		/// <summary>Starts the program, logs in as a guest and starts the lobby's jackpot game with the coin check.</summary>
+		/// <summary>Starts the program, logs in and taps the jackpot game in the lobby's carousel, which goes by the jackpot lobby.</summary>
 		private static JackpotScreenView StartFromLobby(string data, string login = "guest")
 		{
 			TestApp.Start(data, login: login);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
-			var lobby = TestApp.Find<LobbyScreenView>();
-			GameTemplate jackpot = null;
-			Assert.True(TestApp.RunUntil(() => TestApp.Instance<ILobbyModel>(lobby).TryGetTemplate(2, out jackpot)));
-			TestApp.Instance<IEventDispatcher>(lobby, ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(jackpot));
+			GameTemplateButton jackpot = null;
+			Assert.True(TestApp.RunUntil(() => (jackpot = TestApp.Find<MainLobbyScrollView>().GetComponentsInChildren<GameTemplateButton>().FirstOrDefault(b => b.GameTemplate.GameType == GameType.JACKPOT)) != null));
+			Field<UnityEngine.UI.Button>(jackpot, "_button").onClick.Invoke();
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "JackpotGameplay"));
+			Assert.Equal(new[] { "Loading", "JackpotLobby", "Loading", "JackpotGameplay" }, TestApp.ScenesLoaded.SkipWhile(s => s != "Lobby").Skip(1));
 			return TestApp.Find<JackpotScreenView>();
 		}
 
