@@ -289,7 +289,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "2" }, LevelsShown());
 			Assert.True(TestApp.RunUntil(() => LevelsShown().SequenceEqual(new[] { "3" })));
 
-			GameServerStandIn.Session.Push("JACKPOT", new FinishJackpotPush(template));
+			GameServerStandIn.Session.Push("TOURNAMENT", new FinishJackpotPush(template));
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotNotification>() != null));
 			Assert.Equal("template:3", SceneBuilder.Get<TextMeshProUGUI>(TestApp.Find<JackpotNotification>(), "_textField").text);
 
