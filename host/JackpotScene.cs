@@ -31,11 +31,12 @@ namespace Host
 			Rows(view, typeof(JackpotLiveFeedUser));
 		}
 
-		/// <summary>The top-100 popup: a dialog listing the winners.</summary>
+		/// <summary>The top-100 popup: a dialog listing the winners, whose scrolling list asks the next page at its end.</summary>
 		public static void TopPlayers(Component view)
 		{
 			view.gameObject.AddComponent<AnimatedDialog>();
 			Rows(view, typeof(JackpotHallOfFameUser));
+			SceneBuilder.Child(view, "_playerList", typeof(JackpotTopPlayersScrollableListView), 1);
 		}
 
 		/// <summary>The result dialog's right sidebar: the item challenge panel, or the live feed.</summary>

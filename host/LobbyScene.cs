@@ -1,10 +1,13 @@
 // The host's stand-in for what the lobby scene and its prefabs hold beyond blank fields: the canvas scaler and the
-// lobby tutorial's name, the carousel's slot and button prefabs, the bonus panel's texts, the leaderboard's list.
+// lobby tutorial's name, the carousel's slot and button prefabs, the bonus panel's texts, the leaderboard's list, and
+// the UI events the popups and the settings menu wire to their views (the leaderboard's and gifts' tabs, the main toggle).
 using System.Linq;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.view.common.collection;
+using com.telrania.dice.legends.view.gifts;
 using com.telrania.dice.legends.view.leaderboard;
 using com.telrania.dice.legends.view.lobby.gameselector;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -57,14 +60,52 @@ namespace Host
 			SceneBuilder.Set(panel, "_bonusUnavailableText", "NEXT BONUS {0}");
 		}
 
-		/// <summary>The leaderboard popup's list.</summary>
+		/// <summary>The leaderboard popup's list, and its friends and all toggles, all on, the friends one changing the filter.</summary>
 		public static void Leaderboard(Component popup)
 		{
 			SceneBuilder.Set(popup, "_playerList", SceneBuilder.Child(popup, "_playerList", typeof(LeaderboardScrollableListView), 1));
+			var tabs = Tabs(popup, "_toggleFriends", "_toggleAll");
+			SceneBuilder.Set(tabs[1], "_isOn", true);
+			UnityEventTools.AddPersistentListener(tabs[0].onValueChanged, ((LeaderboardView)popup).ChangeFilter);
 		}
 
-		/// <summary>A player list: rows of 90 made by a factory under its scrolled content.</summary>
+		/// <summary>The gifts popup's send and collect tabs, each showing its list.</summary>
+		public static void Gifts(Component popup)
+		{
+			var view = (GiftsDialogView)popup;
+			var tabs = Tabs(popup, "ToggleSend", "ToggleCollect");
+			UnityEventTools.AddVoidPersistentListener(tabs[0].onValueChanged, view.SetSendGifts);
+			UnityEventTools.AddVoidPersistentListener(tabs[1].onValueChanged, view.SetCollectGifts);
+		}
+
+		/// <summary>The settings menu's main toggle, beside the menu, opens and closes it.</summary>
+		public static void Menu(Component menu)
+		{
+			var toggle = (Toggle)SceneBuilder.Child(menu.transform.parent, "_mainToggleButton", typeof(Toggle));
+			SceneBuilder.Set(menu, "_mainToggleButton", toggle);
+			UnityEventTools.AddPersistentListener(toggle.onValueChanged, menu.gameObject.SetActive);
+		}
+
+		/// <summary>Tab toggles in one group, set on the owner's fields of their names.</summary>
+		private static Toggle[] Tabs(Component owner, params string[] fields)
+		{
+			var group = (ToggleGroup)SceneBuilder.Child(owner, "Tabs", typeof(ToggleGroup));
+			return fields.Select(field =>
+			{
+				var toggle = (Toggle)SceneBuilder.Child(group, field, typeof(Toggle));
+				SceneBuilder.Set(toggle, "_group", group);
+				SceneBuilder.Set(owner, field, toggle);
+				return toggle;
+			}).ToArray();
+		}
+
 		public static void PlayerList(Component list)
+		{
+			List(list, typeof(LeaderboardItemView));
+		}
+
+		/// <summary>A scrolling player list: rows of 90 made by a factory under its scrolled content.</summary>
+		public static void List(Component list, System.Type row)
 		{
 			var rows = (RectTransform)SceneBuilder.Child(list, "_container");
 			SceneBuilder.Set(list, "_container", rows);
@@ -72,9 +113,9 @@ namespace Host
 			list.gameObject.AddComponent<GameObjectFactory>();
 			var collection = list.GetComponent<PlayerCollection>();
 			SceneBuilder.Set(collection, "_userContainer", rows);
-			var row = SceneBuilder.MakePrefab(typeof(LeaderboardItemView), "Row", 2);
-			row.gameObject.AddComponent<LayoutElement>().preferredHeight = 90;
-			SceneBuilder.Set(collection, "_userContainerPrefab", row.gameObject);
+			var prefab = SceneBuilder.MakePrefab(row, "Row", 2);
+			prefab.gameObject.AddComponent<LayoutElement>().preferredHeight = 90;
+			SceneBuilder.Set(collection, "_userContainerPrefab", prefab.gameObject);
 		}
 	}
 }

@@ -37,7 +37,9 @@ namespace Host
 			SceneBuilder.Set(tutorial, "_gameType", GameType.H2H);
 			tutorial.gameObject.AddComponent<Button>();
 			var steps = Controller(tutorial, "LobbyTutorialSteps");
-			steps.State("Wait").To("Loading", "Start");
+			steps.State("Wait").To("Loading", "Start").To("Checkpoint", "Checkpoint");
+			// A resumed tutorial goes from its saved step, the profile button's, once the game is loaded as a start does.
+			steps.State("Checkpoint").transitions.Add(new AnimatorTransition { destination = "Loading", intParameter = "CheckpointState", intValue = Animator.StringToHash("Profile") });
 			steps.State("Loading").To("Profile", "GameLoaded");
 			steps.State("Profile", Make<Checkpoint>(), Make<ButtonGuide>(b => SceneBuilder.Set(b, "_buttonName", "_profileButton"))).To("SelectGame", "Next");
 			steps.State("SelectGame", Make<SelectGameGuide>(b => { SceneBuilder.Set(b, "_gameType", GameType.H2H); SceneBuilder.Set(b, "_highlightedBackground", Placeholder.Prefab("HighlightedBackground")); })).To("StartGame", "Next");
@@ -45,7 +47,10 @@ namespace Host
 			steps.State("Done", Make<PassTutorial>());
 		}
 
-		/// <summary>The jackpot screen's animator, on the scene root: the match-ready entrance ends with its animation event.</summary>
+		/// <summary>
+		/// The jackpot screen's animator, on the scene root: the match-ready entrance and another player's win each end
+		/// with the animation event.
+		/// </summary>
 		public static void JackpotScreen(Component screen)
 		{
 			foreach (var trigger in new[] { "_matchReadyTrigger", "_anotherPlayerWinTrigger", "_jackpotUpdatedTrigger", "_tintScreenTrigger" }) SceneBuilder.Set(screen, trigger, trigger.Substring(1));
@@ -54,8 +59,13 @@ namespace Host
 			SceneBuilder.Set(screen, "_animator", root.GetComponent<Animator>());
 			controller.State("Wait").To("Entrance", "matchReadyTrigger");
 			controller.State("Entrance").To("Game", null, 1f);
-			controller.State("Game").eventFunction = "FireAnimatorEvent";
-			controller.States[2].eventArgument = GameplayContextView.AnimatorEventType.AnimationComplete;
+			controller.State("AnotherPlayerWin").To("AnotherPlayerWinShown", null, 2f);
+			foreach (var end in new[] { controller.State("Game"), controller.State("AnotherPlayerWinShown") })
+			{
+				end.eventFunction = "FireAnimatorEvent";
+				end.eventArgument = GameplayContextView.AnimatorEventType.AnimationComplete;
+				end.To("AnotherPlayerWin", "anotherPlayerWinTrigger");
+			}
 		}
 
 		private static RuntimeAnimatorController Controller(Component owner, string name)

@@ -715,7 +715,7 @@ namespace UnityEngine
 			}
 			if (v is UnityEngine.Events.UnityEventBase ev)
 			{
-				return ev.CloneEmpty();
+				return ev.Clone(o => { Object r; return o != null && map.TryGetValue(o, out r) ? r : o; });
 			}
 			return v;
 		}

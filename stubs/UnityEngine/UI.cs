@@ -13,11 +13,29 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
-	/// <summary>Runtime listeners only; Invoke runs them in the order added (on a copy, so listeners may change the list).</summary>
+	/// <summary>
+	/// Invoke runs the persistent calls (a prefab's or scene's wiring, kept by Instantiate with their targets mapped to
+	/// the copy), then the runtime listeners in the order added (on a copy, so listeners may change the list).
+	/// </summary>
 	[Serializable]
 	public abstract class UnityEventBase
 	{
 		internal readonly List<Delegate> _listeners = new List<Delegate>();
+		private readonly List<KeyValuePair<Object, System.Reflection.MethodInfo>> _persistentCalls = new List<KeyValuePair<Object, System.Reflection.MethodInfo>>();
+
+		internal void AddPersistent(Delegate call)
+		{
+			_persistentCalls.Add(new KeyValuePair<Object, System.Reflection.MethodInfo>((Object)call.Target, call.Method));
+		}
+
+		/// <summary>Runs the persistent calls whose target is alive; a void method takes no argument.</summary>
+		protected void InvokePersistent(params object[] args)
+		{
+			foreach (var call in _persistentCalls.ToArray())
+			{
+				if (call.Key != null) call.Value.Invoke(call.Key, call.Value.GetParameters().Length == 0 ? null : args);
+			}
+		}
 
 		public void RemoveAllListeners()
 		{
@@ -51,9 +69,11 @@ namespace UnityEngine.Events
 			return _listeners.ToArray();
 		}
 
-		internal UnityEventBase CloneEmpty()
+		internal UnityEventBase Clone(Func<Object, Object> map)
 		{
-			return (UnityEventBase)Activator.CreateInstance(GetType(), true);
+			var clone = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+			foreach (var call in _persistentCalls) clone._persistentCalls.Add(new KeyValuePair<Object, System.Reflection.MethodInfo>(map(call.Key), call.Value));
+			return clone;
 		}
 	}
 
@@ -65,6 +85,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			InvokePersistent();
 			foreach (UnityAction d in Snapshot()) d();
 		}
 	}
@@ -77,6 +98,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			InvokePersistent(arg0);
 			foreach (UnityAction<T0> d in Snapshot()) d(arg0);
 		}
 	}

@@ -188,12 +188,14 @@ namespace Game.Tests
 			top100Button.onClick.Invoke();
 			JackpotTopPlayersView top100 = null;
 			Assert.True(TestApp.RunUntil(() => (top100 = TestApp.Find<JackpotTopPlayersView>()) != null && top100.UserContainers.Count == 10));
-			// The next page lands after the first; a page already asked for is not asked again.
+			// Scrolled to the end, the list asks the next page, which lands after the first; once all are loaded no more is asked.
 			var model = TestApp.Instance<IScrollableListModel<JackpotHallOfFameDto>>(screen);
-			model.LoadData(1);
+			var scroll = top100.GetComponentInChildren<UnityEngine.UI.ScrollRect>();
+			scroll.verticalNormalizedPosition = 0;
 			Assert.True(TestApp.RunUntil(() => top100.UserContainers.Count == 12));
-			model.LoadData(1);
-			model.LoadData(0);
+			scroll.verticalNormalizedPosition = 1;
+			RunFrames(2);
+			scroll.verticalNormalizedPosition = 0;
 			RunFrames(10);
 			Assert.Equal(Enumerable.Range(1, 12), model.Players.Select(p => p.Place));
 			Assert.Equal(12, model.PlayerCount);

@@ -37,8 +37,12 @@ namespace com.telrania.dice.legends.view.gameplay.common
 
         public void OnHistoryChanged(User user, IEnumerable<ScorePanel> scorePanels)
         {
-            // Only the latest score panel is checked; Last throws if the history is empty.
-            var lastScorePanel = scorePanels.Last();
+            // Only the latest score panel is checked; an empty history (an opponent yet to play) shows nothing.
+            var lastScorePanel = scorePanels.LastOrDefault();
+            if (lastScorePanel == null)
+            {
+                return;
+            }
 
             if (lastScorePanel.Farkle)
             {
