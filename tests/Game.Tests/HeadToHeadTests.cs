@@ -155,6 +155,7 @@ namespace Game.Tests
 			Assert.Equal("1,100", Score(true));
 
 			Tap(controls.ButtonRoll);
+			Assert.True(TestApp.RunUntil(() => SceneBuilder.Get<GameObject>(TestApp.Find<GameplayPopupContainer>(), "_farkle").activeSelf));
 			Assert.True(TestApp.RunUntil(() => farkled && observed == 2 && InState(State.Turn)));
 			Assert.Equal("1,000", Score(false));
 

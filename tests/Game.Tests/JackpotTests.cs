@@ -6,6 +6,7 @@ using com.telrania.dice.legends.controller.gameplay;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.model.lobby.api;
+using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.model.game.jackpot.halloffame;
 using com.telrania.dice.legends.view.common.collection.api;
@@ -173,6 +174,20 @@ namespace Game.Tests
 			Assert.Equal("Ann", Text(lastWinner, "_name"));
 			screen.FireAnimatorEvent(com.telrania.dice.legends.view.gameplay.common.GameplayContextView.AnimatorEventType.AnimationComplete);
 			Assert.Equal("Cid", Text(lastWinner, "_name"));
+		}
+
+		[Fact]
+		public void TheNavigationBarLeavesTheGameForTheLobbyOnceThePlayerSaysYes()
+		{
+			var screen = StartFromLobby(Data(new[] { "won" }));
+			Assert.True(TestApp.RunUntil(() => InState(screen, State.Turn)));
+			Field<UnityEngine.UI.Button>(TestApp.Find<NavigationBarView>(), "_lobbyButton").onClick.Invoke();
+			Dialog dialog = null;
+			Assert.True(TestApp.RunUntil(() => (dialog = TestApp.Find<Dialog>()) != null));
+			TestApp.RunFor(0.2);
+			Field<UnityEngine.UI.Button>(dialog, "_yesButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+			Assert.True(TestApp.Asked("LeaveRoomRequest"));
 		}
 
 		[Fact]

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.lobby.api;
+using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.leaderboard;
 using com.telrania.dice.legends.view.lobby;
@@ -247,6 +248,18 @@ namespace Game.Tests
 			Assert.False(SceneBuilder.Get<GameObject>(TestApp.Find<LeaderboardView>(), "_spinner").activeSelf);
 			var rows = TestApp.Find<LeaderboardView>().GetComponentsInChildren<LeaderboardItemView>();
 			Assert.Equal(new[] { "1 Ann 125,000", "2 Bob 98,000", "3 Guest 5,000" }, rows.Select(r => Text(r, "_place") + " " + Text(r, "_name") + " " + Text(r, "_balance")));
+		}
+
+		[Fact]
+		public void EscapeInTheLobbyAsksBeforeQuitting()
+		{
+			Lobby();
+			Input.SetKeyDown(KeyCode.Escape, true);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<Dialog>() != null));
+			TestApp.RunFor(0.2);
+			Assert.Equal("LEAVING SO SOON?", Text(TestApp.Find<Dialog>(), "_title"));
+			Get(TestApp.Find<Dialog>(), "_yesButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => PlayerLoop.QuitRequested));
 		}
 	}
 }

@@ -95,6 +95,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EscapeInTheTournamentLobbyAndTheRoundsNavigationBarLeadBackToTheLobby()
+		{
+			StartInTournamentLobby();
+			Input.SetKeyDown(KeyCode.Escape, true);
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+
+			StartRound(RoundData());
+			SceneBuilder.Get<Button>(TestApp.Find<com.telrania.dice.legends.view.common.components.NavigationBarView>(), "_lobbyButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<com.telrania.dice.legends.view.common.components.Dialog>() != null));
+			TestApp.RunFor(0.2);
+			SceneBuilder.Get<Button>(TestApp.Find<com.telrania.dice.legends.view.common.components.Dialog>(), "_yesButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+		}
+
+		[Fact]
 		public void TheChosenRoundIsSearchedAndItsGameLoads()
 		{
 			Play(StartInTournamentLobby(), 2);
