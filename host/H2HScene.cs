@@ -1,5 +1,5 @@
 // The host's stand-in for what the head-to-head scene and the dice assets hold beyond blank fields: the screen's
-// animator whose entrance ends with its animation event, the opponent's player panel, the table's dice bones, the
+// animator whose entrance ends with its animation event, the opponent's player panel, the table's dice bones in a row, the
 // kept-dice deck's 21 cells, and a dice style's table die and face sprites.
 using System.Linq;
 using com.telrania.dice.legends.Assets.Scripts.view.gameplay.common;
@@ -47,8 +47,16 @@ namespace Host
 
 		public static void DiceController(Component controller)
 		{
-			SceneBuilder.Set(controller, "_bones", Enumerable.Range(1, 6).Select(i => SceneBuilder.Child(controller, "Bone" + i)).Cast<Transform>().ToArray());
+			SceneBuilder.Set(controller, "_bones", Enumerable.Range(1, 6).Select(i => Bone(controller, i)).ToArray());
 			SceneBuilder.Set(controller, "_animationCount", 1);
+		}
+
+		/// <summary>A bone of the roll, in a row across the table.</summary>
+		private static Transform Bone(Component controller, int index)
+		{
+			var bone = (Transform)SceneBuilder.Child(controller, "Bone" + index);
+			bone.localPosition = new Vector3(index * 100, 0);
+			return bone;
 		}
 
 		/// <summary>The deck: rows of 6, 5, 4, 3, 2 and 1 cells, a score label per row and the hint prefab.</summary>

@@ -72,7 +72,7 @@ namespace Game.Tests
 			var binder = Lobby(device: device);
 			var mixer = SceneBuilder.Get<AudioMixer>(TestApp.Find<DlAudioMixer>(), "_audioMixer");
 			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
-			menu.gameObject.SetActive(true);
+			menu.MainToggleButton.OnPointerClick(null);
 			Assert.True(menu.MusicToggle.isOn && menu.SoundToggle.isOn);
 
 			menu.MusicToggle.isOn = false;
@@ -93,9 +93,30 @@ namespace Game.Tests
 			Lobby(device: device);
 			Assert.Equal("MuteMusic", SceneBuilder.Get<AudioMixer>(TestApp.Find<DlAudioMixer>(), "_audioMixer").CurrentSnapshot.name);
 			menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
-			menu.gameObject.SetActive(true);
+			menu.MainToggleButton.OnPointerClick(null);
 			Assert.False(menu.MusicToggle.isOn);
 			Assert.True(menu.SoundToggle.isOn);
+		}
+
+		[Fact]
+		public void TheSettingsMenusRulesAndAboutButtonsOpenTheirPopups()
+		{
+			var binder = Lobby();
+			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
+			menu.MainToggleButton.OnPointerClick(null);
+			Assert.True(menu.isActiveAndEnabled);
+			menu.GameRulesButton.onClick.Invoke();
+			Assert.False(menu.gameObject.activeSelf || menu.MainToggleButton.isOn);
+			AnimatedDialog help = null;
+			Assert.True(TestApp.RunUntil(() => (help = Object.FindObjectsOfType<AnimatedDialog>().FirstOrDefault(d => d.Name.StartsWith("HelpPopup"))) != null));
+			TestApp.RunFor(0.2);
+			help.GetComponentInChildren<Button>().onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => help == null));
+
+			menu.MainToggleButton.OnPointerClick(null);
+			menu.AboutButton.onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<AboutDialog>() != null));
+			Assert.Equal("UserId " + binder.GetInstance<IUserModel>().UserId, SceneBuilder.Get<TMPro.TextMeshProUGUI>(TestApp.Find<AboutDialog>(), "_userId").text);
 		}
 
 		private static string[] SceneBundles()

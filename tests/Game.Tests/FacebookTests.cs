@@ -39,7 +39,7 @@ namespace Game.Tests
 		private static ContextMenuView OpenMenu()
 		{
 			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
-			menu.gameObject.SetActive(true);
+			menu.MainToggleButton.OnPointerClick(null);
 			return menu;
 		}
 

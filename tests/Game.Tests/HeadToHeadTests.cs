@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -197,6 +198,19 @@ namespace Game.Tests
 			var rows = (Sfs2X.Entities.Data.ISFSArray)GameServerStandIn.Session.Rooms.Single().Variables.Single(v => v.Key == "SELECTED_DICE").Value;
 			Assert.Equal(new[] { 5, 1, 1, 1 }, rows.Cast<System.Collections.IEnumerable>().Single().Cast<object>().Select(Convert.ToInt32));
 		}
+		[Fact]
+		public void AnIdlePlayerIsShownTheScoringDiceOverTheirPlaces()
+		{
+			StartFromLobby();
+			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
+			Roll(1, 1, 1, 5, 2, 3);
+			var highlights = SceneBuilder.Get<IDictionary<TableDie, GameObject>>(TestApp.Find<GameplayHints>(), "_highlights");
+			Assert.True(TestApp.RunUntil(() => highlights.Count == 4));
+			TestApp.RunFor(0.2);
+			Assert.All(highlights, h => Assert.Equal(h.Key.transform.parent.position, h.Value.transform.position));
+			Assert.Equal(4, highlights.Select(h => h.Value.transform.position.x).Distinct().Count());
+		}
+
 		[Fact]
 		public void TheNavigationBarAndEscapeAskBeforeLeavingTheGameForTheLobby()
 		{

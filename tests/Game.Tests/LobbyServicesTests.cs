@@ -199,7 +199,8 @@ namespace Game.Tests
 				"sfs/ValidateExistSnIdRequest.json", "{ \"response\": { \"$C\": \"ValidateExistSnIdResponse\", \"snIds\": { \"10002\": 3, \"10003\": 7 } } }",
 				"coupon/coupons/createSend.json", "{ \"token\": \"S1\", \"senderSnId\": \"10001\", \"typeId\": 1, \"receivers\": [ \"10002\" ] }");
 			GiftsPopup(data);
-			TestApp.Find<GiftsDialogView>().SetSendGifts();
+			var dialog = TestApp.Find<GiftsDialogView>();
+			dialog.ToggleSend.OnPointerClick(null);
 			Assert.True(TestApp.RunUntil(() => UnityEngine.Object.FindObjectsOfType<GiftSendItemView>().Count(i => i.User != null) == 2));
 			var rows = UnityEngine.Object.FindObjectsOfType<GiftSendItemView>();
 			Assert.Equal(new[] { 7, 3 }, rows.Select(r => r.User.Level));
@@ -210,6 +211,11 @@ namespace Game.Tests
 			Assert.Contains("receiver=10002", send.Body);
 			Assert.Contains("typeId=1", send.Body);
 			Assert.True(TestApp.RunUntil(() => !bo.gameObject.activeSelf));
+
+			// The collect tab is reached again from the send tab.
+			dialog.ToggleCollect.OnPointerClick(null);
+			Assert.True(SceneBuilder.Get<GiftsCollectView>(dialog, "_collectContent").IsActive);
+			Assert.False(SceneBuilder.Get<GiftsSendView>(dialog, "_sendContent").IsActive);
 		}
 
 		private const string InappMessage = "{{ \"service\": {{ \"code\": 0 }}, \"data\": [ {{ \"messageId\": 7, \"messageActionId\": {0}, \"actionData\": \"{1}\", \"messageType\": \"{2}\", \"messageUrl\": \"{{base}}inapp/image.png\", \"messageName\": \"m\" }} ] }}";

@@ -248,6 +248,14 @@ namespace Game.Tests
 			Assert.False(SceneBuilder.Get<GameObject>(TestApp.Find<LeaderboardView>(), "_spinner").activeSelf);
 			var rows = TestApp.Find<LeaderboardView>().GetComponentsInChildren<LeaderboardItemView>();
 			Assert.Equal(new[] { "1 Ann 125,000", "2 Bob 98,000", "3 Guest 5,000" }, rows.Select(r => Text(r, "_place") + " " + Text(r, "_name") + " " + Text(r, "_balance")));
+
+			// The friends tab asks the friends' board (a guest has none); the all tab shows the loaded board again.
+			SceneBuilder.Get<Toggle>(TestApp.Find<LeaderboardView>(), "_toggleFriends").OnPointerClick(null);
+			Assert.True(TestApp.RunUntil(() => GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith("lobby/leaderBoard")) == 2));
+			Assert.Contains("snIds=", GameServerStandIn.HttpRequests.Last(r => r.Path.EndsWith("lobby/leaderBoard")).Query);
+			toggle.OnPointerClick(null);
+			Assert.True(TestApp.RunUntil(() => toggle.isOn && toggle.name == "All players(3)"));
+			Assert.Equal(2, GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith("lobby/leaderBoard")));
 		}
 
 		[Fact]
