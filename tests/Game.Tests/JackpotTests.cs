@@ -172,8 +172,7 @@ namespace Game.Tests
 			Assert.Equal(5000.ToString("N0"), Text(anotherWin, "_jackpot"));
 			Assert.Equal(5000f, pot.L1);
 			Assert.Equal("Ann", Text(lastWinner, "_name"));
-			screen.FireAnimatorEvent(com.telrania.dice.legends.view.gameplay.common.GameplayContextView.AnimatorEventType.AnimationComplete);
-			Assert.Equal("Cid", Text(lastWinner, "_name"));
+			Assert.True(TestApp.RunUntil(() => Text(lastWinner, "_name") == "Cid"));
 		}
 
 		[Fact]

@@ -104,6 +104,7 @@ namespace Game.Tests
 			GameTemplate jackpot = null;
 			Assert.True(TestApp.RunUntil(() => binder.GetInstance<ILobbyModel>().TryGetTemplate(2, out jackpot) && jackpot.Win == 10000));
 			Assert.True(TestApp.Asked("JackpotPrizeRequest"));
+			Assert.True(TestApp.RunUntil(() => Text(Button(jackpot.Id), "_prize") == 10000.ToString("N0")));
 		}
 
 		[Fact]

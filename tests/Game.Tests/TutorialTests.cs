@@ -49,6 +49,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALobbyTutorialLeftAfterItsCheckpointResumesThereAndRunsToItsEnd()
+		{
+			TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial,LobbyTutorial:" + Animator.StringToHash("Profile") + "\" }"), login: "guest");
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay" && Saved == "GameplayTutorial,LobbyTutorial", 40));
+			Assert.True(TestApp.Asked("H2hSearchGameRequest"));
+		}
+
+		[Fact]
 		public void TheProgressIsLoadedFromTheClientServiceOnceThenTheDevicesCopyWins()
 		{
 			var device = TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial\" }"), login: "guest");
