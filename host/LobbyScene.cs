@@ -60,7 +60,7 @@ namespace Host
 			SceneBuilder.Set(panel, "_bonusUnavailableText", "NEXT BONUS {0}");
 		}
 
-		/// <summary>The leaderboard popup's list, and its friends and all toggles, all on, the friends one changing the filter.</summary>
+		/// <summary>The leaderboard popup's list, and its friends and all-players tabs: the second on, the first changing the filter.</summary>
 		public static void Leaderboard(Component popup)
 		{
 			SceneBuilder.Set(popup, "_playerList", SceneBuilder.Child(popup, "_playerList", typeof(LeaderboardScrollableListView), 1));

@@ -33,7 +33,7 @@ namespace UnityEngine.Events
 		{
 			foreach (var call in _persistentCalls.ToArray())
 			{
-				if (call.Key != null) call.Value.Invoke(call.Key, call.Value.GetParameters().Length == 0 ? null : args);
+				if (call.Key != null) call.Value.Invoke(call.Key, System.Reflection.BindingFlags.DoNotWrapExceptions, null, call.Value.GetParameters().Length == 0 ? null : args, null);
 			}
 		}
 
