@@ -4,6 +4,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
+using com.telrania.dice.legends.model.lobby.api;
+using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.model.game.jackpot.halloffame;
 using com.telrania.dice.legends.view.common.collection.api;
@@ -179,8 +181,21 @@ namespace Game.Tests
 			Assert.Equal(5000.ToString("N0"), Text(anotherWin, "_jackpot"));
 			Assert.Equal(5000f, pot.L1);
 			Assert.Equal("Ann", Text(lastWinner, "_name"));
-			screen.FireAnimatorEvent(com.telrania.dice.legends.view.gameplay.common.GameplayContextView.AnimatorEventType.AnimationComplete);
-			Assert.Equal("Cid", Text(lastWinner, "_name"));
+			Assert.True(TestApp.RunUntil(() => Text(lastWinner, "_name") == "Cid"));
+		}
+
+		[Fact]
+		public void TheNavigationBarLeavesTheGameForTheLobbyOnceThePlayerSaysYes()
+		{
+			var screen = StartFromLobby(Data(new[] { "won" }));
+			Assert.True(TestApp.RunUntil(() => InState(screen, State.Turn)));
+			Field<UnityEngine.UI.Button>(TestApp.Find<NavigationBarView>(), "_lobbyButton").onClick.Invoke();
+			Dialog dialog = null;
+			Assert.True(TestApp.RunUntil(() => (dialog = TestApp.Find<Dialog>()) != null));
+			TestApp.RunFor(0.2);
+			Field<UnityEngine.UI.Button>(dialog, "_yesButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby"));
+			Assert.True(TestApp.Asked("LeaveRoomRequest"));
 		}
 
 		[Fact]
@@ -196,12 +211,14 @@ namespace Game.Tests
 			top100Button.onClick.Invoke();
 			JackpotTopPlayersView top100 = null;
 			Assert.True(TestApp.RunUntil(() => (top100 = TestApp.Find<JackpotTopPlayersView>()) != null && top100.UserContainers.Count == 10));
-			// The next page lands after the first; a page already asked for is not asked again.
+			// Scrolled to the end, the list asks the next page, which lands after the first; once all are loaded no more is asked.
 			var model = TestApp.Instance<IScrollableListModel<JackpotHallOfFameDto>>(screen);
-			model.LoadData(1);
+			var scroll = top100.GetComponentInChildren<UnityEngine.UI.ScrollRect>();
+			scroll.verticalNormalizedPosition = 0;
 			Assert.True(TestApp.RunUntil(() => top100.UserContainers.Count == 12));
-			model.LoadData(1);
-			model.LoadData(0);
+			scroll.verticalNormalizedPosition = 1;
+			RunFrames(2);
+			scroll.verticalNormalizedPosition = 0;
 			RunFrames(10);
 			Assert.Equal(Enumerable.Range(1, 12), model.Players.Select(p => p.Place));
 			Assert.Equal(12, model.PlayerCount);

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.lobby.api;
+using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.leaderboard;
 using com.telrania.dice.legends.view.lobby;
@@ -103,6 +104,7 @@ namespace Game.Tests
 			GameTemplate jackpot = null;
 			Assert.True(TestApp.RunUntil(() => binder.GetInstance<ILobbyModel>().TryGetTemplate(2, out jackpot) && jackpot.Win == 10000));
 			Assert.True(TestApp.Asked("JackpotPrizeRequest"));
+			Assert.True(TestApp.RunUntil(() => Text(Button(jackpot.Id), "_prize") == 10000.ToString("N0")));
 		}
 
 		[Fact]
@@ -247,6 +249,26 @@ namespace Game.Tests
 			Assert.False(SceneBuilder.Get<GameObject>(TestApp.Find<LeaderboardView>(), "_spinner").activeSelf);
 			var rows = TestApp.Find<LeaderboardView>().GetComponentsInChildren<LeaderboardItemView>();
 			Assert.Equal(new[] { "1 Ann 125,000", "2 Bob 98,000", "3 Guest 5,000" }, rows.Select(r => Text(r, "_place") + " " + Text(r, "_name") + " " + Text(r, "_balance")));
+
+			// The friends tab asks the friends' board (a guest has none); the all tab shows the loaded board again.
+			SceneBuilder.Get<Toggle>(TestApp.Find<LeaderboardView>(), "_toggleFriends").OnPointerClick(null);
+			Assert.True(TestApp.RunUntil(() => GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith("lobby/leaderBoard")) == 2));
+			Assert.Contains("snIds=", GameServerStandIn.HttpRequests.Last(r => r.Path.EndsWith("lobby/leaderBoard")).Query);
+			toggle.OnPointerClick(null);
+			Assert.True(TestApp.RunUntil(() => toggle.isOn && toggle.name == "All players(3)"));
+			Assert.Equal(2, GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith("lobby/leaderBoard")));
+		}
+
+		[Fact]
+		public void EscapeInTheLobbyAsksBeforeQuitting()
+		{
+			Lobby();
+			Input.SetKeyDown(KeyCode.Escape, true);
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<Dialog>() != null));
+			TestApp.RunFor(0.2);
+			Assert.Equal("LEAVING SO SOON?", Text(TestApp.Find<Dialog>(), "_title"));
+			Get(TestApp.Find<Dialog>(), "_yesButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => PlayerLoop.QuitRequested));
 		}
 	}
 }
