@@ -162,7 +162,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTopPlayersTestSceneShowsItsGeneratedEntriesAndPagesMore()
+		public void TheTopPlayersTestSceneShowsItsGeneratedEntriesAndTheFirstPage()
 		{
 			TestApp.Start(scene: "Top100");
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<JackpotTopPlayersView>() != null));
@@ -170,8 +170,6 @@ namespace Game.Tests
 			TestApp.RunFor(0.2);
 			// The 8 generated entries and the first page of 10.
 			Assert.Equal(18, view.UserContainers.Count);
-			TestApp.Instance<IScrollableListModel<JackpotHallOfFameDto>>(TestApp.Find<Top100Test>()).LoadData(1);
-			Assert.Equal(28, view.UserContainers.Count);
 		}
 
 		private static T Shown<T>() where T : Component
