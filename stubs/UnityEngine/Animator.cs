@@ -15,25 +15,7 @@ namespace UnityEngine
 		internal float _speed;
 
 		public int shortNameHash { get { return _shortNameHash; } }
-		public int fullPathHash { get { return _fullPathHash; } }
-		public int nameHash { get { return _fullPathHash; } }
-		public int tagHash { get { return 0; } }
-		public float normalizedTime { get { return _normalizedTime; } }
 		public float length { get { return _length; } }
-		public float speed { get { return _speed; } }
-		public float speedMultiplier { get { return 1f; } }
-		public bool loop { get { return false; } }
-
-		public bool IsName(string name)
-		{
-			int h = Animator.StringToHash(name);
-			return h == _shortNameHash || h == _fullPathHash;
-		}
-
-		public bool IsTag(string tag)
-		{
-			return false;
-		}
 	}
 
 	/// <summary>
@@ -92,7 +74,6 @@ namespace UnityEngine
 		private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
 		private readonly Dictionary<string, bool> _triggers = new Dictionary<string, bool>();
 		private readonly Dictionary<string, int> _ints = new Dictionary<string, int>();
-		private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
 		private readonly Dictionary<int, string> _names = new Dictionary<int, string>();
 		[SerializeField] private RuntimeAnimatorController _controller;
 		private string _state;
@@ -113,28 +94,6 @@ namespace UnityEngine
 			get { return gameObject != null && gameObject.activeInHierarchy; }
 		}
 
-		public bool hasBoundPlayables
-		{
-			get { return false; }
-		}
-
-		public int layerCount
-		{
-			get { return 1; }
-		}
-
-		/// <summary>The state last passed to Play/CrossFade (not in Unity's API; for tests).</summary>
-		public string CurrentState
-		{
-			get { return _state; }
-		}
-
-		/// <summary>Names of the triggers now set (not in Unity's API; for tests).</summary>
-		public IEnumerable<string> SetTriggers
-		{
-			get { return _triggers.Where(p => p.Value).Select(p => p.Key).ToArray(); }
-		}
-
 		public static int StringToHash(string name)
 		{
 			// CRC32 of the name, as the engine's hashes are.
@@ -147,12 +106,6 @@ namespace UnityEngine
 			return (int)~crc;
 		}
 
-		private string Name(int id)
-		{
-			string n;
-			return _names.TryGetValue(id, out n) ? n : "#" + id;
-		}
-
 		private string Remember(string name)
 		{
 			_names[StringToHash(name)] = name;
@@ -160,24 +113,11 @@ namespace UnityEngine
 		}
 
 		public void SetBool(string name, bool value) { _bools[Remember(name)] = value; }
-		public void SetBool(int id, bool value) { _bools[Name(id)] = value; }
-
-		public bool GetBool(string name)
-		{
-			bool v;
-			if (_bools.TryGetValue(name, out v)) return v;
-			return _triggers.TryGetValue(name, out v) && v;
-		}
-
-		public bool GetBool(int id) { return GetBool(Name(id)); }
 
 		public void SetTrigger(string name) { _triggers[Remember(name)] = true; }
-		public void SetTrigger(int id) { _triggers[Name(id)] = true; }
 		public void ResetTrigger(string name) { _triggers[Remember(name)] = false; }
-		public void ResetTrigger(int id) { _triggers[Name(id)] = false; }
 
 		public void SetInteger(string name, int value) { _ints[Remember(name)] = value; }
-		public void SetInteger(int id, int value) { _ints[Name(id)] = value; }
 
 		public int GetInteger(string name)
 		{
@@ -185,22 +125,7 @@ namespace UnityEngine
 			return _ints.TryGetValue(name, out v) ? v : 0;
 		}
 
-		public int GetInteger(int id) { return GetInteger(Name(id)); }
-
-		public void SetFloat(string name, float value) { _floats[Remember(name)] = value; }
-		public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
-		public void SetFloat(int id, float value) { _floats[Name(id)] = value; }
-
-		public float GetFloat(string name)
-		{
-			float v;
-			return _floats.TryGetValue(name, out v) ? v : 0f;
-		}
-
-		public float GetFloat(int id) { return GetFloat(Name(id)); }
-
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
@@ -209,21 +134,9 @@ namespace UnityEngine
 			else _normalizedTime = 0f;
 		}
 
-		public void Play(int stateNameHash) { Play(Name(stateNameHash)); }
-		public void Play(int stateNameHash, int layer, float normalizedTime) { Play(Name(stateNameHash), layer, normalizedTime); }
-
-		public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Play(stateName, layer); }
-		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { Play(stateName); }
-
 		public void SetTime(double time)
 		{
 			_time = time;
-		}
-
-		public double GetTime()
-		{
-			return _time;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -232,33 +145,9 @@ namespace UnityEngine
 			return new AnimatorStateInfo { _shortNameHash = h, _fullPathHash = h, _normalizedTime = _normalizedTime, _length = 1f, _speed = speed };
 		}
 
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
-		{
-			return new AnimatorStateInfo();
-		}
-
 		public bool IsInTransition(int layerIndex)
 		{
 			return false;
-		}
-
-		public T GetBehaviour<T>() where T : StateMachineBehaviour
-		{
-			return null;
-		}
-
-		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
-		{
-			return new T[0];
-		}
-
-		public void Rebind()
-		{
-			_bools.Clear();
-			_triggers.Clear();
-			_ints.Clear();
-			_floats.Clear();
-			_state = null;
 		}
 
 		public void Update(float deltaTime)
@@ -309,15 +198,6 @@ namespace UnityEngine
 				if (!a._destroyed && a.isActiveAndEnabled && a._controller != null) a.Update(deltaTime * a.speed);
 			}
 		}
-
-		public float GetLayerWeight(int layerIndex)
-		{
-			return 1f;
-		}
-
-		public void SetLayerWeight(int layerIndex, float weight)
-		{
-		}
 	}
 
 	/// <summary>Its callbacks run only when the code or a test calls them (no state machine drives them).</summary>
@@ -334,22 +214,6 @@ namespace UnityEngine
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 		{
 		}
-
-		public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-		{
-		}
-
-		public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-		{
-		}
-
-		public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash)
-		{
-		}
-
-		public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash)
-		{
-		}
 	}
 
 	/// <summary>Legacy Animation: Play/Rewind/Stop are recorded, nothing moves.</summary>
@@ -358,45 +222,13 @@ namespace UnityEngine
 		/// <summary>Number of Play calls (not in Unity's API; for tests).</summary>
 		public int PlayCount { get; private set; }
 
-		public bool isPlaying
-		{
-			get { return false; }
-		}
-
-		public bool IsPlaying(string name)
-		{
-			return false;
-		}
-
 		public bool Play()
 		{
 			PlayCount++;
 			return true;
 		}
 
-		public bool Play(string animation)
-		{
-			PlayCount++;
-			return true;
-		}
-
 		public void Rewind()
-		{
-		}
-
-		public void Rewind(string name)
-		{
-		}
-
-		public void Stop()
-		{
-		}
-
-		public void Stop(string name)
-		{
-		}
-
-		public void Sample()
 		{
 		}
 
@@ -434,30 +266,6 @@ namespace UnityEngine
 		{
 		}
 
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])_keys.Clone(); }
-			set { _keys = value == null ? new Keyframe[0] : value.OrderBy(k => k.time).ToArray(); }
-		}
-
-		public int length
-		{
-			get { return _keys.Length; }
-		}
-
-		public Keyframe this[int index]
-		{
-			get { return _keys[index]; }
-		}
-
-		public int AddKey(float time, float value)
-		{
-			var list = _keys.ToList();
-			list.Add(new Keyframe(time, value));
-			_keys = list.OrderBy(k => k.time).ToArray();
-			return Array.FindIndex(_keys, k => k.time == time);
-		}
-
 		public float Evaluate(float time)
 		{
 			if (_keys.Length == 0) return 0f;
@@ -480,16 +288,6 @@ namespace UnityEngine
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return Linear(timeStart, valueStart, timeEnd, valueEnd);
-		}
-
-		public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-		{
-			return Linear(timeStart, value, timeEnd, value);
 		}
 	}
 }

@@ -100,53 +100,19 @@ namespace UnityEngine
 			}
 		}
 
-		public static string temporaryCachePath
-		{
-			get
-			{
-				var p = Path.Combine(Path.GetTempPath(), "unity-standin", "cache");
-				Directory.CreateDirectory(p);
-				return p;
-			}
-		}
-
-		public static string dataPath
-		{
-			get { return AppContext.BaseDirectory; }
-		}
-
-		public static string streamingAssetsPath
-		{
-			get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
-		}
-
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string version { get; set; } = "1.0";
-		public static string unityVersion { get { return "2017.4.0f1"; } }
 		public static string bundleIdentifier { get { return identifier; } }
 		public static string identifier { get; set; } = "com.example.dice";
-		public static string productName { get; set; } = "Dice";
-		public static string companyName { get; set; } = "Company";
-		public static string cloudProjectId { get { return ""; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-		public static bool runInBackground { get; set; }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static bool isFocused { get { return true; } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
 		/// <summary>URLs opened by the code, in order (nothing is opened).</summary>
 		public static readonly List<string> OpenedUrls = new List<string>();
 
 		public static bool CanStreamedLevelBeLoaded(string levelName)
-		{
-			return true;
-		}
-
-		public static bool CanStreamedLevelBeLoaded(int levelIndex)
 		{
 			return true;
 		}
@@ -164,11 +130,6 @@ namespace UnityEngine
 			Debug.Log("Application.Quit");
 			PlayerLoop.QuitRequested = true;
 			PlayerLoop.SendApplicationQuit();
-		}
-
-		public static void Quit(int exitCode)
-		{
-			Quit();
 		}
 
 		internal static void RaiseQuitting()
@@ -333,11 +294,6 @@ namespace UnityEngine
 	{
 		private static readonly object _lock = new object();
 
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		/// <summary>When false, nothing is written to the console (logMessageReceived is still raised).</summary>
 		public static bool WriteToConsole { get; set; } = true;
 
@@ -370,85 +326,23 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(LogType.Log, Str(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write(LogType.Warning, Str(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write(LogType.Error, Str(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogFormat(Object context, string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-		public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogErrorFormat(Object context, string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception == null ? "Null" : exception.ToString()); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
-
-		public static void Assert(bool condition)
-		{
-			if (!condition) Write(LogType.Assert, "Assertion failed");
-		}
-
-		public static void Assert(bool condition, object message)
-		{
-			if (!condition) Write(LogType.Assert, Str(message));
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir)
-		{
-		}
-
-		public static void Break()
-		{
-		}
 	}
 
 	public static class Screen
 	{
 		public static int width { get; set; } = 1080;
 		public static int height { get; set; } = 1920;
-		public static float dpi { get; set; } = 320f;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static bool fullScreen { get; set; } = true;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-
-		public static Rect safeArea
-		{
-			get { return new Rect(0, 0, width, height); }
-		}
-
-		public static void SetResolution(int w, int h, bool full)
-		{
-			width = w;
-			height = h;
-			fullScreen = full;
-		}
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceModel { get; set; } = "StandIn Device";
-		public static string deviceName { get; set; } = Environment.MachineName;
 		public static string operatingSystem { get; set; } = Environment.OSVersion.ToString();
-		public static string deviceUniqueIdentifier { get; set; } = "0000000000000000";
-		public static int systemMemorySize { get; set; } = 4096;
-		public static int graphicsMemorySize { get; set; } = 1024;
-		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static string graphicsDeviceName { get { return "None"; } }
-		public static int maxTextureSize { get { return 8192; } }
-		public static bool supportsVibration { get { return false; } }
 	}
 
 	/// <summary>
@@ -469,40 +363,9 @@ namespace UnityEngine
 
 		/// <summary>Characters typed this frame; cleared at the end of each frame.</summary>
 		public static string inputString { get; set; } = "";
-		public static bool multiTouchEnabled { get; set; }
-		public static bool backButtonLeavesApp { get; set; }
-
-		public static int touchCount
-		{
-			get { return 0; }
-		}
-
-		public static bool anyKey
-		{
-			get { return _keysHeld.Count > 0 || _keysDown.Count > 0 || _buttonsHeld.Count > 0; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return _keysDown.Count > 0 || _buttonsDown.Count > 0; }
-		}
 
 		public static bool GetKeyDown(KeyCode key) { return _keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return _keysHeld.Contains(key) || _keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return _keysUp.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return _buttonsDown.Contains(button); }
-		public static bool GetMouseButton(int button) { return _buttonsHeld.Contains(button) || _buttonsDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return _buttonsUp.Contains(button); }
-
-		public static float GetAxis(string axisName)
-		{
-			return 0f;
-		}
-
-		public static bool GetButtonDown(string buttonName)
-		{
-			return false;
-		}
 
 		private static void Flag<T>(HashSet<T> set, T item, bool on)
 		{
@@ -511,11 +374,6 @@ namespace UnityEngine
 		}
 
 		public static void SetKeyDown(KeyCode key, bool down) { Flag(_keysDown, key, down); }
-		public static void SetKey(KeyCode key, bool held) { Flag(_keysHeld, key, held); }
-		public static void SetKeyUp(KeyCode key, bool up) { Flag(_keysUp, key, up); }
-		public static void SetMouseButtonDown(int button, bool down) { Flag(_buttonsDown, button, down); }
-		public static void SetMouseButton(int button, bool held) { Flag(_buttonsHeld, button, held); }
-		public static void SetMouseButtonUp(int button, bool up) { Flag(_buttonsUp, button, up); }
 
 		internal static void EndFrame()
 		{
@@ -606,25 +464,6 @@ namespace UnityEngine
 		{
 			return Array.IndexOf(Names, layerName);
 		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < Names.Length ? Names[layer] ?? "" : "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (var n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0) m |= 1 << l;
-			}
-			return m;
-		}
-
-		public static implicit operator int(LayerMask mask) { return mask._mask; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { _mask = intVal }; }
 	}
 
 	/// <summary>No Java VM here: objects are blank; a string asked for a path answers Application.persistentDataPath.</summary>
@@ -637,24 +476,6 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args)
 		{
 			return Answer<T>(methodName);
-		}
-
-		public void Call(string methodName, params object[] args)
-		{
-		}
-
-		public T CallStatic<T>(string methodName, params object[] args)
-		{
-			return Answer<T>(methodName);
-		}
-
-		public void CallStatic(string methodName, params object[] args)
-		{
-		}
-
-		public T Get<T>(string fieldName)
-		{
-			return Answer<T>(fieldName);
 		}
 
 		public T GetStatic<T>(string fieldName)

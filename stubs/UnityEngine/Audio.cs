@@ -8,14 +8,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; set; }
-		public int samples { get; set; }
-		public int channels { get; set; } = 1;
-		public int frequency { get; set; } = 44100;
-
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
-		}
 	}
 
 	/// <summary>isPlaying is true from Play until the clip's length has passed on Time (or until Stop); blank clips have length 0.</summary>
@@ -32,45 +24,10 @@ namespace UnityEngine
 		/// <summary>Clips passed to PlayOneShot, in order (not in Unity's API; for tests).</summary>
 		public readonly List<AudioClip> PlayedOneShots = new List<AudioClip>();
 
-		public AudioClip clip
-		{
-			get { return _clip; }
-			set { _clip = value; }
-		}
-
-		public float volume
-		{
-			get { return _volume; }
-			set { _volume = Mathf.Clamp01(value); }
-		}
-
 		public bool mute
 		{
 			get { return _mute; }
 			set { _mute = value; }
-		}
-
-		public bool loop
-		{
-			get { return _loop; }
-			set { _loop = value; }
-		}
-
-		public bool playOnAwake
-		{
-			get { return _playOnAwake; }
-			set { _playOnAwake = value; }
-		}
-
-		public float pitch { get; set; } = 1f;
-		public float spatialBlend { get; set; }
-		public int priority { get; set; } = 128;
-		public float panStereo { get; set; }
-		public bool ignoreListenerPause { get; set; }
-		public float time
-		{
-			get { return isPlaying ? Time.time - _playStart : 0f; }
-			set { }
 		}
 
 		public bool isPlaying
@@ -82,49 +39,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void Play()
-		{
-			_playStart = Time.time;
-			_paused = false;
-		}
-
-		public void Play(ulong delay)
-		{
-			Play();
-		}
-
-		public void PlayDelayed(float delay)
-		{
-			Play();
-		}
-
 		public void PlayOneShot(AudioClip clip)
 		{
 			PlayedOneShots.Add(clip);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			PlayedOneShots.Add(clip);
-		}
-
-		public void Stop()
-		{
-			_playStart = -1f;
-		}
-
-		public void Pause()
-		{
-			_paused = true;
-		}
-
-		public void UnPause()
-		{
-			_paused = false;
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-		{
 		}
 	}
 
@@ -135,7 +52,6 @@ namespace UnityEngine.Audio
 	/// <summary>Keeps its exposed float parameters; the current snapshot is the last one transitioned to.</summary>
 	public class AudioMixer : Object
 	{
-		private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
 		private readonly Dictionary<string, AudioMixerSnapshot> _snapshots = new Dictionary<string, AudioMixerSnapshot>();
 
 		/// <summary>The snapshot last transitioned to (not in Unity's API; for tests).</summary>
@@ -150,27 +66,6 @@ namespace UnityEngine.Audio
 				_snapshots[name] = s;
 			}
 			return s;
-		}
-
-		public bool SetFloat(string name, float value)
-		{
-			_floats[name] = value;
-			return true;
-		}
-
-		public bool GetFloat(string name, out float value)
-		{
-			return _floats.TryGetValue(name, out value);
-		}
-
-		public bool ClearFloat(string name)
-		{
-			return _floats.Remove(name);
-		}
-
-		public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
-		{
-			if (snapshots != null && snapshots.Length > 0) CurrentSnapshot = snapshots[0];
 		}
 	}
 

@@ -22,11 +22,6 @@ namespace UnityEngine
 			set { _name = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return _instanceId;
-		}
-
 		private static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o._destroyed;
@@ -120,11 +115,6 @@ namespace UnityEngine
 			return Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
 		}
 
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return Engine.FindObjects(type, false).ToArray();
-		}
-
 		// ---- Instantiate ----
 
 		public static T Instantiate<T>(T original) where T : Object
@@ -132,24 +122,9 @@ namespace UnityEngine
 			return (T)Engine.Instantiate(original, null, false, null, null);
 		}
 
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Engine.Instantiate(original, parent, false, null, null);
-		}
-
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
 		{
 			return (T)Engine.Instantiate(original, parent, worldPositionStays, null, null);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Engine.Instantiate(original, null, false, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Engine.Instantiate(original, parent, false, position, rotation);
 		}
 
 		/// <summary>Copy of a non-scene object (asset, ScriptableObject, texture...): fields copied, fresh identity.</summary>
@@ -210,25 +185,6 @@ namespace UnityEngine
 		{
 			get { return this; }
 		}
-
-		public Scene scene
-		{
-			get { return new Scene(transform.root.gameObject._scene); }
-		}
-
-		public string tag
-		{
-			get { return _tag; }
-			set { _tag = value; }
-		}
-
-		public int layer
-		{
-			get { return _layer; }
-			set { _layer = value; }
-		}
-
-		public bool isStatic { get; set; }
 
 		public bool activeSelf
 		{
@@ -291,30 +247,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (var c in _components)
-			{
-				if (!c._destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-			}
-			return null;
-		}
-
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = GetComponent<T>();
-			return component != null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return GetComponents(typeof(T)).Cast<T>().ToArray();
-		}
-
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponents<T>());
 		}
 
 		public Component[] GetComponents(Type type)
@@ -332,11 +267,6 @@ namespace UnityEngine
 			return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
-		}
-
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			return Engine.ComponentsInChildren(this, type, includeInactive).FirstOrDefault();
@@ -352,17 +282,6 @@ namespace UnityEngine
 			return Engine.ComponentsInChildren(this, typeof(T), includeInactive).Cast<T>().ToArray();
 		}
 
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			return Engine.ComponentsInChildren(this, type, includeInactive).ToArray();
-		}
-
 		public T GetComponentInParent<T>()
 		{
 			return GetComponentInParent<T>(false);
@@ -373,11 +292,6 @@ namespace UnityEngine
 			return (T)(object)Engine.ComponentsInParent(this, typeof(T), includeInactive).FirstOrDefault();
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			return Engine.ComponentsInParent(this, type, false).FirstOrDefault();
-		}
-
 		public T[] GetComponentsInParent<T>()
 		{
 			return GetComponentsInParent<T>(false);
@@ -386,11 +300,6 @@ namespace UnityEngine
 		public T[] GetComponentsInParent<T>(bool includeInactive)
 		{
 			return Engine.ComponentsInParent(this, typeof(T), includeInactive).Cast<T>().ToArray();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null);
 		}
 
 		public void SendMessage(string methodName, object value)
@@ -405,29 +314,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void BroadcastMessage(string methodName)
-		{
-			foreach (var mb in GetComponentsInChildren<MonoBehaviour>(false)) Engine.CallMessage(mb, methodName);
-		}
-
 		public static GameObject Find(string name)
 		{
 			return Engine.FindGameObject(name);
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return Engine.LiveGameObjects().FirstOrDefault(g => g.activeInHierarchy && g._tag == tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.LiveGameObjects().Where(g => g.activeInHierarchy && g._tag == tag).ToArray();
 		}
 	}
 
@@ -455,12 +344,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string tag
-		{
-			get { return _gameObject == null ? "Untagged" : _gameObject.tag; }
-			set { if (_gameObject != null) _gameObject.tag = value; }
-		}
-
 		public bool CompareTag(string tag)
 		{
 			return _gameObject != null && _gameObject.CompareTag(tag);
@@ -471,51 +354,14 @@ namespace UnityEngine
 			return _gameObject == null ? default(T) : _gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return _gameObject == null ? null : _gameObject.GetComponent(type);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return _gameObject == null ? null : _gameObject.GetComponent(type);
-		}
-
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = GetComponent<T>();
-			return component != null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return _gameObject == null ? new T[0] : _gameObject.GetComponents<T>();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return _gameObject == null ? new Component[0] : _gameObject.GetComponents(type);
-		}
-
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponents<T>());
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return _gameObject == null ? default(T) : _gameObject.GetComponentInChildren<T>();
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return _gameObject == null ? default(T) : _gameObject.GetComponentInChildren<T>(includeInactive);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return _gameObject == null ? null : _gameObject.GetComponentInChildren(type);
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -528,55 +374,14 @@ namespace UnityEngine
 			return _gameObject == null ? new T[0] : _gameObject.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			return _gameObject == null ? new Component[0] : _gameObject.GetComponentsInChildren(type, includeInactive);
-		}
-
 		public T GetComponentInParent<T>()
 		{
 			return _gameObject == null ? default(T) : _gameObject.GetComponentInParent<T>();
 		}
 
-		public T GetComponentInParent<T>(bool includeInactive)
-		{
-			return _gameObject == null ? default(T) : _gameObject.GetComponentInParent<T>(includeInactive);
-		}
-
-		public Component GetComponentInParent(Type type)
-		{
-			return _gameObject == null ? null : _gameObject.GetComponentInParent(type);
-		}
-
 		public T[] GetComponentsInParent<T>()
 		{
 			return _gameObject == null ? new T[0] : _gameObject.GetComponentsInParent<T>();
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			return _gameObject == null ? new T[0] : _gameObject.GetComponentsInParent<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			if (_gameObject != null) _gameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			if (_gameObject != null) _gameObject.SendMessage(methodName, value);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			if (_gameObject != null) _gameObject.BroadcastMessage(methodName);
 		}
 	}
 
@@ -608,8 +413,6 @@ namespace UnityEngine
 		internal bool _onEnableCalled;
 		internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
@@ -626,74 +429,15 @@ namespace UnityEngine
 			return Coroutines.Start(this, routine);
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-			if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-			return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine == null) return;
 			Coroutines.Stop(routine);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			if (routine == null) return;
-			foreach (var c in _coroutines.ToArray())
-			{
-				if (c._root == routine) Coroutines.Stop(c);
-			}
-		}
-
 		public void StopAllCoroutines()
 		{
 			Coroutines.StopAll(this);
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			var c = StartCoroutine(Coroutines.InvokeLater(this, methodName, time, -1f));
-			if (c != null) c._invokeName = methodName;
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			var c = StartCoroutine(Coroutines.InvokeLater(this, methodName, time, repeatRate));
-			if (c != null) c._invokeName = methodName;
-		}
-
-		public void CancelInvoke()
-		{
-			foreach (var c in _coroutines.ToArray())
-			{
-				if (c._invokeName != null) Coroutines.Stop(c);
-			}
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			foreach (var c in _coroutines.ToArray())
-			{
-				if (c._invokeName == methodName) Coroutines.Stop(c);
-			}
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return _coroutines.Any(c => c._invokeName == methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 

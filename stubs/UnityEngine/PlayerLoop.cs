@@ -56,39 +56,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void RunFrames(int count, float deltaTime)
-		{
-			for (int i = 0; i < count; i++) RunFrame(deltaTime);
-		}
-
-		/// <summary>Runs frames of deltaTime until seconds of game time have passed.</summary>
-		public static void RunFor(float seconds, float deltaTime)
-		{
-			float end = Time.time + seconds;
-			while (Time.time < end - 1e-6f) RunFrame(deltaTime);
-		}
-
-		/// <summary>Runs frames until the condition holds (checked before each frame) or maxFrames ran. Returns the condition.</summary>
-		public static bool RunUntil(Func<bool> condition, int maxFrames, float deltaTime)
-		{
-			for (int i = 0; i < maxFrames; i++)
-			{
-				if (condition()) return true;
-				RunFrame(deltaTime);
-			}
-			return condition();
-		}
-
-		public static void SendApplicationPause(bool paused)
-		{
-			Engine.Broadcast("OnApplicationPause", paused);
-		}
-
-		public static void SendApplicationFocus(bool focused)
-		{
-			Engine.Broadcast("OnApplicationFocus", focused);
-		}
-
 		private static bool _quitSent;
 
 		/// <summary>Sends OnApplicationQuit to the live behaviours and raises Application.quitting, once (until Reset).</summary>
@@ -500,18 +467,6 @@ namespace UnityEngine
 			return m;
 		}
 
-		internal static MethodInfo FindMethod(Type type, string name, int argc)
-		{
-			for (var t = type; t != null; t = t.BaseType)
-			{
-				foreach (var candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (candidate.Name == name && candidate.GetParameters().Length == argc && !candidate.ContainsGenericParameters) return candidate;
-				}
-			}
-			return null;
-		}
-
 		internal static void CallMessage(Object target, string name, params object[] args)
 		{
 			var m = FindMessage(target.GetType(), name, args == null ? 0 : args.Length);
@@ -730,22 +685,9 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - _levelLoadTime; } }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime { get { return time; } }
-		public static float fixedUnscaledTime { get { return unscaledTime; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-		public static int captureFramerate { get; set; }
 
 		private static float _levelLoadTime;
-
-		public static float timeScale
-		{
-			get { return _timeScale; }
-			set { _timeScale = value < 0 ? 0 : value; }
-		}
 
 		internal static void Advance(float dt)
 		{
@@ -787,7 +729,6 @@ namespace UnityEngine
 		internal int _readyFrame;
 		internal float _resumeAt;
 		internal bool _done;
-		internal string _invokeName;
 
 		internal Coroutine()
 		{
@@ -965,30 +906,6 @@ namespace UnityEngine
 			finally
 			{
 				_endOfFramePhase = false;
-			}
-		}
-
-		internal static IEnumerator InvokeLater(MonoBehaviour mb, string methodName, float time, float repeatRate)
-		{
-			yield return new WaitForSeconds(time);
-			while (true)
-			{
-				var m = Engine.FindMethod(mb.GetType(), methodName, 0);
-				if (m == null)
-				{
-					Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + methodName + " couldn't be called.");
-					yield break;
-				}
-				try
-				{
-					m.Invoke(mb, null);
-				}
-				catch (TargetInvocationException e)
-				{
-					Debug.LogException(e.InnerException ?? e);
-				}
-				if (repeatRate < 0f) yield break;
-				yield return new WaitForSeconds(repeatRate);
 			}
 		}
 	}

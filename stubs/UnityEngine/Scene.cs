@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public int priority { get; set; }
 
 		public bool allowSceneActivation
 		{
@@ -56,45 +55,9 @@ namespace UnityEngine.SceneManagement
 			_handle = handle;
 		}
 
-		public int handle
-		{
-			get { return _handle; }
-		}
-
 		public string name
 		{
 			get { return SceneManagerState.NameOf(_handle); }
-		}
-
-		public string path
-		{
-			get { return name == null ? null : "Assets/Scenes/" + name + ".unity"; }
-		}
-
-		public int buildIndex
-		{
-			get { return -1; }
-		}
-
-		public bool isLoaded
-		{
-			get { return SceneManagerState.IsLoaded(_handle); }
-		}
-
-		public int rootCount
-		{
-			get { return GetRootGameObjects().Length; }
-		}
-
-		public bool IsValid()
-		{
-			return _handle != 0;
-		}
-
-		public GameObject[] GetRootGameObjects()
-		{
-			int h = _handle;
-			return Engine._roots.Where(g => !g._destroyed && g._scene == h).ToArray();
 		}
 
 		public static bool operator ==(Scene a, Scene b)
@@ -136,44 +99,9 @@ namespace UnityEngine.SceneManagement
 		public static event UnityAction<Scene> sceneUnloaded;
 		public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-		public static int sceneCount
-		{
-			get { return SceneManagerState.LoadedCount; }
-		}
-
-		public static int sceneCountInBuildSettings
-		{
-			get { return 0; }
-		}
-
 		public static Scene GetActiveScene()
 		{
 			return new Scene(SceneManagerState.ActiveHandle);
-		}
-
-		public static bool SetActiveScene(Scene scene)
-		{
-			if (!scene.isLoaded) return false;
-			var old = GetActiveScene();
-			SceneManagerState.ActiveHandle = scene.handle;
-			if (old != scene) RaiseActiveSceneChanged(old, scene);
-			return true;
-		}
-
-		public static Scene GetSceneByName(string name)
-		{
-			return new Scene(SceneManagerState.HandleOf(name));
-		}
-
-		public static Scene GetSceneAt(int index)
-		{
-			return new Scene(SceneManagerState.LoadedHandles().ElementAt(index));
-		}
-
-		/// <summary>Creates an empty loaded scene (not made active), as Unity's CreateScene.</summary>
-		public static Scene CreateScene(string sceneName)
-		{
-			return new Scene(SceneManagerState.NewScene(sceneName));
 		}
 
 		public static void LoadScene(string sceneName)
@@ -196,18 +124,6 @@ namespace UnityEngine.SceneManagement
 			var op = new AsyncOperation();
 			SceneManagerState.Enqueue(sceneName, mode, op);
 			return op;
-		}
-
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			SceneManagerState.Unload(SceneManagerState.HandleOf(sceneName));
-			return AsyncOperation.Done();
-		}
-
-		public static AsyncOperation UnloadSceneAsync(Scene scene)
-		{
-			SceneManagerState.Unload(scene.handle);
-			return AsyncOperation.Done();
 		}
 
 		internal static void RaiseSceneLoaded(Scene scene, LoadSceneMode mode)
@@ -283,30 +199,6 @@ namespace UnityEngine.SceneManagement
 		{
 			string n;
 			return _names.TryGetValue(handle, out n) ? n : null;
-		}
-
-		internal static bool IsLoaded(int handle)
-		{
-			return _loaded.Contains(handle) || handle == DontDestroyOnLoadHandle;
-		}
-
-		internal static int HandleOf(string name)
-		{
-			foreach (var h in _loaded)
-			{
-				if (_names[h] == name) return h;
-			}
-			return 0;
-		}
-
-		internal static IEnumerable<int> LoadedHandles()
-		{
-			return _loaded.OrderBy(h => h).ToArray();
-		}
-
-		internal static int LoadedCount
-		{
-			get { return _loaded.Count; }
 		}
 
 		internal static void Enqueue(string name, LoadSceneMode mode, AsyncOperation op)

@@ -90,20 +90,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void DetachChildren()
-		{
-			foreach (var c in _children.ToArray()) c.SetParent(null);
-		}
-
-		public bool IsChildOf(Transform p)
-		{
-			for (var t = this; t != null; t = t._parent)
-			{
-				if (ReferenceEquals(t, p)) return true;
-			}
-			return false;
-		}
-
 		public Transform Find(string n)
 		{
 			if (n == null) return null;
@@ -124,11 +110,6 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
-		}
-
-		public Transform FindChild(string n)
-		{
-			return Find(n);
 		}
 
 		private List<Transform> SiblingList()
@@ -199,18 +180,6 @@ namespace UnityEngine
 			set { _localRotation = value; }
 		}
 
-		public Vector3 localScale
-		{
-			get { return _localScale; }
-			set { _localScale = value; }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return _localRotation.eulerAngles; }
-			set { _localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position
 		{
 			get { return _parent == null ? _localPosition : _parent.localToWorldMatrix.MultiplyPoint3x4(_localPosition); }
@@ -221,17 +190,6 @@ namespace UnityEngine
 		{
 			get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
 			set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 lossyScale
-		{
-			get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
 		}
 
 		public Matrix4x4 localToWorldMatrix
@@ -247,54 +205,6 @@ namespace UnityEngine
 		{
 			get { return localToWorldMatrix.inverse; }
 		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
-
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-		}
-
-		public Vector3 TransformPoint(Vector3 p)
-		{
-			return localToWorldMatrix.MultiplyPoint3x4(p);
-		}
-
-		public Vector3 InverseTransformPoint(Vector3 p)
-		{
-			return worldToLocalMatrix.MultiplyPoint3x4(p);
-		}
-
-		public Vector3 TransformDirection(Vector3 d)
-		{
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
-		}
-
-		public Vector3 TransformVector(Vector3 v)
-		{
-			return localToWorldMatrix.MultiplyVector(v);
-		}
-
-		public void SetPositionAndRotation(Vector3 p, Quaternion r)
-		{
-			position = p;
-			rotation = r;
-		}
-
-		public bool hasChanged { get; set; }
 	}
 
 	public sealed class RectTransform : Transform
@@ -303,14 +213,6 @@ namespace UnityEngine
 		{
 			Horizontal = 0,
 			Vertical = 1
-		}
-
-		public enum Edge
-		{
-			Left = 0,
-			Right = 1,
-			Top = 2,
-			Bottom = 3
 		}
 
 		[SerializeField] internal Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
@@ -336,22 +238,10 @@ namespace UnityEngine
 			set { _sizeDelta = value; }
 		}
 
-		public Vector2 pivot
-		{
-			get { return _pivot; }
-			set { _pivot = value; }
-		}
-
 		public Vector2 anchoredPosition
 		{
 			get { return new Vector2(_localPosition.x, _localPosition.y); }
 			set { _localPosition = new Vector3(value.x, value.y, _localPosition.z); }
-		}
-
-		public Vector3 anchoredPosition3D
-		{
-			get { return _localPosition; }
-			set { _localPosition = value; }
 		}
 
 		private Vector2 ParentSize
@@ -374,28 +264,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector2 offsetMin
-		{
-			get { return anchoredPosition - Vector2.Scale(_sizeDelta, _pivot); }
-			set
-			{
-				Vector2 offset = value - (anchoredPosition - Vector2.Scale(_sizeDelta, _pivot));
-				_sizeDelta -= offset;
-				anchoredPosition += Vector2.Scale(offset, Vector2.one - _pivot);
-			}
-		}
-
-		public Vector2 offsetMax
-		{
-			get { return anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - _pivot); }
-			set
-			{
-				Vector2 offset = value - (anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - _pivot));
-				_sizeDelta += offset;
-				anchoredPosition += Vector2.Scale(offset, _pivot);
-			}
-		}
-
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)
 		{
 			var ps = ParentSize;
@@ -403,11 +271,6 @@ namespace UnityEngine
 			var sd = _sizeDelta;
 			sd[i] = size - ps[i] * (_anchorMax[i] - _anchorMin[i]);
 			_sizeDelta = sd;
-		}
-
-		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-		{
-			SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, size);
 		}
 
 		public void GetLocalCorners(Vector3[] fourCornersArray)
@@ -430,10 +293,6 @@ namespace UnityEngine
 			if (fourCornersArray == null || fourCornersArray.Length < 4) return;
 			var m = localToWorldMatrix;
 			for (int i = 0; i < 4; i++) fourCornersArray[i] = m.MultiplyPoint3x4(fourCornersArray[i]);
-		}
-
-		public void ForceUpdateRectTransforms()
-		{
 		}
 	}
 
@@ -467,11 +326,6 @@ namespace UnityEngine
 			return b;
 		}
 
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-		{
-			return RectangleContainsScreenPoint(rect, screenPoint, null);
-		}
-
 		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
 		{
 			if (rect == null) return false;
@@ -485,17 +339,6 @@ namespace UnityEngine
 			Vector3 world = cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(screenPoint);
 			localPoint = rect.worldToLocalMatrix.MultiplyPoint3x4(world);
 			return true;
-		}
-
-		public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
-		{
-			worldPoint = cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(screenPoint);
-			return true;
-		}
-
-		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-		{
-			return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
 		}
 	}
 

@@ -36,14 +36,6 @@ namespace UnityEngine
 		{
 		}
 
-		public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers)
-		{
-		}
-
-		public WWW(string url, byte[] postData) : this(url, postData, null)
-		{
-		}
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			_url = url;
@@ -161,24 +153,9 @@ namespace UnityEngine
 			get { return _done ? 1f : 0f; }
 		}
 
-		public float uploadProgress
-		{
-			get { return _done ? 1f : 0f; }
-		}
-
-		public int bytesDownloaded
-		{
-			get { return _done ? _bytes.Length : 0; }
-		}
-
 		public string error
 		{
 			get { return _done ? _error : null; }
-		}
-
-		public byte[] bytes
-		{
-			get { return _done ? _bytes : new byte[0]; }
 		}
 
 		public string text
@@ -190,11 +167,6 @@ namespace UnityEngine
 				int start = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
 				return Encoding.UTF8.GetString(b, start, b.Length - start);
 			}
-		}
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return _responseHeaders; }
 		}
 
 		/// <summary>A blank texture; its size is read from a PNG header when the answer is one, else 8x8.</summary>
@@ -211,11 +183,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Texture2D textureNonReadable
-		{
-			get { return texture; }
-		}
-
 		/// <summary>A blank asset bundle (null while not done or on error).</summary>
 		public AssetBundle assetBundle
 		{
@@ -230,11 +197,6 @@ namespace UnityEngine
 		public override bool keepWaiting
 		{
 			get { return !_done; }
-		}
-
-		public void LoadImageIntoTexture(Texture2D tex)
-		{
-			if (tex != null && _done) tex.LoadImage(_bytes);
 		}
 
 		public void Dispose()
@@ -267,26 +229,6 @@ namespace UnityEngine
 			if (www._finished && www._error == null) Caching.Add(url, hash, www._bytes.Length);
 			return www;
 		}
-
-		public static WWW LoadFromCacheOrDownload(string url, int version)
-		{
-			return LoadFromCacheOrDownload(url, new Hash128(0, 0, 0, (uint)version), 0u);
-		}
-
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
-		{
-			return LoadFromCacheOrDownload(url, version);
-		}
-
-		public static string EscapeURL(string s)
-		{
-			return Uri.EscapeDataString(s ?? "");
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			return Uri.UnescapeDataString(s ?? "");
-		}
 	}
 
 	public class WWWForm
@@ -302,16 +244,6 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value)
 		{
 			_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-		}
-
-		public void AddField(string fieldName, int i)
-		{
-			AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		}
-
-		public void AddBinaryData(string fieldName, byte[] contents)
-		{
-			AddField(fieldName, Convert.ToBase64String(contents ?? new byte[0]));
 		}
 
 		public Dictionary<string, string> headers
@@ -341,18 +273,6 @@ namespace UnityEngine
 			_u3 = u32_3;
 		}
 
-		public bool isValid
-		{
-			get { return _u0 != 0 || _u1 != 0 || _u2 != 0 || _u3 != 0; }
-		}
-
-		public static Hash128 Parse(string hashString)
-		{
-			var s = (hashString ?? "").PadRight(32, '0');
-			return new Hash128(Convert.ToUInt32(s.Substring(0, 8), 16), Convert.ToUInt32(s.Substring(8, 8), 16),
-				Convert.ToUInt32(s.Substring(16, 8), 16), Convert.ToUInt32(s.Substring(24, 8), 16));
-		}
-
 		public static Hash128 Compute(string data)
 		{
 			using (var md5 = MD5.Create())
@@ -367,9 +287,6 @@ namespace UnityEngine
 			return _u0.ToString("x8") + _u1.ToString("x8") + _u2.ToString("x8") + _u3.ToString("x8");
 		}
 
-		public static bool operator ==(Hash128 a, Hash128 b) { return a.Equals(b); }
-		public static bool operator !=(Hash128 a, Hash128 b) { return !a.Equals(b); }
-
 		public bool Equals(Hash128 o) { return _u0 == o._u0 && _u1 == o._u1 && _u2 == o._u2 && _u3 == o._u3; }
 		public override bool Equals(object obj) { return obj is Hash128 h && Equals(h); }
 		public override int GetHashCode() { return (int)(_u0 ^ _u1 ^ _u2 ^ _u3); }
@@ -382,14 +299,6 @@ namespace UnityEngine
 		private static readonly object _lock = new object();
 
 		public static long maximumAvailableDiskSpace { get; set; } = long.MaxValue;
-		public static int expirationDelay { get; set; } = 12960000;
-		public static bool compressionEnabled { get; set; } = true;
-		public static bool enabled { get; set; } = true;
-
-		public static bool ready
-		{
-			get { return true; }
-		}
 
 		public static long spaceOccupied
 		{
@@ -397,11 +306,6 @@ namespace UnityEngine
 			{
 				lock (_lock) return _cached.Values.Sum();
 			}
-		}
-
-		public static long spaceFree
-		{
-			get { return Math.Max(0L, maximumAvailableDiskSpace - spaceOccupied); }
 		}
 
 		private static string Key(string url, Hash128 hash)
@@ -419,20 +323,10 @@ namespace UnityEngine
 			lock (_lock) return _cached.ContainsKey(Key(url, hash));
 		}
 
-		public static bool IsVersionCached(string url, int version)
-		{
-			return IsVersionCached(url, new Hash128(0, 0, 0, (uint)version));
-		}
-
 		public static bool CleanCache()
 		{
 			lock (_lock) _cached.Clear();
 			return true;
-		}
-
-		public static bool ClearCache()
-		{
-			return CleanCache();
 		}
 	}
 
@@ -447,21 +341,6 @@ namespace UnityEngine
 			name = bundleName;
 		}
 
-		public bool isStreamedSceneAssetBundle
-		{
-			get { return name != null && name.StartsWith("scene_", StringComparison.OrdinalIgnoreCase); }
-		}
-
-		public bool Contains(string assetName)
-		{
-			return true;
-		}
-
-		public Object LoadAsset(string assetName)
-		{
-			return LoadAsset(assetName, typeof(Object));
-		}
-
 		public T LoadAsset<T>(string assetName) where T : Object
 		{
 			return (T)LoadAsset(assetName, typeof(T));
@@ -471,11 +350,6 @@ namespace UnityEngine
 		{
 			var made = Placeholder.AssetMaker != null ? Placeholder.AssetMaker(assetName, type) : null;
 			return made ?? Placeholder.Create(type, assetName) as Object;
-		}
-
-		public AssetBundleRequest LoadAssetAsync<T>(string assetName) where T : Object
-		{
-			return LoadAssetAsync(assetName, typeof(T));
 		}
 
 		public AssetBundleRequest LoadAssetAsync(string assetName, Type type)
@@ -489,58 +363,9 @@ namespace UnityEngine
 			return LoadAssetAsync(assetName, typeof(T));
 		}
 
-		public AssetBundleRequest LoadAssetWithSubAssetsAsync(string assetName, Type type)
-		{
-			return LoadAssetAsync(assetName, type);
-		}
-
-		public T[] LoadAssetWithSubAssets<T>(string assetName) where T : Object
-		{
-			return new[] { LoadAsset<T>(assetName) };
-		}
-
-		public Object[] LoadAllAssets()
-		{
-			return new Object[0];
-		}
-
-		public T[] LoadAllAssets<T>() where T : Object
-		{
-			return new T[0];
-		}
-
-		public AssetBundleRequest LoadAllAssetsAsync()
-		{
-			return new AssetBundleRequest(null, new Object[0]);
-		}
-
-		public string[] GetAllAssetNames()
-		{
-			return new string[0];
-		}
-
-		public string[] GetAllScenePaths()
-		{
-			return new string[0];
-		}
-
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			_destroyed = true;
-		}
-
-		public static AssetBundle LoadFromFile(string path)
-		{
-			return new AssetBundle(Path.GetFileName(path));
-		}
-
-		public static AssetBundle LoadFromMemory(byte[] binary)
-		{
-			return new AssetBundle("");
-		}
-
-		public static void UnloadAllAssetBundles(bool unloadAllObjects)
-		{
 		}
 	}
 
@@ -560,22 +385,12 @@ namespace UnityEngine
 	/// <summary>A manifest with no bundles and no dependencies; a bundle's hash is derived from its name.</summary>
 	public class AssetBundleManifest : Object
 	{
-		public string[] GetAllAssetBundles()
-		{
-			return new string[0];
-		}
-
 		public string[] GetAllAssetBundlesWithVariant()
 		{
 			return new string[0];
 		}
 
 		public string[] GetAllDependencies(string assetBundleName)
-		{
-			return new string[0];
-		}
-
-		public string[] GetDirectDependencies(string assetBundleName)
 		{
 			return new string[0];
 		}
@@ -593,28 +408,14 @@ namespace UnityEngine
 			return (T)Load(path, typeof(T));
 		}
 
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(Object));
-		}
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			return Placeholder.Create(systemTypeInstance, Path.GetFileName(path ?? "")) as Object;
 		}
 
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			return new T[0];
-		}
-
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			return AsyncOperation.Done();
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
 		}
 	}
 
@@ -704,16 +505,6 @@ namespace UnityEngine
 			_height = height;
 		}
 
-		public static Texture2D whiteTexture
-		{
-			get { return new Texture2D(4, 4); }
-		}
-
-		public static Texture2D blackTexture
-		{
-			get { return new Texture2D(4, 4); }
-		}
-
 		/// <summary>Reads the size from a PNG header; other data keeps the size. Returns false for empty data.</summary>
 		public bool LoadImage(byte[] data)
 		{
@@ -725,45 +516,6 @@ namespace UnityEngine
 			}
 			return true;
 		}
-
-		public bool LoadImage(byte[] data, bool markNonReadable)
-		{
-			return LoadImage(data);
-		}
-
-		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public bool Resize(int w, int h)
-		{
-			_width = w;
-			_height = h;
-			return true;
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			return Color.clear;
-		}
-
-		public void SetPixel(int x, int y, Color color)
-		{
-		}
-
-		public byte[] EncodeToPNG()
-		{
-			return new byte[0];
-		}
-
-		public byte[] EncodeToJPG()
-		{
-			return new byte[0];
-		}
 	}
 
 	public class Sprite : Object
@@ -772,16 +524,6 @@ namespace UnityEngine
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; }
-
-		public Rect textureRect
-		{
-			get { return rect; }
-		}
-
-		public Bounds bounds
-		{
-			get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); }
-		}
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
