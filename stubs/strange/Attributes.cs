@@ -31,10 +31,5 @@ public class PostConstruct : Attribute
 	{
 	}
 
-	public PostConstruct(int p)
-	{
-		priority = p;
-	}
-
 	public int priority { get; set; }
 }

@@ -16,41 +16,26 @@ namespace strange.extensions.command.api
 {
 	public interface ICommand
 	{
-		void Execute();
-		void Retain();
-		void Release();
-		void Fail();
-		void Cancel();
-		bool retain { get; }
 		bool cancelled { get; }
 		object data { get; set; }
-		int sequenceId { get; set; }
 	}
 
 	/// <summary>The commands bound to one key and how they run.</summary>
 	public interface ICommandBinding : IBinding
 	{
 		ICommandBinding To<T>();
-		ICommandBinding To(object value);
 		/// <summary>Run one after another: each waits until the previous one is released; a failure stops the rest.</summary>
 		ICommandBinding InSequence();
-		ICommandBinding InParallel();
 		/// <summary>Unbind after the first firing.</summary>
 		ICommandBinding Once();
 		/// <summary>Reuse released command instances.</summary>
 		ICommandBinding Pooled();
-		bool isSequence { get; }
-		bool isOneOff { get; }
-		bool isPooled { get; }
-		Type[] commands { get; }
 	}
 
 	public interface ICommandBinder
 	{
 		ICommandBinding Bind<T>();
 		ICommandBinding Bind(object key);
-		void ReactTo(object key);
-		void ReactTo(object key, object data);
 		void ReleaseCommand(ICommand command);
 		void Stop(object key);
 	}
@@ -107,15 +92,6 @@ namespace strange.extensions.command.impl
 		/// <summary>Stops the sequence this command runs in; the commands after it don't run.</summary>
 		public virtual void Fail()
 		{
-			if (commandBinder != null)
-			{
-				commandBinder.Stop(this);
-			}
-		}
-
-		public virtual void Cancel()
-		{
-			cancelled = true;
 			if (commandBinder != null)
 			{
 				commandBinder.Stop(this);
@@ -192,12 +168,6 @@ namespace strange.extensions.command.impl
 		public ICommandBinding InSequence()
 		{
 			isSequence = true;
-			return this;
-		}
-
-		public ICommandBinding InParallel()
-		{
-			isSequence = false;
 			return this;
 		}
 
@@ -301,11 +271,6 @@ namespace strange.extensions.command.impl
 			return true;
 		}
 
-		public void ReactTo(object key)
-		{
-			ReactTo(key, null);
-		}
-
 		public void ReactTo(object key, object data)
 		{
 			CommandBinding binding;
@@ -360,7 +325,7 @@ namespace strange.extensions.command.impl
 			if (signalData != null)
 			{
 				command.data = signalData.args;
-				evt = new TmEvent(key, _dispatcher, signalData.args);
+				evt = new TmEvent(key, signalData.args);
 				// Signal arguments go to the command's [Inject] members by their declared types.
 				List<Type> types = signalData.signal.GetTypes();
 				for (int i = 0; i < types.Count && i < signalData.args.Length; i++)
@@ -373,7 +338,7 @@ namespace strange.extensions.command.impl
 			}
 			else
 			{
-				evt = data as IEvent ?? new TmEvent(key, _dispatcher, data);
+				evt = data as IEvent ?? new TmEvent(key, data);
 				command.data = evt;
 			}
 			overrides[typeof(IEvent)] = evt;

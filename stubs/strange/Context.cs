@@ -44,15 +44,6 @@ namespace strange.extensions.context.api
 	{
 		/// <summary>Maps the bindings, takes the views, injects the ContextView and fires ContextEvent.START.</summary>
 		IContext Start();
-		void Launch();
-		object GetContextView();
-		void AddView(object view);
-		void RemoveView(object view);
-	}
-
-	public interface IContextView
-	{
-		IContext context { get; set; }
 	}
 }
 
@@ -102,18 +93,6 @@ namespace strange.extensions.context.impl
 		/// <summary>The ContextView (MonoBehaviour) the context was made for.</summary>
 		public object contextView { get; set; }
 
-		/// <summary>Whether Start has run.</summary>
-		public bool started
-		{
-			get { return _started; }
-		}
-
-		/// <summary>The contexts made and not yet removed, first context first.</summary>
-		public static IList<IContext> contexts
-		{
-			get { return LiveContexts.ConvertAll(c => (IContext)c).AsReadOnly(); }
-		}
-
 		/// <summary>
 		/// Forgets the first context and every live context, so the next context made is a new
 		/// root with fresh cross-context bindings. For tests that make several apps in one process.
@@ -127,11 +106,6 @@ namespace strange.extensions.context.impl
 			LiveContexts.Clear();
 			firstContext = null;
 			Injector.ResetInjected();
-		}
-
-		public object GetContextView()
-		{
-			return contextView;
 		}
 
 		public virtual IContext Start()
@@ -163,16 +137,6 @@ namespace strange.extensions.context.impl
 
 		public virtual void RemoveView(object view)
 		{
-		}
-
-		/// <summary>Removes a context (the ContextView's OnDestroy does this for its own).</summary>
-		public virtual void RemoveContext(IContext context)
-		{
-			var c = context as Context;
-			if (c != null)
-			{
-				c.Remove();
-			}
 		}
 
 		/// <summary>Called once when the context is removed (its ContextView destroyed). The bindings still answer.</summary>
@@ -245,11 +209,6 @@ namespace strange.extensions.context.impl
 		{
 		}
 
-		public CrossContext(object view, ContextStartupFlags flags)
-			: base(view, flags)
-		{
-		}
-
 		public ICrossContextInjectionBinder injectionBinder
 		{
 			get { return _injectionBinder; }
@@ -296,18 +255,8 @@ namespace strange.extensions.context.impl
 		{
 		}
 
-		public MVCSContext(MonoBehaviour view)
-			: base(view, true)
-		{
-		}
-
 		public MVCSContext(MonoBehaviour view, bool autoMapping)
 			: base(view, autoMapping)
-		{
-		}
-
-		public MVCSContext(MonoBehaviour view, ContextStartupFlags flags)
-			: base(view, flags)
 		{
 		}
 
@@ -459,7 +408,7 @@ namespace strange.extensions.context.impl
 	/// The MonoBehaviour at the root of a context's hierarchy. Its subclass makes the context in
 	/// Awake (context = new XContext(this, true); context.Start()); destroying it removes the context.
 	/// </summary>
-	public class ContextView : MonoBehaviour, IContextView
+	public class ContextView : MonoBehaviour
 	{
 		public IContext context { get; set; }
 

@@ -15,7 +15,6 @@ namespace strange.framework.api
 	public interface IInstanceProvider
 	{
 		T GetInstance<T>();
-		object GetInstance(Type key);
 	}
 }
 

@@ -44,7 +44,6 @@ namespace strange.extensions.injector.api
 	/// <summary>Sets the [Inject] members of an existing object and runs its [PostConstruct] methods.</summary>
 	public interface IInjector
 	{
-		IInjectionBinder binder { get; }
 		object Inject(object target);
 		object Inject(object target, bool attemptConstructorInjection);
 	}
@@ -53,16 +52,13 @@ namespace strange.extensions.injector.api
 	public interface IInjectionBinding : IBinding
 	{
 		IInjectionBinding Bind<T>();
-		IInjectionBinding Bind(Type key);
 		IInjectionBinding To<T>();
 		IInjectionBinding To(Type type);
 		IInjectionBinding ToValue(object o);
 		IInjectionBinding ToName(object name);
 		IInjectionBinding ToSingleton();
 		IInjectionBinding CrossContext();
-		bool isCrossContext { get; }
 		InjectionBindingType type { get; }
-		Type[] keys { get; }
 	}
 
 	public interface IInjectionBinder : IInstanceProvider
@@ -71,9 +67,7 @@ namespace strange.extensions.injector.api
 		IInjectionBinding Bind<T>();
 		IInjectionBinding Bind(Type key);
 		IInjectionBinding GetBinding<T>();
-		IInjectionBinding GetBinding(Type key);
 		T GetInstance<T>(object name);
-		object GetInstance(Type key, object name);
 	}
 
 	/// <summary>
@@ -431,11 +425,6 @@ namespace strange.extensions.injector.impl
 			return binding.Provide(_injector);
 		}
 
-		internal object Provide(InjectionBinding binding, Injector injector)
-		{
-			return binding.Provide(injector);
-		}
-
 	}
 
 	/// <summary>A binder's injector: resolves [Inject] members from that binder, then runs [PostConstruct].</summary>
@@ -449,11 +438,6 @@ namespace strange.extensions.injector.impl
 		public Injector(InjectionBinder binder)
 		{
 			_binder = binder;
-		}
-
-		public IInjectionBinder binder
-		{
-			get { return _binder; }
 		}
 
 		public object Inject(object target)
@@ -594,15 +578,6 @@ namespace strange.extensions.injector.impl
 				}
 				_injected.Add(value, null);
 				return true;
-			}
-		}
-
-		internal static bool WasInjected(object value)
-		{
-			lock (_injected)
-			{
-				object dummy;
-				return _injected.TryGetValue(value, out dummy);
 			}
 		}
 

@@ -9,47 +9,17 @@ using UnityEngine;
 
 namespace strange.extensions.mediation.api
 {
-	public enum MediationEvent
-	{
-		AWAKE,
-		DESTROYED,
-		ENABLED,
-		DISABLED
-	}
-
-	public interface IView
-	{
-		bool requiresContext { get; set; }
-		bool registeredWithContext { get; set; }
-		bool autoRegisterWithContext { get; }
-	}
-
-	public interface IMediator
-	{
-		GameObject contextView { get; set; }
-		void PreRegister();
-		void OnRegister();
-		void OnRemove();
-	}
-
 	/// <summary>The mediators made for a view type (and the type they see the view as, if any).</summary>
 	public interface IMediationBinding : IBinding
 	{
 		IMediationBinding To<T>();
-		IMediationBinding To(Type mediatorType);
 		IMediationBinding ToMediator<T>();
-		IMediationBinding ToMediator(Type mediatorType);
 		IMediationBinding ToAbstraction<T>();
-		IMediationBinding ToAbstraction(Type abstraction);
-		Type abstraction { get; }
-		Type[] mediators { get; }
 	}
 
 	public interface IMediationBinder
 	{
 		IMediationBinding Bind<T>();
-		IMediationBinding Bind(Type viewType);
-		void Trigger(MediationEvent evt, IView view);
 	}
 }
 
@@ -63,19 +33,11 @@ namespace strange.extensions.mediation.impl
 	/// hierarchy (or, from Start, the first context when there is none); that context injects it and makes its
 	/// mediators. When it is destroyed its mediators get OnRemove.
 	/// </summary>
-	public class View : MonoBehaviour, IView
+	public class View : MonoBehaviour
 	{
-		private bool _requiresContext = true;
-
 		// The context the view registered with, and the mediators made for it.
 		internal Context registeredContext;
 		internal readonly List<Mediator> mediators = new List<Mediator>();
-
-		public bool requiresContext
-		{
-			get { return _requiresContext; }
-			set { _requiresContext = value; }
-		}
 
 		public bool registeredWithContext { get; set; }
 
@@ -139,7 +101,7 @@ namespace strange.extensions.mediation.impl
 	}
 
 	/// <summary>A view's mediator: a component added beside the view, injected, then OnRegister.</summary>
-	public class Mediator : MonoBehaviour, IMediator
+	public class Mediator : MonoBehaviour
 	{
 		[Inject(ContextKeys.CONTEXT_VIEW)]
 		public GameObject contextView { get; set; }
@@ -195,11 +157,6 @@ namespace strange.extensions.mediation.impl
 		public IMediationBinding To<T>()
 		{
 			return ToMediator(typeof(T));
-		}
-
-		public IMediationBinding To(Type mediatorType)
-		{
-			return ToMediator(mediatorType);
 		}
 
 		public IMediationBinding ToMediator<T>()
@@ -258,24 +215,6 @@ namespace strange.extensions.mediation.impl
 			var binding = new MediationBinding(viewType);
 			_bindings[viewType] = binding;
 			return binding;
-		}
-
-		public void Trigger(MediationEvent evt, IView view)
-		{
-			var v = view as View;
-			if (v == null)
-			{
-				return;
-			}
-			switch (evt)
-			{
-				case MediationEvent.AWAKE:
-					Mediate(v);
-					break;
-				case MediationEvent.DESTROYED:
-					Unmediate(v);
-					break;
-			}
 		}
 
 		/// <summary>

@@ -7,11 +7,7 @@ namespace strange.extensions.pool.api
 	/// <summary>A store of reusable instances of one type.</summary>
 	public interface IPool
 	{
-		Type poolType { get; }
 		int available { get; }
-		object GetInstance();
-		void ReturnInstance(object value);
-		void Clean();
 	}
 
 	/// <summary>An object that is told when it goes back into a pool.</summary>
@@ -71,12 +67,6 @@ namespace strange.extensions.pool.impl
 				poolable.Restore();
 			}
 			_instances.Push(value);
-		}
-
-		public void Clean()
-		{
-			_instances.Clear();
-			_inPool.Clear();
 		}
 
 		private sealed class ReferenceComparer : IEqualityComparer<object>

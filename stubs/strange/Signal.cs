@@ -1,4 +1,4 @@
-// Replacement for StrangeIoC, written for this project: signals (Signal, Signal<T> .. Signal<T,U,V,W>) with AddListener/AddOnce/RemoveListener/Dispatch.
+// Replacement for StrangeIoC, written for this project: signals (Signal, Signal<T>, Signal<T,U>) with AddListener/RemoveListener/Dispatch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,6 @@ namespace strange.extensions.signal.api
 	/// </summary>
 	public interface IBaseSignal
 	{
-		void Dispatch(object[] args);
 		void AddBaseListener(Action<IBaseSignal, object[]> callback);
 		void RemoveBaseListener(Action<IBaseSignal, object[]> callback);
 		List<Type> GetTypes();
@@ -22,25 +21,16 @@ namespace strange.extensions.signal.impl
 {
 	using strange.extensions.signal.api;
 
-	/// <summary>Listeners of one delegate type: each added once, kept in order, plus one-shot listeners.</summary>
+	/// <summary>Listeners of one delegate type: each added once, kept in order.</summary>
 	internal sealed class ListenerList<TDelegate> where TDelegate : Delegate
 	{
 		private readonly List<TDelegate> _listeners = new List<TDelegate>();
-		private readonly List<TDelegate> _once = new List<TDelegate>();
 
 		public void Add(TDelegate callback)
 		{
 			if (callback != null && !_listeners.Contains(callback))
 			{
 				_listeners.Add(callback);
-			}
-		}
-
-		public void AddOnce(TDelegate callback)
-		{
-			if (callback != null && !_once.Contains(callback))
-			{
-				_once.Add(callback);
 			}
 		}
 
@@ -51,21 +41,12 @@ namespace strange.extensions.signal.impl
 				return;
 			}
 			_listeners.Remove(callback);
-			_once.Remove(callback);
 		}
 
-		public void Clear()
-		{
-			_listeners.Clear();
-			_once.Clear();
-		}
-
-		/// <summary>The listeners to call for one dispatch; the one-shot ones are dropped here.</summary>
+		/// <summary>The listeners to call for one dispatch.</summary>
 		public TDelegate[] TakeForDispatch()
 		{
-			TDelegate[] result = _listeners.Concat(_once).ToArray();
-			_once.Clear();
-			return result;
+			return _listeners.ToArray();
 		}
 	}
 
@@ -117,19 +98,9 @@ namespace strange.extensions.signal.impl
 			_listeners.Add(callback);
 		}
 
-		public void AddOnce(Action callback)
-		{
-			_listeners.AddOnce(callback);
-		}
-
 		public void RemoveListener(Action callback)
 		{
 			_listeners.Remove(callback);
-		}
-
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
 		}
 
 		public void Dispatch()
@@ -147,19 +118,9 @@ namespace strange.extensions.signal.impl
 			_listeners.Add(callback);
 		}
 
-		public void AddOnce(Action<T> callback)
-		{
-			_listeners.AddOnce(callback);
-		}
-
 		public void RemoveListener(Action<T> callback)
 		{
 			_listeners.Remove(callback);
-		}
-
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
 		}
 
 		public void Dispatch(T type1)
@@ -182,19 +143,9 @@ namespace strange.extensions.signal.impl
 			_listeners.Add(callback);
 		}
 
-		public void AddOnce(Action<T, U> callback)
-		{
-			_listeners.AddOnce(callback);
-		}
-
 		public void RemoveListener(Action<T, U> callback)
 		{
 			_listeners.Remove(callback);
-		}
-
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
 		}
 
 		public void Dispatch(T type1, U type2)
@@ -205,76 +156,6 @@ namespace strange.extensions.signal.impl
 		public override List<Type> GetTypes()
 		{
 			return new List<Type> { typeof(T), typeof(U) };
-		}
-	}
-
-	public class Signal<T, U, V> : BaseSignal
-	{
-		private readonly ListenerList<Action<T, U, V>> _listeners = new ListenerList<Action<T, U, V>>();
-
-		public void AddListener(Action<T, U, V> callback)
-		{
-			_listeners.Add(callback);
-		}
-
-		public void AddOnce(Action<T, U, V> callback)
-		{
-			_listeners.AddOnce(callback);
-		}
-
-		public void RemoveListener(Action<T, U, V> callback)
-		{
-			_listeners.Remove(callback);
-		}
-
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
-		}
-
-		public void Dispatch(T type1, U type2, V type3)
-		{
-			Fire(_listeners, callback => callback(type1, type2, type3), new object[] { type1, type2, type3 });
-		}
-
-		public override List<Type> GetTypes()
-		{
-			return new List<Type> { typeof(T), typeof(U), typeof(V) };
-		}
-	}
-
-	public class Signal<T, U, V, W> : BaseSignal
-	{
-		private readonly ListenerList<Action<T, U, V, W>> _listeners = new ListenerList<Action<T, U, V, W>>();
-
-		public void AddListener(Action<T, U, V, W> callback)
-		{
-			_listeners.Add(callback);
-		}
-
-		public void AddOnce(Action<T, U, V, W> callback)
-		{
-			_listeners.AddOnce(callback);
-		}
-
-		public void RemoveListener(Action<T, U, V, W> callback)
-		{
-			_listeners.Remove(callback);
-		}
-
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
-		}
-
-		public void Dispatch(T type1, U type2, V type3, W type4)
-		{
-			Fire(_listeners, callback => callback(type1, type2, type3, type4), new object[] { type1, type2, type3, type4 });
-		}
-
-		public override List<Type> GetTypes()
-		{
-			return new List<Type> { typeof(T), typeof(U), typeof(V), typeof(W) };
 		}
 	}
 }
