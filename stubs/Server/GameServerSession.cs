@@ -243,11 +243,6 @@ namespace LocalServer
 					_client.OnRoomVariablesUpdate(roomId, CloneVariables(changed));
 				}
 			}
-			else if (request is JoinRoomRequest && GameServerStandIn.Answers.Peek(name) == null)
-			{
-				_client.OnRoomJoinError(20, "Room not found");
-				return;
-			}
 
 			JsonElement? answer = GameServerStandIn.Answers.Next(name);
 			if (answer != null)

@@ -14,7 +14,7 @@ namespace LocalServer
 	///   "{base}" in a served .json file becomes BaseUrl ("http://127.0.0.1:PORT/");
 	/// - sfs/&lt;Name&gt;.json keeps the game server's answers for one kind of request: Name is the
 	///   short class name of an extension request's body (e.g. ProfileDataRequest), or the request
-	///   type for the others (LoginRequest, LogoutRequest, JoinRoomRequest, LeaveRoomRequest,
+	///   type for the others (LoginRequest, LogoutRequest, LeaveRoomRequest,
 	///   SetUserVariablesRequest, SetRoomVariablesRequest). The file holds one answer (a JSON
 	///   object, given every time) or a list of answers given in order, the last one repeating.
 	///   What an answer may hold is described on GameServerSession; JSON values on SfsJson.

@@ -61,11 +61,6 @@ namespace Sfs2X
 		/// </summary>
 		public bool ThreadSafeMode { get; set; }
 
-		public bool IsConnecting
-		{
-			get { return _connecting; }
-		}
-
 		/// <summary>
 		/// The logged-in user; null until LOGIN is delivered.
 		/// </summary>
@@ -78,33 +73,8 @@ namespace Sfs2X
 			get { return RoomManager.GetJoinedRooms(); }
 		}
 
-		public List<Room> RoomList
-		{
-			get { return RoomManager.GetRoomList(); }
-		}
-
 		public IRoomManager RoomManager { get; private set; }
 		public IUserManager UserManager { get; private set; }
-
-		public Room GetRoomById(int id)
-		{
-			return RoomManager.GetRoomById(id);
-		}
-
-		public Room GetRoomByName(string name)
-		{
-			return RoomManager.GetRoomByName(name);
-		}
-
-		public void Connect()
-		{
-			Connect(Config ?? new ConfigData());
-		}
-
-		public void Connect(string host)
-		{
-			Connect(host, Config != null ? Config.Port : 9933);
-		}
 
 		public void Connect(ConfigData cfg)
 		{
@@ -247,11 +217,6 @@ namespace Sfs2X
 					_listeners[eventType] = existing;
 				}
 			}
-		}
-
-		public void RemoveAllEventListeners()
-		{
-			_listeners.Clear();
 		}
 
 		public void AddLogListener(LogLevel logLevel, EventListenerDelegate eventListener)
@@ -466,14 +431,6 @@ namespace Sfs2X
 				LastJoinedRoom = room;
 				return new SFSEvent(SFSEvent.ROOM_JOIN, new Dictionary<string, object> { { "room", room } });
 			});
-		}
-
-		internal void OnRoomJoinError(short errorCode, string errorMessage)
-		{
-			Enqueue(() => new SFSEvent(SFSEvent.ROOM_JOIN_ERROR, new Dictionary<string, object>
-			{
-				{ "errorCode", errorCode }, { "errorMessage", errorMessage }, { "room", null }
-			}));
 		}
 
 		internal void OnUserEnterRoom(int roomId, StandInUser userData)

@@ -8,10 +8,6 @@ namespace Sfs2X.Core
 
 	public class BaseEvent
 	{
-		public BaseEvent(string type) : this(type, null)
-		{
-		}
-
 		public BaseEvent(string type, IDictionary<string, object> args)
 		{
 			Type = type;
@@ -67,10 +63,6 @@ namespace Sfs2X.Core
 		public static readonly string USER_VARIABLES_UPDATE = "userVariablesUpdate";
 		public static readonly string EXTENSION_RESPONSE = "extensionResponse";
 		public static readonly string PING_PONG = "pingPong";
-
-		public SFSEvent(string type) : base(type)
-		{
-		}
 
 		public SFSEvent(string type, IDictionary<string, object> args) : base(type, args)
 		{

@@ -47,10 +47,6 @@ namespace Sfs2X.Entities
 		private readonly Dictionary<string, RoomVariable> _variables = new Dictionary<string, RoomVariable>();
 		private readonly List<User> _users = new List<User>();
 
-		public SFSRoom(int id, string name) : this(id, name, "default")
-		{
-		}
-
 		public SFSRoom(int id, string name, string groupId)
 		{
 			Id = id;

@@ -45,10 +45,6 @@ namespace Sfs2X.Entities
 		private readonly Dictionary<string, UserVariable> _variables = new Dictionary<string, UserVariable>();
 		private readonly Dictionary<int, int> _playerIdByRoomId = new Dictionary<int, int>();
 
-		public SFSUser(int id, string name) : this(id, name, false)
-		{
-		}
-
 		public SFSUser(int id, string name, bool isItMe)
 		{
 			Id = id;

@@ -50,7 +50,6 @@ namespace Sfs2X.Logging
 		public bool EnableEventDispatching { get; set; }
 
 		public void Debug(params string[] messages) { Log(LogLevel.DEBUG, string.Join(" ", messages)); }
-		public void Info(params string[] messages) { Log(LogLevel.INFO, string.Join(" ", messages)); }
 		public void Warn(params string[] messages) { Log(LogLevel.WARN, string.Join(" ", messages)); }
 		public void Error(params string[] messages) { Log(LogLevel.ERROR, string.Join(" ", messages)); }
 

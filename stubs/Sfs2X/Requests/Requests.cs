@@ -21,8 +21,6 @@ namespace Sfs2X.Requests
 
 	public interface IRequest
 	{
-		int Type { get; }
-
 		/// <summary>
 		/// Throws SFSValidationError when the request can't be sent on this client.
 		/// </summary>
@@ -53,18 +51,6 @@ namespace Sfs2X.Requests
 
 	public class LoginRequest : BaseRequest
 	{
-		public LoginRequest(string userName) : this(userName, null, null, null)
-		{
-		}
-
-		public LoginRequest(string userName, string password) : this(userName, password, null, null)
-		{
-		}
-
-		public LoginRequest(string userName, string password, string zoneName) : this(userName, password, zoneName, null)
-		{
-		}
-
 		public LoginRequest(string userName, string password, string zoneName, ISFSObject parameters) : base(RequestType.Login)
 		{
 			UserName = userName ?? string.Empty;
@@ -94,54 +80,6 @@ namespace Sfs2X.Requests
 		public override void Validate(SmartFox sfs)
 		{
 			Check(sfs.MySelf != null, "You are not logged in");
-		}
-	}
-
-	public class JoinRoomRequest : BaseRequest
-	{
-		public JoinRoomRequest(object id) : this(id, null, null, false)
-		{
-		}
-
-		public JoinRoomRequest(object id, string pass) : this(id, pass, null, false)
-		{
-		}
-
-		public JoinRoomRequest(object id, string pass, int? roomIdToLeave) : this(id, pass, roomIdToLeave, false)
-		{
-		}
-
-		/// <summary>
-		/// id is the room id (int), name (string) or the Room itself.
-		/// </summary>
-		public JoinRoomRequest(object id, string pass, int? roomIdToLeave, bool asSpect) : base(RequestType.JoinRoom)
-		{
-			if (id is Room)
-			{
-				RoomId = ((Room)id).Id;
-			}
-			else if (id is int)
-			{
-				RoomId = (int)id;
-			}
-			else if (id is string)
-			{
-				RoomName = (string)id;
-			}
-			Password = pass;
-			RoomIdToLeave = roomIdToLeave;
-			AsSpectator = asSpect;
-		}
-
-		public int RoomId { get; private set; }
-		public string RoomName { get; private set; }
-		public string Password { get; private set; }
-		public int? RoomIdToLeave { get; private set; }
-		public bool AsSpectator { get; private set; }
-
-		public override void Validate(SmartFox sfs)
-		{
-			Check(RoomId > 0 || !string.IsNullOrEmpty(RoomName), "Missing Room id or name");
 		}
 	}
 
@@ -209,14 +147,6 @@ namespace Sfs2X.Requests
 
 	public class ExtensionRequest : BaseRequest
 	{
-		public ExtensionRequest(string extCmd) : this(extCmd, null, null, false)
-		{
-		}
-
-		public ExtensionRequest(string extCmd, ISFSObject parameters) : this(extCmd, parameters, null, false)
-		{
-		}
-
 		public ExtensionRequest(string extCmd, ISFSObject parameters, Room room) : this(extCmd, parameters, room, false)
 		{
 		}

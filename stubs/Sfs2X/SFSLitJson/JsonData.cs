@@ -56,15 +56,7 @@ namespace SFSLitJson
 		internal static JsonData NewArray() { return new JsonData(JsonType.Array, null); }
 		internal static JsonData NewObject() { return new JsonData(JsonType.Object, null); }
 
-		public JsonType GetJsonType() { return _type; }
-
-		public bool IsArray { get { return _type == JsonType.Array; } }
-		public bool IsObject { get { return _type == JsonType.Object; } }
-		public bool IsString { get { return _type == JsonType.String; } }
 		public bool IsInt { get { return _type == JsonType.Int; } }
-		public bool IsLong { get { return _type == JsonType.Long; } }
-		public bool IsDouble { get { return _type == JsonType.Double; } }
-		public bool IsBoolean { get { return _type == JsonType.Boolean; } }
 
 		public int Count
 		{
@@ -73,15 +65,6 @@ namespace SFSLitJson
 				if (_array != null) return _array.Count;
 				if (_object != null) return _object.Count;
 				throw new InvalidOperationException("Instance of JsonData is not a collection");
-			}
-		}
-
-		public ICollection<string> Keys
-		{
-			get
-			{
-				EnsureObject();
-				return _keys.AsReadOnly();
 			}
 		}
 
@@ -100,16 +83,6 @@ namespace SFSLitJson
 					_keys.Add(propName);
 				}
 				_object[propName] = value;
-			}
-		}
-
-		public JsonData this[int index]
-		{
-			get
-			{
-				if (_array != null) return _array[index];
-				EnsureObject();
-				return _object[_keys[index]];
 			}
 		}
 
@@ -146,12 +119,6 @@ namespace SFSLitJson
 			if (data._type == JsonType.Long) return (long)data._value;
 			return data.Value<double>(JsonType.Double);
 		}
-
-		public static implicit operator JsonData(bool data) { return new JsonData(data); }
-		public static implicit operator JsonData(int data) { return new JsonData(data); }
-		public static implicit operator JsonData(long data) { return new JsonData(data); }
-		public static implicit operator JsonData(double data) { return new JsonData(data); }
-		public static implicit operator JsonData(string data) { return new JsonData(data); }
 
 		public IEnumerator GetEnumerator()
 		{
@@ -191,33 +158,6 @@ namespace SFSLitJson
 		public bool IsSynchronized
 		{
 			get { return false; }
-		}
-
-		public string ToJson()
-		{
-			switch (_type)
-			{
-				case JsonType.Array:
-					var items = new List<string>();
-					foreach (var item in _array) items.Add(item == null ? "null" : item.ToJson());
-					return "[" + string.Join(",", items.ToArray()) + "]";
-				case JsonType.Object:
-					var pairs = new List<string>();
-					foreach (var key in _keys)
-					{
-						var item = _object[key];
-						pairs.Add(JsonSerializer.Serialize(key) + ":" + (item == null ? "null" : item.ToJson()));
-					}
-					return "{" + string.Join(",", pairs.ToArray()) + "}";
-				case JsonType.String:
-					return JsonSerializer.Serialize((string)_value);
-				case JsonType.Boolean:
-					return (bool)_value ? "true" : "false";
-				case JsonType.Double:
-					return ((double)_value).ToString("R", CultureInfo.InvariantCulture);
-				default:
-					return Convert.ToString(_value, CultureInfo.InvariantCulture);
-			}
 		}
 
 		public override string ToString()

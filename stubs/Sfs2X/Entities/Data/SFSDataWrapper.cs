@@ -40,10 +40,6 @@ namespace Sfs2X.Entities.Data
 			Data = data;
 		}
 
-		public SFSDataWrapper(int type, object data) : this((SFSDataType)type, data)
-		{
-		}
-
 		public SFSDataType Type { get; private set; }
 		public object Data { get; private set; }
 

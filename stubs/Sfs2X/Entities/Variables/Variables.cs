@@ -21,14 +21,12 @@ namespace Sfs2X.Entities.Variables
 	public interface Variable
 	{
 		string Name { get; }
-		VariableType Type { get; }
 		object Value { get; }
 		bool IsNull();
 	}
 
 	public interface UserVariable : Variable
 	{
-		bool IsPrivate { get; set; }
 	}
 
 	/// <summary>
@@ -36,7 +34,6 @@ namespace Sfs2X.Entities.Variables
 	/// </summary>
 	public interface RoomVariable : UserVariable
 	{
-		bool IsPersistent { get; set; }
 	}
 
 	public class SFSUserVariable : UserVariable
@@ -85,8 +82,6 @@ namespace Sfs2X.Entities.Variables
 		public SFSRoomVariable(string name, object val) : base(name, val)
 		{
 		}
-
-		public bool IsPersistent { get; set; }
 
 		public override string ToString()
 		{
