@@ -24,36 +24,6 @@ namespace TMPro
 				color = c;
 			}
 		}
-
-		public float fontSize { get; set; } = 36f;
-		public bool richText { get; set; } = true;
-		public bool enableAutoSizing { get; set; }
-		public bool enableWordWrapping { get; set; } = true;
-		public Color faceColor { get; set; } = Color.white;
-
-		public void SetText(string sourceText)
-		{
-			text = sourceText;
-		}
-
-		public void SetText(string sourceText, float arg0)
-		{
-			text = string.Format(sourceText.Replace("{0}", "{0:0.##}"), arg0);
-		}
-
-		public float preferredWidth
-		{
-			get { return _text.Length * fontSize * 0.5f; }
-		}
-
-		public float preferredHeight
-		{
-			get { return fontSize; }
-		}
-
-		public void ForceMeshUpdate()
-		{
-		}
 	}
 
 	public class TextMeshProUGUI : TMP_Text
