@@ -102,7 +102,6 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string version { get; set; } = "1.0";
 		public static string bundleIdentifier { get { return identifier; } }
 		public static string identifier { get; set; } = "com.example.dice";
 		public static int targetFrameRate { get; set; } = -1;
@@ -450,14 +449,6 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		private int _mask;
-
-		public int value
-		{
-			get { return _mask; }
-			set { _mask = value; }
-		}
-
 		private static readonly string[] Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 
 		public static int NameToLayer(string layerName)

@@ -14,10 +14,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		[SerializeField] private AudioClip _clip;
-		[SerializeField] private float _volume = 1f;
 		[SerializeField] private bool _mute;
 		[SerializeField] private bool _loop;
-		[SerializeField] private bool _playOnAwake = true;
 		private float _playStart = -1f;
 		private bool _paused;
 

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
@@ -447,28 +446,11 @@ namespace UnityEngine
 	{
 		private static System.Random _rng = new System.Random();
 
-		public static void InitState(int seed)
-		{
-			_rng = new System.Random(seed);
-		}
-
-		[Obsolete("use InitState")]
-		public static int seed
-		{
-			get { return 0; }
-			set { InitState(value); }
-		}
-
 		/// <summary>Upper bound exclusive (as Unity's int overload).</summary>
 		public static int Range(int min, int max)
 		{
 			if (max <= min) return min;
 			return _rng.Next(min, max);
-		}
-
-		public static float value
-		{
-			get { return (float)_rng.NextDouble(); }
 		}
 	}
 }

@@ -201,13 +201,6 @@ namespace UnityEngine
 			}
 		}
 
-		[Obsolete("use activeSelf / SetActive")]
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (_destroyed || _activeSelf == value) return;

@@ -69,16 +69,6 @@ namespace UnityEngine.Events
 			foreach (UnityAction<T0> d in Snapshot()) d(arg0);
 		}
 	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1, T2> : UnityEventBase
-	{
-	}
 }
 
 namespace UnityEngine.EventSystems
@@ -91,38 +81,16 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public class EventSystem : UIBehaviour
+	public class PointerEventData
 	{
 	}
 
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem)
-		{
-		}
-	}
-
-	public class PointerEventData : BaseEventData
-	{
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-		{
-		}
-	}
-
-	public interface IEventSystemHandler
-	{
-	}
-
-	public interface IPointerClickHandler : IEventSystemHandler
-	{
-	}
-
-	public interface IBeginDragHandler : IEventSystemHandler
+	public interface IBeginDragHandler
 	{
 		void OnBeginDrag(PointerEventData eventData);
 	}
 
-	public interface IEndDragHandler : IEventSystemHandler
+	public interface IEndDragHandler
 	{
 		void OnEndDrag(PointerEventData eventData);
 	}
@@ -200,7 +168,6 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		[SerializeField] internal Color _color = Color.white;
-		[SerializeField] private bool _raycastTarget = true;
 
 		public virtual Color color
 		{
@@ -255,8 +222,6 @@ namespace UnityEngine.UI
 
 	public class RawImage : MaskableGraphic
 	{
-		[SerializeField] private Texture _texture;
-		[SerializeField] private Rect _uvRect = new Rect(0f, 0f, 1f, 1f);
 	}
 
 	public class Text : MaskableGraphic
@@ -274,9 +239,6 @@ namespace UnityEngine.UI
 	public class AnimationTriggers
 	{
 		[SerializeField] private string _normalTrigger = "Normal";
-		[SerializeField] private string _highlightedTrigger = "Highlighted";
-		[SerializeField] private string _pressedTrigger = "Pressed";
-		[SerializeField] private string _selectedTrigger = "Selected";
 		[SerializeField] private string _disabledTrigger = "Disabled";
 
 		public string normalTrigger { get { return _normalTrigger; } set { _normalTrigger = value; } }
@@ -296,7 +258,6 @@ namespace UnityEngine.UI
 		[SerializeField] private bool _interactable = true;
 		[SerializeField] private Transition _transition = Transition.ColorTint;
 		[SerializeField] private AnimationTriggers _animationTriggers = new AnimationTriggers();
-		[SerializeField] private Graphic _targetGraphic;
 
 		public bool interactable
 		{
@@ -318,7 +279,7 @@ namespace UnityEngine.UI
 	}
 
 	/// <summary>onClick runs its listeners on Invoke; OnPointerClick invokes it when active and interactable.</summary>
-	public class Button : Selectable, IPointerClickHandler
+	public class Button : Selectable
 	{
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent
@@ -335,7 +296,7 @@ namespace UnityEngine.UI
 	}
 
 	/// <summary>Setting isOn to a new value invokes onValueChanged (and switches off the other toggles of its group).</summary>
-	public class Toggle : Selectable, IPointerClickHandler
+	public class Toggle : Selectable
 	{
 		[Serializable]
 		public class ToggleEvent : UnityEvent<bool>
@@ -345,7 +306,6 @@ namespace UnityEngine.UI
 		[SerializeField] private bool _isOn;
 		[SerializeField] private ToggleGroup _group;
 		[SerializeField] private ToggleEvent _onValueChanged = new ToggleEvent();
-		[SerializeField] private Graphic _graphic;
 
 		public ToggleEvent onValueChanged
 		{
@@ -460,9 +420,6 @@ namespace UnityEngine.UI
 		}
 
 		[SerializeField] private RectTransform _content;
-		[SerializeField] private RectTransform _viewport;
-		[SerializeField] private bool _horizontal = true;
-		[SerializeField] private bool _vertical = true;
 		[SerializeField] private ScrollRectEvent _onValueChanged = new ScrollRectEvent();
 		[SerializeField] private Vector2 _normalizedPosition = new Vector2(0f, 1f);
 		private Vector2 _lastReported = new Vector2(0f, 1f);
@@ -503,15 +460,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public interface ILayoutElement
-	{
-	}
-
-	public interface ILayoutController
-	{
-	}
-
-	public abstract class LayoutGroup : UIBehaviour, ILayoutElement, ILayoutController
+	public abstract class LayoutGroup : UIBehaviour
 	{
 		[SerializeField] private RectOffset _padding = new RectOffset();
 
@@ -549,15 +498,10 @@ namespace UnityEngine.UI
 	{
 	}
 
-	public class LayoutElement : UIBehaviour, ILayoutElement
+	public class LayoutElement : UIBehaviour
 	{
-		[SerializeField] private bool _ignoreLayout;
-		[SerializeField] private float _minWidth = -1f;
-		[SerializeField] private float _minHeight = -1f;
 		[SerializeField] private float _preferredWidth = -1f;
 		[SerializeField] private float _preferredHeight = -1f;
-		[SerializeField] private float _flexibleWidth = -1f;
-		[SerializeField] private float _flexibleHeight = -1f;
 
 		public float preferredWidth { get { return _preferredWidth; } set { _preferredWidth = value; } }
 		public float preferredHeight { get { return _preferredHeight; } set { _preferredHeight = value; } }

@@ -16,8 +16,6 @@ namespace strange.extensions.command.api
 {
 	public interface ICommand
 	{
-		bool cancelled { get; }
-		object data { get; set; }
 	}
 
 	/// <summary>The commands bound to one key and how they run.</summary>
@@ -127,11 +125,6 @@ namespace strange.extensions.command.impl
 		}
 
 		public object key { get; private set; }
-
-		public object name
-		{
-			get { return null; }
-		}
 
 		public object value
 		{

@@ -25,7 +25,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.api
 	/// <summary>What a dispatch carries: the key (type) and the data.</summary>
 	public interface IEvent
 	{
-		object type { get; set; }
 		object data { get; set; }
 	}
 

@@ -6,8 +6,6 @@ namespace strange.framework.api
 	/// <summary>A binding: one or more keys, an optional name and the value handed out.</summary>
 	public interface IBinding
 	{
-		object key { get; }
-		object name { get; }
 		object value { get; }
 	}
 

@@ -8,13 +8,6 @@ using strange.framework.api;
 
 namespace strange.extensions.injector.api
 {
-	public enum InjectionBindingType
-	{
-		DEFAULT,
-		SINGLETON,
-		VALUE
-	}
-
 	public enum InjectionExceptionType
 	{
 		NULL_BINDING,
@@ -58,7 +51,6 @@ namespace strange.extensions.injector.api
 		IInjectionBinding ToName(object name);
 		IInjectionBinding ToSingleton();
 		IInjectionBinding CrossContext();
-		InjectionBindingType type { get; }
 	}
 
 	public interface IInjectionBinder : IInstanceProvider
@@ -109,11 +101,6 @@ namespace strange.extensions.injector.impl
 			_creator = creator;
 		}
 
-		public object key
-		{
-			get { return _keys.Count > 0 ? _keys[0] : null; }
-		}
-
 		public Type[] keys
 		{
 			get { return _keys.ToArray(); }
@@ -147,18 +134,6 @@ namespace strange.extensions.injector.impl
 		public bool isCrossContext
 		{
 			get { return _crossContext; }
-		}
-
-		public InjectionBindingType type
-		{
-			get
-			{
-				if (_hasValue)
-				{
-					return InjectionBindingType.VALUE;
-				}
-				return _singleton ? InjectionBindingType.SINGLETON : InjectionBindingType.DEFAULT;
-			}
 		}
 
 		internal Type concreteType

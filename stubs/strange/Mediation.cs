@@ -137,11 +137,6 @@ namespace strange.extensions.mediation.impl
 
 		public object key { get; private set; }
 
-		public object name
-		{
-			get { return null; }
-		}
-
 		public object value
 		{
 			get { return mediators; }

@@ -7,7 +7,6 @@ namespace strange.extensions.pool.api
 	/// <summary>A store of reusable instances of one type.</summary>
 	public interface IPool
 	{
-		int available { get; }
 	}
 
 	/// <summary>An object that is told when it goes back into a pool.</summary>
@@ -38,11 +37,6 @@ namespace strange.extensions.pool.impl
 		}
 
 		public Type poolType { get; private set; }
-
-		public int available
-		{
-			get { return _instances.Count; }
-		}
 
 		public object GetInstance()
 		{
