@@ -6,8 +6,6 @@ namespace strange.framework.api
 	/// <summary>A binding: one or more keys, an optional name and the value handed out.</summary>
 	public interface IBinding
 	{
-		object key { get; }
-		object name { get; }
 		object value { get; }
 	}
 
@@ -15,7 +13,6 @@ namespace strange.framework.api
 	public interface IInstanceProvider
 	{
 		T GetInstance<T>();
-		object GetInstance(Type key);
 	}
 }
 

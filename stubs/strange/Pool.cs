@@ -7,11 +7,6 @@ namespace strange.extensions.pool.api
 	/// <summary>A store of reusable instances of one type.</summary>
 	public interface IPool
 	{
-		Type poolType { get; }
-		int available { get; }
-		object GetInstance();
-		void ReturnInstance(object value);
-		void Clean();
 	}
 
 	/// <summary>An object that is told when it goes back into a pool.</summary>
@@ -43,11 +38,6 @@ namespace strange.extensions.pool.impl
 
 		public Type poolType { get; private set; }
 
-		public int available
-		{
-			get { return _instances.Count; }
-		}
-
 		public object GetInstance()
 		{
 			if (_instances.Count > 0)
@@ -71,12 +61,6 @@ namespace strange.extensions.pool.impl
 				poolable.Restore();
 			}
 			_instances.Push(value);
-		}
-
-		public void Clean()
-		{
-			_instances.Clear();
-			_inPool.Clear();
 		}
 
 		private sealed class ReferenceComparer : IEqualityComparer<object>
