@@ -16,7 +16,7 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
     /// the profile and the friends who play; the profile fields are read from the Graph API.
     /// Account data stored from an earlier run gives the user id before the sign-in.
     /// </summary>
-    public class FacebookLocalUser : IFacebookLocalUser
+    public class FacebookLocalUser : LocalUser, IFacebookLocalUser
     {
         private static readonly string[] ReadPermissions = {"public_profile", "email", "user_friends", "user_birthday"};
 
@@ -74,22 +74,13 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
 
         #region ILocalUser
 
-        public string userName { get; private set; }
-        public string id { get; private set; }
-        public bool isFriend { get { return false; } }
-        public UserState state { get { return authenticated ? UserState.Online : UserState.Offline; } }
-        public Texture2D image { get { return null; } }
-        public IUserProfile[] friends { get; private set; }
-        public bool authenticated { get; private set; }
-        public bool underage { get { return false; } }
-
         /// <summary>
         /// Signs in with the read permissions (the SDK asks the player only for the ones not yet
         /// granted), then loads the profile and the friends. The callback gets false when the
         /// sign-in is canceled or fails, or the profile can't be loaded; LoginCanceled and
         /// ErrorString tell which.
         /// </summary>
-        public void Authenticate(Action<bool> callback)
+        public override void Authenticate(Action<bool> callback)
         {
             LoginCanceled = false;
             ErrorString = null;
@@ -134,7 +125,7 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
             });
         }
 
-        public void Authenticate(Action<bool, string> callback)
+        public override void Authenticate(Action<bool, string> callback)
         {
             Authenticate(success => callback(success, ErrorString));
         }
@@ -142,7 +133,7 @@ namespace com.telrania.dice.legends.service.userservice.platform.facebook
         /// <summary>
         /// Loads the friends who play the game; an error leaves the previous list.
         /// </summary>
-        public void LoadFriends(Action<bool> callback)
+        public override void LoadFriends(Action<bool> callback)
         {
             FB.API(FriendsQuery, HttpMethod.GET, result =>
             {
