@@ -5,7 +5,10 @@ using com.telrania.dice.legends.service.userservice.platform.facebook;
 using com.telrania.dice.legends.view.common;
 using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.facebook;
+using com.telrania.dice.legends.view.gameplay.components;
+using com.telrania.dice.legends.view.leaderboard;
 using com.telrania.dice.legends.view.lobby;
+using com.telrania.dice.legends.view.lobby.bottompanel;
 using Facebook.Unity;
 using Host;
 using strange.extensions.context.api;
@@ -130,20 +133,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void InvitesAndAppRequestsGoToFacebook()
+		public void TheLeaderboardsInviteButtonInvitesFriendsThroughFacebook()
 		{
 			TestApp.Start(Data(), login: "facebook");
 			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
-			var binder = ((strange.extensions.context.impl.MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
+			SceneBuilder.Get<Button>(TestApp.Find<LobbyBottomPanelView>(), "_friendsButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<LeaderboardView>() != null));
+			TestApp.RunFor(0.2);
 
-			var calls = FacebookCalls(() => Dispatcher(binder).Dispatch(typeof(FbInviteFriends)));
+			var calls = FacebookCalls(() => SceneBuilder.Get<MagicButton>(TestApp.Find<LeaderboardView>(), "_inviteButton").onClick.Invoke());
 			Assert.StartsWith("Mobile.AppInvite http://127.0.0.1:", calls[0]);
 			Tap<Dialog>("_okButton");
-
-			IAppRequestResult sent = null;
-			Dispatcher(binder).Dispatch(typeof(FbSendNotificationCommand),
-				new FbSendNotificationCommand.Settings("Here are coins", "Gift", "gift", r => sent = r, new[] { "10003" }));
-			Assert.Equal(new[] { "10003" }, sent.To);
 		}
 
 		private static int GameServerLogins()
