@@ -270,12 +270,6 @@ namespace strange.extensions.context.impl
 			get { return _mediationBinder; }
 		}
 
-		/// <summary>The context's own dispatcher (ContextKeys.CONTEXT_DISPATCHER).</summary>
-		public IEventDispatcher dispatcher
-		{
-			get { return _dispatcher; }
-		}
-
 		protected override void addCoreComponents()
 		{
 			base.addCoreComponents();
