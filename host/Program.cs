@@ -190,7 +190,7 @@ namespace Host
 		}
 
 		/// <summary>A tap on a table die: the engine's raycast finds it and the table reports its touch.</summary>
-		private static void TouchDice(TableView table, TableDie die)
+		public static void TouchDice(TableView table, TableDie die)
 		{
 			Console.WriteLine("[host] the player taps the die " + die.Face);
 			var touch = (Action<TableDie>)typeof(TableView).GetField("TouchDice", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(table);

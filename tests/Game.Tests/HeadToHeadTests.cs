@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using com.telrania.dice.legends.controller.gameplay;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.view.common.components;
@@ -16,10 +15,6 @@ using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.lobby.gameselector;
 using Host;
 using LocalServer;
-using Newtonsoft.Json.Linq;
-using strange.extensions.context.api;
-using strange.extensions.context.impl;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,20 +35,12 @@ namespace Game.Tests
 			get { return TestApp.Instance<IGameplayModel>(TestApp.Find<H2HScreenView>()); }
 		}
 
-		/// <summary>The lobby's head-to-head game, as the stand-in's template page gives it.</summary>
-		private static GameTemplate Template()
-		{
-			var page = JObject.Parse(File.ReadAllText(Path.Combine(TestApp.ServerData, "client/api/client/game/templates.json")));
-			return page["gameTemplates"].Select(t => t.ToObject<GameTemplate>()).First(t => t.GameType == GameType.H2H);
-		}
-
-		/// <summary>Starts the program, logs in as a guest and starts the lobby's head-to-head game, as the lobby's game choice does.</summary>
+		/// <summary>Starts the program, logs in as a guest and taps the lobby's head-to-head game.</summary>
 		private static void StartFromLobby(string data = null)
 		{
 			TestApp.Start(data, login: "guest");
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
-			var lobby = TestApp.Find<LobbyScreenView>();
-			TestApp.Instance<IEventDispatcher>(lobby, ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(Template()));
+			TestApp.TapGame(GameType.H2H);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay"));
 		}
 
@@ -145,7 +132,7 @@ namespace Game.Tests
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Find<GameTemplateButton>() != null));
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<LobbyScreenView>());
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<MainLobbyScrollView>());
-			Tap(SceneBuilder.Get<Button>(TestApp.Find<MainLobbyScrollView>().GetComponentsInChildren<GameTemplateButton>().First(b => b.GameTemplate.Id == Template().Id), "_button"));
+			TestApp.TapGame(GameType.H2H);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay"));
 		}
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
-using com.telrania.dice.legends.model.lobby.api;
 using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.model.game.jackpot.halloffame;
@@ -14,7 +13,6 @@ using com.telrania.dice.legends.view.gameplay.jackpot.components;
 using com.telrania.dice.legends.view.gameplay.jackpot.halloffame;
 using com.telrania.dice.legends.view.gameplay.jackpot.topplayers;
 using com.telrania.dice.legends.view.gameplay.tournament.jackpot.components;
-using com.telrania.dice.legends.view.lobby.gameselector;
 using Host;
 using LocalServer;
 using Xunit;
@@ -50,9 +48,7 @@ namespace Game.Tests
 		{
 			TestApp.Start(data, login: login);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
-			GameTemplateButton jackpot = null;
-			Assert.True(TestApp.RunUntil(() => (jackpot = TestApp.Find<MainLobbyScrollView>().GetComponentsInChildren<GameTemplateButton>().FirstOrDefault(b => b.GameTemplate.GameType == GameType.JACKPOT)) != null));
-			Field<UnityEngine.UI.Button>(jackpot, "_button").onClick.Invoke();
+			TestApp.TapGame(GameType.JACKPOT);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "JackpotGameplay"));
 			Assert.Equal(new[] { "Loading", "JackpotLobby", "Loading", "JackpotGameplay" }, TestApp.ScenesLoaded.SkipWhile(s => s != "Lobby").Skip(1));
 			return TestApp.Find<JackpotScreenView>();

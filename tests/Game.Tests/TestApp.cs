@@ -4,9 +4,13 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using com.telrania.dice.legends.model.dto;
+using com.telrania.dice.legends.view.gameplay.components;
+using com.telrania.dice.legends.view.lobby.gameselector;
 using LocalServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -114,16 +118,25 @@ namespace Game.Tests
 			return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
 		}
 
-		/// <summary>The player's tap on table dice: the engine's raycast finds the die and the table reports its touch.</summary>
+		/// <summary>The player's tap on table dice, as the host plays it.</summary>
 		public static void Keep(params int[] faces)
 		{
-			var table = Find<com.telrania.dice.legends.view.gameplay.components.TableView>();
-			var touch = (Action<com.telrania.dice.legends.view.gameplay.components.TableDie>)table.GetType()
-				.GetField("TouchDice", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(table);
+			var table = Find<TableView>();
 			foreach (var face in faces)
 			{
-				touch(table.GetDice().First(d => d.gameObject.activeSelf && d.Face == face));
+				Host.Program.TouchDice(table, table.GetDice().First(d => d.gameObject.activeSelf && d.Face == face));
 			}
+		}
+
+		/// <summary>The player's tap on the lobby carousel's game of the type, once the carousel shows it; only an interactable button takes it.</summary>
+		public static void TapGame(GameType type)
+		{
+			GameTemplateButton game = null;
+			Assert.True(RunUntil(() => Find<MainLobbyScrollView>() != null
+				&& (game = Find<MainLobbyScrollView>().GetComponentsInChildren<GameTemplateButton>().FirstOrDefault(b => b.GameTemplate.GameType == type)) != null));
+			var button = Host.SceneBuilder.Get<Button>(game, "_button");
+			Assert.True(button.interactable, type + " is not interactable");
+			button.onClick.Invoke();
 		}
 
 		public static T Find<T>() where T : UnityEngine.Object

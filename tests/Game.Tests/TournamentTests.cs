@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using com.telrania.dice.legends.controller.gameplay;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.model.game.api;
 using com.telrania.dice.legends.view.common.components.notification;
@@ -9,14 +8,9 @@ using com.telrania.dice.legends.view.gameplay.common.components.userpanel;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.gameplay.tournament;
 using com.telrania.dice.legends.view.gameplay.tournament.round.components;
-using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.tournament.components;
 using Host;
 using LocalServer;
-using Newtonsoft.Json.Linq;
-using strange.extensions.context.api;
-using strange.extensions.context.impl;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,15 +38,12 @@ namespace Game.Tests
 			return SceneBuilder.Get<TextMeshProUGUI>(view, field).text;
 		}
 
-		/// <summary>Starts the program, logs in as a guest and chooses the lobby's tournament game.</summary>
+		/// <summary>Starts the program, logs in as a guest and taps the lobby's tournament game.</summary>
 		private static RoundSelectionBar StartInTournamentLobby(string data = null)
 		{
 			TestApp.Start(data, login: "guest");
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
-			var page = JObject.Parse(File.ReadAllText(Path.Combine(TestApp.ServerData, "client/api/client/game/templates.json")));
-			var template = page["gameTemplates"].Select(t => t.ToObject<GameTemplate>()).First(t => t.GameType == GameType.TOURNAMENT);
-			TestApp.Instance<IEventDispatcher>(TestApp.Find<LobbyScreenView>(), ContextKeys.CONTEXT_DISPATCHER)
-				.Dispatch(typeof(StartGameWithCheckCoins), new StartGameWithCheckCoins.Settings(template));
+			TestApp.TapGame(GameType.TOURNAMENT);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "TournamentLobby" && TestApp.Asked("GameTemplateRoundRequest")));
 			TestApp.RunFor(0.3);
 			return TestApp.Find<RoundSelectionBar>();
