@@ -30,14 +30,6 @@ namespace Game.Tests
 	/// <summary>Audio, analytics, asset bundles, the overlay, cheats and debug, and the top-players test scene.</summary>
 	public class CommonTests
 	{
-		/// <summary>Starts the program as a guest and waits for the lobby's start chain to end (the gifts state).</summary>
-		internal static IInjectionBinder Lobby(string data = null, string device = null)
-		{
-			TestApp.Start(data, device, login: "guest");
-			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
-			return ((MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
-		}
-
 		private static int Tracked(string appsFlyerEvent)
 		{
 			lock (AppsFlyer.TrackedEvents) return AppsFlyer.TrackedEvents.Count(e => e == appsFlyerEvent);
@@ -48,7 +40,7 @@ namespace Game.Tests
 		{
 			lock (AppsFlyer.TrackedEvents) AppsFlyer.TrackedEvents.Clear();
 			var data = TestApp.DataWith();
-			var binder = Lobby(data);
+			var binder = TestApp.StartInLobby(data);
 			Assert.Equal(1, Tracked("guest_login"));
 			Assert.Equal(1, Tracked("af_login"));
 			// The lobby's profile load was a level-up from 1 to 1: no level crossed.
@@ -67,7 +59,7 @@ namespace Game.Tests
 		public void TheSettingsMenuMutesAndUnmutesTheChannelsWhichTheNextStartRestores()
 		{
 			var device = TestApp.NewFolder();
-			Lobby(device: device);
+			TestApp.StartInLobby(persistentData: device);
 			var mixer = SceneBuilder.Get<AudioMixer>(TestApp.Find<DlAudioMixer>(), "_audioMixer");
 			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
 			menu.MainToggleButton.OnPointerClick(null);
@@ -83,7 +75,7 @@ namespace Game.Tests
 			Assert.Equal("Default", mixer.CurrentSnapshot.name);
 			menu.MusicToggle.isOn = false;
 
-			Lobby(device: device);
+			TestApp.StartInLobby(persistentData: device);
 			Assert.Equal("MuteMusic", SceneBuilder.Get<AudioMixer>(TestApp.Find<DlAudioMixer>(), "_audioMixer").CurrentSnapshot.name);
 			menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
 			menu.MainToggleButton.OnPointerClick(null);
@@ -94,7 +86,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheSettingsMenusRulesAndAboutButtonsOpenTheirPopups()
 		{
-			var binder = Lobby();
+			var binder = TestApp.StartInLobby();
 			var menu = SceneBuilder.Get<ContextMenuView>(TestApp.Find<LobbyScreenView>(), "_dropdownMenu");
 			menu.MainToggleButton.OnPointerClick(null);
 			Assert.True(menu.isActiveAndEnabled);
@@ -183,7 +175,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheOverlayShowsPopupsAboveQueuedOrAfterEachOtherInOrder()
 		{
-			var show = Lobby().GetInstance<PopupSignal.ShowPopupSignal>();
+			var show = TestApp.StartInLobby().GetInstance<PopupSignal.ShowPopupSignal>();
 			var first = new PopupData { AssetName = "Dialog", AssetBundleName = "prefabs", Payload = new Dialog.Settings("First", "", null) };
 			show.Dispatch(first);
 			var dialog = Shown<Dialog>();

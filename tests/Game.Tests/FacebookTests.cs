@@ -63,7 +63,7 @@ namespace Game.Tests
 		public void ConnectingFromTheMenuMergesTheGuestAccountAndLoggingOutGoesBackToAGuest()
 		{
 			lock (AppsFlyer.TrackedEvents) AppsFlyer.TrackedEvents.Clear();
-			var binder = CommonTests.Lobby(Data());
+			var binder = TestApp.StartInLobby(Data());
 			var fsm = binder.GetInstance<FacebookConnectFsm>();
 			var platform = binder.GetInstance<ISocialPlatformProxy>();
 			Assert.True(OpenMenu().FbConnectButton.gameObject.activeSelf);
@@ -100,7 +100,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheReminderAsksAGuestToConnectAndNotAFacebookPlayer()
 		{
-			var binder = CommonTests.Lobby(Data());
+			var binder = TestApp.StartInLobby(Data());
 			var fsm = binder.GetInstance<FacebookConnectFsm>();
 			Dispatcher(binder).Dispatch(typeof(FbShowReminderPopup));
 			Assert.Equal(FbState.ReminderPopup, fsm.State);

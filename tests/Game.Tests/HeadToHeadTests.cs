@@ -38,8 +38,7 @@ namespace Game.Tests
 		/// <summary>Starts the program, logs in as a guest and taps the lobby's head-to-head game.</summary>
 		private static void StartFromLobby(string data = null)
 		{
-			TestApp.Start(data, login: "guest");
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
+			TestApp.StartInLobby(data);
 			TestApp.TapGame(GameType.H2H);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay"));
 		}

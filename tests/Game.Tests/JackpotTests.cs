@@ -46,8 +46,7 @@ namespace Game.Tests
 		/// <summary>Starts the program, logs in and taps the jackpot game in the lobby's carousel, which goes by the jackpot lobby.</summary>
 		private static JackpotScreenView StartFromLobby(string data, string login = "guest")
 		{
-			TestApp.Start(data, login: login);
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
+			TestApp.StartInLobby(data, login: login);
 			TestApp.TapGame(GameType.JACKPOT);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "JackpotGameplay"));
 			Assert.Equal(new[] { "Loading", "JackpotLobby", "Loading", "JackpotGameplay" }, TestApp.ScenesLoaded.SkipWhile(s => s != "Lobby").Skip(1));

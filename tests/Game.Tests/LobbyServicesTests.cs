@@ -22,7 +22,6 @@ using Facebook.Unity;
 using Host;
 using LocalServer;
 using OnePF;
-using strange.extensions.context.impl;
 using strange.extensions.injector.api;
 using TMPro;
 using UnityEngine;
@@ -35,15 +34,6 @@ namespace Game.Tests
 	public class LobbyServicesTests
 	{
 		private const string Messages = "inapp/messages.json";
-
-		/// <summary>Starts the program (as a guest by default) and waits for the lobby's start chain to end (the gifts state).</summary>
-		private static IInjectionBinder Lobby(string data = null, string login = "guest")
-		{
-			OpenIAB.ResetTestPurchases();
-			TestApp.Start(data, login: login);
-			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
-			return ((MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
-		}
 
 		private static void ShowPopup(IInjectionBinder binder, Widget widget)
 		{
@@ -77,7 +67,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnUnpaidPurchaseOpensATransactionShowsTheFailureAndClosesThePreloaderWithoutUpdatingIt()
 		{
-			var binder = Lobby();
+			var binder = TestApp.StartInLobby();
 			BuyFirstOption(binder);
 			Assert.True(TestApp.RunUntil(() => PopupText<PurchaseSuccessView>("_text") != null));
 			var create = GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("createTransaction.do"));
@@ -95,7 +85,7 @@ namespace Game.Tests
 		[Fact]
 		public void AMadePurchaseIsSentToTheServerConsumedAndShownWhenTheProfilePushComes()
 		{
-			var binder = Lobby();
+			var binder = TestApp.StartInLobby();
 			OpenIAB.QueueTestPurchase("chips_1000");
 			BuyFirstOption(binder);
 			Assert.True(TestApp.RunUntil(() => Posts("updateTransaction.do") == 1));
@@ -112,14 +102,14 @@ namespace Game.Tests
 			Assert.Null(binder.GetInstance<com.telrania.dice.legends.service.payments.api.IPaymentsService>().ProcessingItem);
 
 			// Consumed: the next start finds nothing to recover.
-			Lobby();
+			TestApp.StartInLobby();
 			Assert.Equal(0, Posts("updateTransaction.do"));
 		}
 
 		[Fact]
 		public void ThePaymentPageIsCachedForItsLifetimeThenLoadedAgain()
 		{
-			var binder = Lobby();
+			var binder = TestApp.StartInLobby();
 			Assert.Equal(1, Posts("getPaymentPage.do"));
 			ShowPopup(binder, Widget.PaymentPage);
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentItemView>() != null));
@@ -137,7 +127,7 @@ namespace Game.Tests
 			var data = TestApp.DataWith(
 				"sfs/GetDailyGiftRequest.json", "{ \"response\": { \"$C\": \"GetDailyGiftResponse\", \"gifts\": [ { \"$C\": \"DailyGift\", \"gitfAmount\": 250.0, \"senderName\": \"Daily\", \"senderAvatar\": null } ] } }",
 				"sfs/CollectDailyGiftRequest.json", "{ \"response\": { \"$C\": \"CollectDailyGiftResponse\", \"gitfToken\": null, \"result\": { \"$C\": \"ErrorData\", \"errorCode\": 0, \"errorMessage\": null } } }");
-			var binder = Lobby(data);
+			var binder = TestApp.StartInLobby(data);
 			ShowPopup(binder, Widget.GiftsPopup);
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<DailyGiftItemView>() != null && TestApp.Find<DailyGiftItemView>().DailyGift != null));
 			var gift = TestApp.Find<DailyGiftItemView>();
@@ -155,7 +145,7 @@ namespace Game.Tests
 		/// <summary>Starts as a Facebook player with two friends and opens the gifts popup.</summary>
 		private static IInjectionBinder GiftsPopup(string data)
 		{
-			var binder = Lobby(data, "facebook");
+			var binder = TestApp.StartInLobby(data, login: "facebook");
 			ShowPopup(binder, Widget.GiftsPopup);
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftsDialogView>() != null));
 			return binder;
@@ -224,7 +214,7 @@ namespace Game.Tests
 		private static IInjectionBinder TapInapp(int action, string data, string type = "PROMOTION", params string[] more)
 		{
 			var files = new[] { Messages, string.Format(InappMessage, action, data, type), "inapp/image.png", "png" }.Concat(more).ToArray();
-			var binder = Lobby(TestApp.DataWith(files));
+			var binder = TestApp.StartInLobby(TestApp.DataWith(files));
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<InappMessageView>() != null
 				&& SceneBuilder.Get<Button>(TestApp.Find<InappMessageView>(), "_bodyButton").interactable));
 			Assert.Same(TestApp.Find<DialogLayerView>().transform, TestApp.Find<InappMessageView>().transform.parent);
@@ -267,12 +257,12 @@ namespace Game.Tests
 		public void ACouponLinkIsCollectedAndASecondCollectSaysItWasAlreadyCollected()
 		{
 			BackgrounService.SetDeepLinkData("dice://open?CouponId=C1");
-			Lobby();
+			TestApp.StartInLobby();
 			Assert.True(TestApp.RunUntil(() => PopupText<PurchaseSuccessView>("_text") == "AWESOME!\n500 coins were added to your balance."));
 			Assert.Contains("token=C1", GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("coupons/collect")).Body);
 
 			BackgrounService.SetDeepLinkData("dice://open?CouponId=C1");
-			Lobby(TestApp.DataWith("coupon/coupons/collect.json", null));
+			TestApp.StartInLobby(TestApp.DataWith("coupon/coupons/collect.json", null));
 			Assert.True(TestApp.RunUntil(() => PopupText<Dialog>("_text") == "This gift was already collected"));
 		}
 
@@ -284,7 +274,7 @@ namespace Game.Tests
 		[Fact]
 		public void LevelUpJackpotAndTournamentPushesShowInTheNotificationBar()
 		{
-			Lobby();
+			TestApp.StartInLobby();
 			var template = new GameTemplate(3, "Jackpot", 50, 0, 1, GameType.JACKPOT, 1, 10000, "jackpot_1", "lobby_jackpot", new ArrayList());
 			// Two level-ups at once are shown one after the other, each with its own level.
 			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(7000, 2, 120), BalanceTransactionType.LEVEL_UP_BONUS, 2000, 100, 3, 300, new ArrayList()));
@@ -309,7 +299,7 @@ namespace Game.Tests
 		public void AChallengeCountsAWonGameOfItsTemplateOnly()
 		{
 			const string templates = "{ \"page\": 0, \"gameTemplates\": [ { \"id\": 1, \"title\": \"Head to head\", \"cost\": 100.0, \"win\": 190.0, \"gameLevel\": 1, \"gameType\": 0, \"roundNumber\": 3, \"pointToWin\": 0, \"assetName\": \"h2h_1\", \"bundleName\": \"lobby_h2h\", \"items\": [ { \"itemTemplate\": { \"id\": 11, \"title\": \"Cup\", \"bundleName\": \"items\", \"previewBundleName\": \"items\", \"type\": 0 }, \"itemConditions\": [ { \"goal\": 2, \"progress\": 0, \"parameterType\": 0 } ] } ] } ] }";
-			var binder = Lobby(TestApp.DataWith("client/api/client/game/templates.json", templates));
+			var binder = TestApp.StartInLobby(TestApp.DataWith("client/api/client/game/templates.json", templates));
 			binder.GetInstance<ILobbyService>().RequestTemplateRange(0, 10);
 			var challenges = binder.GetInstance<IChallengeModel>();
 			var cup = new ItemTemplate(11, "Cup", "items", "items", 0);

@@ -5,7 +5,6 @@ using com.telrania.dice.legends.model.lobby.api;
 using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.leaderboard;
-using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.lobby.bottompanel;
 using com.telrania.dice.legends.view.lobby.gameselector;
 using com.telrania.dice.legends.view.lobby.userbar;
@@ -14,9 +13,6 @@ using com.telrania.dice.legends.view.pp;
 using com.telrania.dice.legends.view.profile;
 using Host;
 using LocalServer;
-using OnePF;
-using strange.extensions.context.impl;
-using strange.extensions.injector.api;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,15 +25,6 @@ namespace Game.Tests
 	{
 		private const string Templates = "client/api/client/game/templates.json";
 		private const string Setup = "sfs/UserGameTemplateIndexRequest.json";
-
-		/// <summary>Starts the program as a guest and waits for the lobby's start chain to end (the gifts state).</summary>
-		private static IInjectionBinder Lobby(string data = null)
-		{
-			OpenIAB.ResetTestPurchases();
-			TestApp.Start(data, login: "guest");
-			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
-			return ((MVCSContext)TestApp.Find<LobbyScreenView>().context).injectionBinder;
-		}
 
 		/// <summary>A page of head-to-head templates (cost 100, level 1) with the given ids.</summary>
 		private static string Page(int page, params int[] ids)
@@ -95,7 +82,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheCarouselShowsTheFirstTemplatePageAndPollsTheVisibleJackpotPrize()
 		{
-			var binder = Lobby();
+			var binder = TestApp.StartInLobby();
 			Assert.True(TestApp.RunUntil(() => Buttons().Length == 3));
 			Assert.Equal(new long[] { 1, 2, 3 }, Buttons().Select(b => b.GameTemplate.Id));
 			Assert.All(Buttons(), b => Assert.True(Get(b, "_button").interactable));
@@ -112,7 +99,7 @@ namespace Game.Tests
 		{
 			var page = Page(0, 1, 2, 3).Replace("\"id\": 2, \"title\": \"Game 2\", \"cost\": 100.0", "\"id\": 2, \"title\": \"Game 2\", \"cost\": 150.0")
 				.Replace("\"id\": 3, \"title\": \"Game 3\", \"cost\": 100.0, \"win\": 190.0, \"gameLevel\": 1", "\"id\": 3, \"title\": \"Game 3\", \"cost\": 100.0, \"win\": 190.0, \"gameLevel\": 2");
-			Lobby(TestApp.DataWith(Templates, page, "client/api/client/profile.json", Profile(120)));
+			TestApp.StartInLobby(TestApp.DataWith(Templates, page, "client/api/client/profile.json", Profile(120)));
 			Assert.True(TestApp.RunUntil(() => Buttons().Length == 3));
 			Assert.True(Get(Button(1), "_button").interactable);
 			Assert.False(Get(Button(2), "_button").interactable);
@@ -123,7 +110,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheLobbyOpensAtTheSavedIndexAndLoadsOnlyThePagesHoldingIt()
 		{
-			var binder = Lobby(SevenGames(5));
+			var binder = TestApp.StartInLobby(SevenGames(5));
 			// Index 5 is centred: the slots show indexes 4 to 6, held by pages 1 and 2.
 			Assert.True(TestApp.RunUntil(() => Buttons().Length == 3));
 			Assert.Equal(4, TestApp.Find<MainLobbyScrollView>().ScrollPosition);
@@ -135,7 +122,7 @@ namespace Game.Tests
 		[Fact]
 		public void AGameUnlockedByALevelUpIsFoundOnALaterPageAndScrolledTo()
 		{
-			Lobby(SevenGames(0));
+			TestApp.StartInLobby(SevenGames(0));
 			Assert.True(TestApp.RunUntil(() => Buttons().Length == 3));
 			var unlocked = new GameTemplate(7, "Game 7", 100, 190, 2, GameType.H2H, 3, 0, "h2h_1", "lobby_h2h", new ArrayList());
 			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(7000, 2, 120), BalanceTransactionType.LEVEL_UP_BONUS, 2000, 100, 3, 300, new ArrayList { unlocked }));
@@ -147,7 +134,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChoosingAGameWithEnoughCoinsLoadsItsScene()
 		{
-			Lobby();
+			TestApp.StartInLobby();
 			Assert.True(TestApp.RunUntil(() => Button(1) != null));
 			Get(Button(1), "_button").onClick.Invoke();
 			Assert.True(TestApp.RunUntil(() => TestApp.ScenesLoaded.Contains("HeadToHeadGameplay")));
@@ -156,7 +143,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChoosingAGameWithoutEnoughCoinsOpensTheShopAndStaysInTheLobby()
 		{
-			Lobby(Coins(50, 50));
+			TestApp.StartInLobby(Coins(50, 50));
 			Assert.True(TestApp.RunUntil(() => Button(1) != null));
 			Assert.False(Get(Button(1), "_button").interactable);
 			Button(1).StartGame();
@@ -168,7 +155,7 @@ namespace Game.Tests
 		[Fact]
 		public void AGameStartRefusedByTheServersCoinsLetsThePlayerChooseAgainAfterTheFailedPurchase()
 		{
-			var binder = Lobby(Coins(5000, 50));
+			var binder = TestApp.StartInLobby(Coins(5000, 50));
 			Assert.True(TestApp.RunUntil(() => Button(1) != null));
 			int shops = 0;
 			binder.GetInstance<PopupSignal.ShowPopupSignal>().AddListener(p => shops += p.AssetName == Widget.PaymentPage.GetAssetName() ? 1 : 0);
@@ -187,7 +174,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheBonusCountsDownUntilItIsReady()
 		{
-			Lobby(TestApp.DataWith("client/api/client/bonus.json", "{ \"nextCollectBonus\": 10, \"countCollectBonus\": 0 }"));
+			TestApp.StartInLobby(TestApp.DataWith("client/api/client/bonus.json", "{ \"nextCollectBonus\": 10, \"countCollectBonus\": 0 }"));
 			var panel = TestApp.Find<LobbyBonusPanelView>();
 			Assert.True(TestApp.RunUntil(() => Text(panel, "_timeText") == "NEXT BONUS 0:00:10"));
 			Assert.False(panel.CollectButton.interactable);
@@ -198,7 +185,7 @@ namespace Game.Tests
 		[Fact]
 		public void AReadyBonusIsCollectedAndTheNextCountdownStarts()
 		{
-			Lobby(TestApp.DataWith("client/api/client/bonus.json", "{ \"nextCollectBonus\": 0, \"countCollectBonus\": 1 }"));
+			TestApp.StartInLobby(TestApp.DataWith("client/api/client/bonus.json", "{ \"nextCollectBonus\": 0, \"countCollectBonus\": 1 }"));
 			var panel = TestApp.Find<LobbyBonusPanelView>();
 			Assert.True(TestApp.RunUntil(() => panel.CollectButton.interactable));
 			panel.CollectButton.onClick.Invoke();
@@ -210,7 +197,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheUserBarShowsThePlayerWithTheDownloadedImageAndFollowsProgressPushes()
 		{
-			Lobby();
+			TestApp.StartInLobby();
 			var bar = TestApp.Find<UserBar>();
 			Assert.Equal("5,000", Text(bar, "_balance"));
 			Assert.Equal("1", Text(bar, "_level"));
@@ -225,7 +212,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheUserBarOpensTheProfileAndTheShop()
 		{
-			Lobby();
+			TestApp.StartInLobby();
 			var bar = TestApp.Find<UserBar>();
 			Get(bar, "_profileButton").onClick.Invoke();
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<ProfileView>() != null));
@@ -239,7 +226,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheLeaderboardLoadsTheFirstPageOfAllPlayersForAGuest()
 		{
-			Lobby();
+			TestApp.StartInLobby();
 			Get(TestApp.Find<LobbyBottomPanelView>(), "_friendsButton").onClick.Invoke();
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<LeaderboardView>() != null));
 			var toggle = SceneBuilder.Get<Toggle>(TestApp.Find<LeaderboardView>(), "_toggleAll");
@@ -262,7 +249,7 @@ namespace Game.Tests
 		[Fact]
 		public void EscapeInTheLobbyAsksBeforeQuitting()
 		{
-			Lobby();
+			TestApp.StartInLobby();
 			Input.SetKeyDown(KeyCode.Escape, true);
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<Dialog>() != null));
 			TestApp.RunFor(0.2);

@@ -4,13 +4,11 @@ using System.Linq;
 using com.telrania.dice.legends;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.service.network.api;
-using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.login.components;
 using Facebook.Unity;
 using Host;
 using LocalServer;
 using Sfs2X.Requests;
-using strange.extensions.context.impl;
 using UnityEngine.UI;
 using Xunit;
 
@@ -19,13 +17,6 @@ namespace Game.Tests
 	/// <summary>The game-server client as the lobby holds it: typed replies by uuid, and the connection watch.</summary>
 	public class NetworkTests
 	{
-		private static MVCSContext StartInLobby(string data = null)
-		{
-			TestApp.Start(data, login: "guest");
-			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
-			return (MVCSContext)TestApp.Find<LobbyScreenView>().context;
-		}
-
 		[Fact]
 		public void EachReplyReachesTheCallerOfItsRequestOnceWithItsFieldsRebuilt()
 		{
@@ -36,7 +27,7 @@ namespace Game.Tests
 			var data = TestApp.DataWith(
 				"sfs/GameTemplateRoundRequest.json", "[{\"steps\": [{\"response\": " + reply + "}, {\"response\": " + reply + "}]}, {\"response\": {\"$C\": \"GameTemplateRoundResponse\", \"gameTemplatesRounds\": []}}]",
 				"sfs/ValidateExistSnIdRequest.json", "{\"response\": {\"$C\": \"ValidateExistSnIdResponse\", \"snIds\": {\"fb-1\": 1}}}");
-			var server = StartInLobby(data).injectionBinder.GetInstance<IGameServer>();
+			var server = TestApp.StartInLobby(data).GetInstance<IGameServer>();
 
 			var first = new List<GameTemplateRoundResponse>();
 			var second = new List<GameTemplateRoundResponse>();
@@ -65,9 +56,9 @@ namespace Game.Tests
 		[Fact]
 		public void ALostConnectionIsReported()
 		{
-			var lobby = StartInLobby();
+			var lobby = TestApp.StartInLobby();
 			var lost = 0;
-			lobby.injectionBinder.GetInstance<ApplicationSignal.ConnectionLost>().AddListener(() => lost++);
+			lobby.GetInstance<ApplicationSignal.ConnectionLost>().AddListener(() => lost++);
 
 			GameServerStandIn.Session.Kill();
 			Assert.True(TestApp.RunUntil(() => lost == 1));

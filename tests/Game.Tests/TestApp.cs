@@ -7,7 +7,10 @@ using System.Threading;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.lobby.gameselector;
+using com.telrania.dice.legends.view.lobby;
 using LocalServer;
+using strange.extensions.context.impl;
+using strange.extensions.injector.api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -70,6 +73,7 @@ namespace Game.Tests
 		public static string Start(string serverData = null, string persistentData = null, string login = "none", string scene = null, TextReader keyboard = null)
 		{
 			PlayerLoop.Reset();
+			OnePF.OpenIAB.ResetTestPurchases();
 			strange.extensions.context.impl.Context.Reset();
 			GameServerStandIn.Stop();
 			GameServerStandIn.Reset();
@@ -78,6 +82,14 @@ namespace Game.Tests
 			ScenesLoaded.Clear();
 			SceneManager.sceneLoaded += (scene, mode) => ScenesLoaded.Add(scene.name);
 			return persistentData;
+		}
+
+		/// <summary>Starts the program, logs in and waits for the lobby's start chain to end (the gifts state); gives the lobby context's binder.</summary>
+		public static IInjectionBinder StartInLobby(string serverData = null, string persistentData = null, string login = "guest")
+		{
+			Start(serverData, persistentData, login);
+			Assert.True(RunUntil(() => Asked("GetDailyGiftRequest")));
+			return ((MVCSContext)Find<LobbyScreenView>().context).injectionBinder;
 		}
 
 		/// <summary>Runs frames of 1/30 s until the condition holds; HTTP answers come on other threads, so frames keep pace with them.</summary>

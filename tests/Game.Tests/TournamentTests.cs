@@ -41,8 +41,7 @@ namespace Game.Tests
 		/// <summary>Starts the program, logs in as a guest and taps the lobby's tournament game.</summary>
 		private static RoundSelectionBar StartInTournamentLobby(string data = null)
 		{
-			TestApp.Start(data, login: "guest");
-			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Asked("GetDailyGiftRequest")));
+			TestApp.StartInLobby(data);
 			TestApp.TapGame(GameType.TOURNAMENT);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "TournamentLobby" && TestApp.Asked("GameTemplateRoundRequest")));
 			TestApp.RunFor(0.3);
