@@ -15,16 +15,6 @@ public static class AppoxeeBridge
 
 	public static string DeviceAlias { get; private set; }
 
-	public static string[] DeviceTags
-	{
-		get { return Tags.ToArray(); }
-	}
-
-	public static IDictionary<string, string> DeviceFields
-	{
-		get { return new Dictionary<string, string>(Fields); }
-	}
-
 	public static void SetDeviceAlias(string alias)
 	{
 		Log("SetDeviceAlias " + alias);

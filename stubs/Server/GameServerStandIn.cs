@@ -62,11 +62,6 @@ namespace LocalServer
 
 		public static AnswerBook Answers { get; private set; }
 
-		public static bool IsRunning
-		{
-			get { return http != null; }
-		}
-
 		/// <summary>
 		/// The HTTP port in use; 0 when not started.
 		/// </summary>

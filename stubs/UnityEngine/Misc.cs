@@ -94,4 +94,13 @@ namespace UnityEngine
 			return new Collider2D[0];
 		}
 	}
+
+}
+
+namespace UnityEngine.Assertions
+{
+	/// <summary>NotificationBar imports this namespace and calls nothing in it.</summary>
+	public static class Assert
+	{
+	}
 }

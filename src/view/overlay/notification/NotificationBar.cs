@@ -4,6 +4,7 @@ using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.widgets;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using UnityEngine.Assertions;
 
 namespace com.telrania.dice.legends.view.overlay.notification
 {
