@@ -37,7 +37,8 @@ namespace com.telrania.dice.legends.view.gameplay.common
 
         public void OnHistoryChanged(User user, IEnumerable<ScorePanel> scorePanels)
         {
-            // Only the latest score panel is checked; an empty history (an opponent yet to play) shows nothing.
+            // Only the latest score panel is checked; an empty history (an opponent yet to play)
+            // shows nothing.
             var lastScorePanel = scorePanels.LastOrDefault();
             if (lastScorePanel == null)
             {

@@ -18,7 +18,6 @@ namespace com.telrania.dice.legends.service.userservice.platform.guest
 			friends = new IUserProfile[0];
 		}
 
-
 		/// <summary>
 		/// Nothing has to be asked of anyone: a guest is signed in at once.
 		/// </summary>
