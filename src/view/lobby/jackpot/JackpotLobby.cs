@@ -1,5 +1,6 @@
 using System.Collections;
 using com.telrania.dice.legends.controller.gameplay;
+using com.telrania.dice.legends.controller.payments;
 using com.telrania.dice.legends.model.application;
 using com.telrania.dice.legends.model.lobby.api;
 using com.telrania.dice.legends.view.common.components;
@@ -12,7 +13,8 @@ using UnityEngine;
 namespace com.telrania.dice.legends.view.lobby.jackpot
 {
     /// <summary>
-    /// Context for the jackpot lobby: the popup registry and the coin check that starts the game.
+    /// Context for the jackpot lobby: the popup registry, the navigation bar back to the lobby, and the
+    /// coin check and purchase that start the game.
     /// </summary>
     public class JackpotLobbyContext : MVCSContext
     {
@@ -24,7 +26,11 @@ namespace com.telrania.dice.legends.view.lobby.jackpot
 
         protected override void mapBindings()
         {
+            mediationBinder.Bind<NavigationBarView>().To<NavigationBarMediator>();
+
             commandBinder.Bind<StartGameWithCheckCoins>().To<StartGameWithCheckCoins>();
+            commandBinder.Bind<ExitToLobbyCommand>().To<ExitToLobbyCommand>().Once();
+            commandBinder.Bind<BuyCostItemCommand>().To<BuyCostItemCommand>();
         }
     }
 
