@@ -95,6 +95,9 @@ namespace Game.Tests
 			Assert.True(TestApp.Asked("LogoutSocialNetworkAccountRequest"));
 			Assert.Equal(FbState.Idle, fsm.State);
 			Assert.False(FB.IsLoggedIn);
+			// The merge's and the logout's game server logouts drop no connection: no reconnect logs in to the client service again.
+			TestApp.RunFor(0.5);
+			Assert.Equal(3, LocalServer.GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith("api/client/login")));
 		}
 
 		[Fact]

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using com.telrania.dice.legends;
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.service.network.api;
 using com.telrania.dice.legends.view.login.components;
@@ -54,14 +53,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ALostConnectionIsReported()
+		public void ALostConnectionInTheLobbyLogsInAgainAndAsksForTheLobbysDataAgain()
 		{
-			var lobby = TestApp.StartInLobby();
-			var lost = 0;
-			lobby.GetInstance<ApplicationSignal.ConnectionLost>().AddListener(() => lost++);
+			TestApp.StartInLobby();
+			int sfs = GameServerStandIn.Requests.Count, http = GameServerStandIn.HttpRequests.Count;
 
 			GameServerStandIn.Session.Kill();
-			Assert.True(TestApp.RunUntil(() => lost == 1));
+			// The lobby's reconnect sequence: a new connection, the client service and game server logins, the profile, bonus and gifts.
+			var again = new[] { "LoginRequest", "ProfileDataRequest", "GetDailyGiftRequest" };
+			Assert.True(TestApp.RunUntil(() => GameServerStandIn.Requests.Skip(sfs).Any(r => r.BodyClass == "GetDailyGiftRequest")
+				&& GameServerStandIn.HttpRequests.Skip(http).Any(r => r.Path.EndsWith("/coupons/userStats"))));
+			Assert.Equal(2, GameServerStandIn.Sessions.Count);
+			Assert.Equal(again, GameServerStandIn.Requests.Skip(sfs).Select(r => r.BodyClass).Where(again.Contains));
+			var paths = GameServerStandIn.HttpRequests.Skip(http).Select(r => r.Path).ToList();
+			Assert.All(new[] { "/client/api/client/login", "/client/api/client/profile", "/client/api/client/bonus" }, p => Assert.Single(paths, p));
 		}
 	}
 

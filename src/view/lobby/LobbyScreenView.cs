@@ -202,6 +202,7 @@ namespace com.telrania.dice.legends.view.lobby
         [Inject] public IWatchDogService WatchDog { get; set; }
         [Inject] public ILobbyModel LobbyModel { get; set; }
         [Inject(ContextKeys.CONTEXT_DISPATCHER)] public IEventDispatcher Dispatcher { get; set; }
+        [Inject] public ApplicationSignal.ConnectionLost ConnectionLost { get; set; }
 
         public IAssetRegistry PopupPrefabRegistry { get { return _popupPrefabRegistry; } }
 
@@ -224,6 +225,7 @@ namespace com.telrania.dice.legends.view.lobby
             context.Start();
             LobbyModel.SelectedGame = null;
             WatchDog.Start();
+            ConnectionLost.AddListener(Reconnect);
             // Coupon links are checked at launch and again on every resume, since a link may open
             // the app while it is in the background.
             Dispatcher.Dispatch(typeof(ProcessCouponLinkCommand));
@@ -242,7 +244,13 @@ namespace com.telrania.dice.legends.view.lobby
             // The watchdog is stopped before base teardown, while the injected instance is still
             // reachable.
             WatchDog.Stop();
+            ConnectionLost.RemoveListener(Reconnect);
             base.OnDestroy();
+        }
+
+        private void Reconnect()
+        {
+            Dispatcher.Dispatch(typeof(ReconnectGameServerCommand));
         }
     }
 }
