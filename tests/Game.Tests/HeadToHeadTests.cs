@@ -237,6 +237,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AConnectionLostInATurnLogsInAgainAndEndsInOneWorkingLobby()
+		{
+			// The server drops the session as the player's roll goes out.
+			StartFromLobby(TestApp.DataWith("sfs/GetDiceRequest.json", "{\"lost\": true}"));
+			Assert.True(TestApp.RunUntil(() => InState(State.Turn)));
+			int asked = GameServerStandIn.Requests.Count;
+
+			Tap(TestApp.Find<ControlsBar>().ButtonRoll);
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Find<GameTemplateButton>() != null));
+			Assert.Equal(2, GameServerStandIn.Sessions.Count);
+			Assert.Single(GameServerStandIn.Requests.Skip(asked), r => r.BodyClass == "LoginRequest");
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<LobbyScreenView>());
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<MainLobbyScrollView>());
+			TestApp.TapGame(GameType.H2H);
+			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay" && InState(State.Turn)));
+		}
+
+		[Fact]
 		public void ALostMatchShowsTheLoseDialogAndReplayStartsTheGameAgain()
 		{
 			// The opponent has the first turn and wins it at once.

@@ -1,8 +1,11 @@
 using System;
+using com.telrania.dice.legends.controller.network;
 using com.telrania.dice.legends.view.common;
 using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.gameplay.components;
+using strange.extensions.context.api;
 using strange.extensions.context.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using com.telrania.dice.legends.service.network.api;
 
@@ -28,6 +31,12 @@ namespace com.telrania.dice.legends.view.gameplay.common
 
         [Inject]
         public IWatchDogService WatchDog { get; set; }
+
+        [Inject(ContextKeys.CONTEXT_DISPATCHER)]
+        public IEventDispatcher Dispatcher { get; set; }
+
+        [Inject]
+        public ApplicationSignal.ConnectionLost ConnectionLost { get; set; }
         
         public Transform Transform => transform;
 
@@ -38,6 +47,18 @@ namespace com.telrania.dice.legends.view.gameplay.common
         protected virtual void Start()
         {
             _dropdownMenu.ToggleSignButton(false);
+            ConnectionLost.AddListener(Reconnect);
+        }
+
+        protected override void OnDestroy()
+        {
+            ConnectionLost.RemoveListener(Reconnect);
+            base.OnDestroy();
+        }
+
+        private void Reconnect()
+        {
+            Dispatcher.Dispatch(typeof(ReconnectGameServerCommand));
         }
 
         /// <summary>

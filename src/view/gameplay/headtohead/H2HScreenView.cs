@@ -1,7 +1,5 @@
 using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.gameplay.common;
-using strange.extensions.context.api;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.impl;
 using strange.extensions.mediation.impl;
 
@@ -9,9 +7,6 @@ namespace com.telrania.dice.legends.view.gameplay.headtohead
 {
     public class H2HScreenView : GameplayContextView
     {
-        [Inject(ContextKeys.CONTEXT_DISPATCHER)]
-        public IEventDispatcher Dispatcher { get; set; }
-
         /// <summary>
         /// The head-to-head context is created in Awake so its bindings exist before Start.
         /// </summary>

@@ -1,8 +1,6 @@
 using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.util;
 using com.telrania.dice.legends.view.gameplay.common;
-using strange.extensions.context.api;
-using strange.extensions.dispatcher.eventdispatcher.api;
 
 namespace com.telrania.dice.legends.view.gameplay.tournament
 {
@@ -11,9 +9,6 @@ namespace com.telrania.dice.legends.view.gameplay.tournament
 	/// </summary>
 	public class TournamentScreenView : GameplayContextView
 	{
-		[Inject(ContextKeys.CONTEXT_DISPATCHER)]
-		public IEventDispatcher Dispatcher { get; set; }
-
 		public void Awake()
 		{
 			// The context has to exist before any child mediator registers, so it is built in
@@ -24,8 +19,9 @@ namespace com.telrania.dice.legends.view.gameplay.tournament
 			_dropdownMenu.ToggleSignButton(false);
 		}
 
-		protected void Start()
+		protected override void Start()
 		{
+			base.Start();
 			TimeTracker.CompleteTimer(GameType.TOURNAMENT.ToString(), true);
 			WatchDog.Start();
 		}
