@@ -2,7 +2,7 @@
 // game-server stand-in and points the ConfigPath setting at it, creates the first scene's ApplicationRoot, answers each
 // scene load by building that scene's objects, plays the player's choice on the login screen, and runs frames at 30 a
 // second, printing the log, until stopped or for --seconds N. --scene NAME plays that scene on its own; --console opens
-// the Debug scene's console once the lobby shows and types the lines of standard input into it.
+// the Debug scene's console once the lobby is idle with no tutorial running and types the lines of standard input into it.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Threading;
 using com.telrania.dice.legends;
 using com.telrania.dice.legends.controller.debug;
+using com.telrania.dice.legends.model.application;
 using com.telrania.dice.legends.service.persistentstorageproxy.impl;
 using com.telrania.dice.legends.view.gameplay.common;
 using com.telrania.dice.legends.view.ftue;
@@ -75,7 +76,7 @@ namespace Host
 		/// <summary>
 		/// Everything up to the first frame; the tests start the program through it too. firstScene names a scene the engine
 		/// plays on its own instead of the first scene; keyboard, when given, is typed into the Debug scene's console,
-		/// which the debug build's trigger opens once the lobby shows.
+		/// which the debug build's trigger opens once the lobby is idle with no tutorial running.
 		/// </summary>
 		public static void Start(string persistentData, string serverData, string login, string firstScene = null, TextReader keyboard = null)
 		{
@@ -108,13 +109,15 @@ namespace Host
 			else SceneBuilder.CreateApplicationRoot();
 		}
 
-		/// <summary>The debug build's trigger, once the lobby shows its games: the Debug scene with its console.</summary>
+		/// <summary>The debug build's trigger, once the lobby is idle with its games shown and no tutorial running: the Debug scene with its console.</summary>
 		private static System.Collections.IEnumerator OpenConsole(Component lobby)
 		{
-			yield return new WaitUntil(() => lobby.GetComponentInChildren<GameTemplateButton>() != null);
+			var application = UnityEngine.Object.FindObjectOfType<ApplicationRoot>();
+			yield return new WaitUntil(() => lobby.GetComponentInChildren<GameTemplateButton>() != null && lobby.GetComponentInChildren<LobbyTutorialController>() == null
+				&& application.ApplicationState.IsInState(ApplicationState.State.Idle));
 			yield return new WaitForSeconds(1f);
 			Console.WriteLine("[host] the debug trigger opens the console");
-			var root = (MVCSContext)UnityEngine.Object.FindObjectOfType<ApplicationRoot>().context;
+			var root = (MVCSContext)application.context;
 			root.injectionBinder.GetInstance<IEventDispatcher>(ContextKeys.CONTEXT_DISPATCHER).Dispatch(typeof(LoadDebugSceneCommand));
 		}
 

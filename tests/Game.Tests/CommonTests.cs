@@ -154,6 +154,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void OnAFreshInstallTheConsoleOpensOnlyAfterTheLobbyTutorialAndItsRestartGoesOnInTheLobby()
+		{
+			TestApp.Start(Path.Combine(System.AppContext.BaseDirectory, "server-data"), login: "guest", keyboard: new StringReader("restart\n"));
+			// The lobby tutorial's last step starts a head-to-head game, which the player leaves for the lobby.
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("H2hSearchGameRequest"), 40));
+			TestApp.RunFor(0.5);
+			Input.SetKeyDown(KeyCode.Escape, true);
+			SceneBuilder.Get<Button>(Shown<Dialog>(), "_yesButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.ScenesLoaded.SkipWhile(s => s != "Debug").Contains("Lobby")));
+			TestApp.RunFor(5);
+			// The console opened only in the lobby the game led back to, and its restart started the lobby again.
+			Assert.Equal(new[] { "Lobby", "Loading", "HeadToHeadGameplay", "Loading", "Lobby", "Loading", "Debug", "Loading", "Lobby" }, TestApp.ScenesLoaded.SkipWhile(s => s != "Lobby"));
+			Assert.Equal("Lobby", TestApp.ActiveScene);
+		}
+
+		[Fact]
 		public void TheTopPlayersTestSceneShowsItsGeneratedEntriesAndTheFirstPage()
 		{
 			TestApp.Start(scene: "Top100");
