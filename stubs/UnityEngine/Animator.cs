@@ -162,12 +162,12 @@ namespace UnityEngine
 			}
 			_stateTime += deltaTime;
 			var info = GetCurrentAnimatorStateInfo(0);
-			foreach (var b in current.behaviours.ToArray()) b.OnStateUpdate(this, info, 0);
+			foreach (var b in current.behaviours.ToArray()) Engine.CallMessage(b, "OnStateUpdate", this, info, 0);
 			if (_state != current.name || gameObject == null) return;
 			var transition = current.transitions.Concat(_controller.AnyStateTransitions).FirstOrDefault(Holds);
 			if (transition == null) return;
 			if (transition.trigger != null) _triggers[transition.trigger] = false;
-			foreach (var b in current.behaviours.ToArray()) b.OnStateExit(this, info, 0);
+			foreach (var b in current.behaviours.ToArray()) Engine.CallMessage(b, "OnStateExit", this, info, 0);
 			Enter(states.First(x => x.name == transition.destination));
 		}
 
@@ -186,7 +186,7 @@ namespace UnityEngine
 			Play(state.name);
 			_stateTime = 0f;
 			var info = GetCurrentAnimatorStateInfo(0);
-			foreach (var b in state.behaviours.ToArray()) b.OnStateEnter(this, info, 0);
+			foreach (var b in state.behaviours.ToArray()) Engine.CallMessage(b, "OnStateEnter", this, info, 0);
 			if (state.eventFunction != null && gameObject != null) gameObject.SendMessage(state.eventFunction, state.eventArgument);
 		}
 
