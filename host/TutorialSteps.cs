@@ -27,7 +27,7 @@ namespace Host
 
 		/// <summary>
 		/// The lobby tutorial: once the lobby is set up and its head-to-head game is loaded it guides the profile button,
-		/// then the game's button, whose tap starts that game, and is passed.
+		/// then the game's button, whose tap starts that game, and is passed. Each of the two guides saves its step as the checkpoint.
 		/// </summary>
 		public static void Lobby(Component tutorial)
 		{
@@ -38,11 +38,13 @@ namespace Host
 			tutorial.gameObject.AddComponent<Button>();
 			var steps = Controller(tutorial, "LobbyTutorialSteps");
 			steps.State("Wait").To("Loading", "Start").To("Checkpoint", "Checkpoint");
-			// A resumed tutorial goes from its saved step, the profile button's, once the game is loaded as a start does.
-			steps.State("Checkpoint").transitions.Add(new AnimatorTransition { destination = "Loading", intParameter = "CheckpointState", intValue = Animator.StringToHash("Profile") });
+			// A resumed tutorial goes from its saved step, the profile button's or the game's, once the game is loaded as a start does.
+			var resume = steps.State("Checkpoint").transitions;
+			resume.Add(new AnimatorTransition { destination = "Loading", intParameter = "CheckpointState", intValue = Animator.StringToHash("Profile") });
+			resume.Add(new AnimatorTransition { destination = "SelectGame", trigger = "GameLoaded", intParameter = "CheckpointState", intValue = Animator.StringToHash("SelectGame") });
 			steps.State("Loading").To("Profile", "GameLoaded");
 			steps.State("Profile", Make<Checkpoint>(), Make<ButtonGuide>(b => SceneBuilder.Set(b, "_buttonName", "_profileButton"))).To("SelectGame", "Next");
-			steps.State("SelectGame", Make<SelectGameGuide>(b => { SceneBuilder.Set(b, "_gameType", GameType.H2H); SceneBuilder.Set(b, "_highlightedBackground", Placeholder.Prefab("HighlightedBackground")); })).To("StartGame", "Next");
+			steps.State("SelectGame", Make<Checkpoint>(), Make<SelectGameGuide>(b => { SceneBuilder.Set(b, "_gameType", GameType.H2H); SceneBuilder.Set(b, "_highlightedBackground", Placeholder.Prefab("HighlightedBackground")); })).To("StartGame", "Next");
 			steps.State("StartGame", Make<StartHeadToHeadGame>()).To("Done", "Next");
 			steps.State("Done", Make<PassTutorial>());
 		}

@@ -51,9 +51,11 @@ namespace Game.Tests
 		[Fact]
 		public void ALobbyTutorialLeftAfterItsCheckpointResumesThereAndRunsToItsEnd()
 		{
-			TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial,LobbyTutorial:" + Animator.StringToHash("Profile") + "\" }"), login: "guest");
+			// Left at the game's button, the second step: a restart would guide the profile button first and save its checkpoint.
+			TestApp.Start(TestApp.DataWith(Status, "{ \"status\": \"GameplayTutorial,LobbyTutorial:" + Animator.StringToHash("SelectGame") + "\" }"), login: "guest");
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "HeadToHeadGameplay" && Saved == "GameplayTutorial,LobbyTutorial", 40));
 			Assert.True(TestApp.Asked("H2hSearchGameRequest"));
+			Assert.DoesNotContain(GameServerStandIn.HttpRequests, r => r.Method == "POST" && r.Path.EndsWith("/profile/tutorial") && r.Body.Contains("LobbyTutorial:" + Animator.StringToHash("Profile")));
 		}
 
 		[Fact]
