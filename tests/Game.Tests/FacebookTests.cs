@@ -1,5 +1,6 @@
+using System.Collections;
 using System.Linq;
-using com.telrania.dice.legends.controller.social.facebook;
+using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.service.userservice.api;
 using com.telrania.dice.legends.service.userservice.platform.facebook;
 using com.telrania.dice.legends.view.common;
@@ -9,11 +10,12 @@ using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.leaderboard;
 using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.lobby.bottompanel;
+using com.telrania.dice.legends.view.lobby.userbar;
+using com.telrania.dice.legends.view.pp;
 using Facebook.Unity;
 using Host;
-using strange.extensions.context.api;
-using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.injector.api;
+using LocalServer;
+using OnePF;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -54,11 +56,6 @@ namespace Game.Tests
 			SceneBuilder.Get<Button>(TestApp.Find<T>(), button).onClick.Invoke();
 		}
 
-		private static IEventDispatcher Dispatcher(IInjectionBinder binder)
-		{
-			return binder.GetInstance<IEventDispatcher>(ContextKeys.CONTEXT_DISPATCHER);
-		}
-
 		[Fact]
 		public void ConnectingFromTheMenuMergesTheGuestAccountAndLoggingOutGoesBackToAGuest()
 		{
@@ -97,21 +94,36 @@ namespace Game.Tests
 			Assert.False(FB.IsLoggedIn);
 		}
 
+		/// <summary>
+		/// The player buys coins: the user bar's chips button opens the payment page, the first option's buy is paid by the
+		/// store (a test purchase), the server pushes the new balance and the player closes the success popup.
+		/// </summary>
+		private static void BuyCoins()
+		{
+			OpenIAB.QueueTestPurchase("chips_1000");
+			SceneBuilder.Get<Button>(TestApp.Find<UserBar>(), "_getChipsButton").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentItemView>() != null));
+			SceneBuilder.Get<Button>(Object.FindObjectsOfType<PaymentItemView>().Single(i => i.Item.Sku == "chips_1000"), "_buttonBuy").onClick.Invoke();
+			Assert.True(TestApp.RunUntil(() => GameServerStandIn.HttpRequests.Any(r => r.Path.EndsWith("updateTransaction.do"))));
+			TestApp.RunFor(0.5);
+			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(6000, 1, 0), 1, 1000, 0, 2, 100, new ArrayList()));
+			Tap<PurchaseSuccessView>("_okBtn");
+		}
+
 		[Fact]
 		public void TheReminderAsksAGuestToConnectAndNotAFacebookPlayer()
 		{
-			var binder = TestApp.StartInLobby(Data());
-			var fsm = binder.GetInstance<FacebookConnectFsm>();
-			Dispatcher(binder).Dispatch(typeof(FbShowReminderPopup));
-			Assert.Equal(FbState.ReminderPopup, fsm.State);
-			Tap<FbConnectView>("_closeButton");
-			Assert.Equal(FbState.Idle, fsm.State);
-
-			Dispatcher(binder).Dispatch(typeof(FbShowReminderPopup));
+			var fsm = TestApp.StartInLobby(Data()).GetInstance<FacebookConnectFsm>();
+			BuyCoins();
+			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.ReminderPopup));
 			Tap<FbConnectView>("_connectButton");
 			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.Connected));
-			Dispatcher(binder).Dispatch(typeof(FbShowReminderPopup));
-			Assert.Equal(FbState.Connected, fsm.State);
+
+			fsm = TestApp.StartInLobby(Data(), login: "facebook").GetInstance<FacebookConnectFsm>();
+			BuyCoins();
+			TestApp.RunFor(0.5);
+			Assert.NotEqual(FbState.ReminderPopup, fsm.State);
+			Assert.Null(TestApp.Find<FbConnectView>());
 		}
 
 		/// <summary>Runs the action and then frames for a while, and gives what the Facebook stand-in was asked meanwhile.</summary>
