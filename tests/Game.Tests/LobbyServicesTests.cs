@@ -15,6 +15,7 @@ using com.telrania.dice.legends.view.gifts.collect;
 using com.telrania.dice.legends.view.gifts.send;
 using com.telrania.dice.legends.view.inapps;
 using com.telrania.dice.legends.view.lobby;
+using com.telrania.dice.legends.view.lobby.bottompanel;
 using com.telrania.dice.legends.view.overlay;
 using com.telrania.dice.legends.view.overlay.popup;
 using com.telrania.dice.legends.view.pp;
@@ -38,6 +39,12 @@ namespace Game.Tests
 		private static void ShowPopup(IInjectionBinder binder, Widget widget)
 		{
 			binder.GetInstance<PopupSignal.ShowPopupSignal>().Dispatch(new PopupData { AssetName = widget.GetAssetName(), AssetBundleName = "prefabs" });
+		}
+
+		/// <summary>The player's tap on the lobby's bottom panel's gifts button.</summary>
+		private static void OpenGifts()
+		{
+			Tap(TestApp.Find<LobbyBottomPanelView>(), "_giftsButton");
 		}
 
 		private static int Posts(string path)
@@ -128,7 +135,7 @@ namespace Game.Tests
 				"sfs/GetDailyGiftRequest.json", "{ \"response\": { \"$C\": \"GetDailyGiftResponse\", \"gifts\": [ { \"$C\": \"DailyGift\", \"gitfAmount\": 250.0, \"senderName\": \"Daily\", \"senderAvatar\": null } ] } }",
 				"sfs/CollectDailyGiftRequest.json", "{ \"response\": { \"$C\": \"CollectDailyGiftResponse\", \"gitfToken\": null, \"result\": { \"$C\": \"ErrorData\", \"errorCode\": 0, \"errorMessage\": null } } }");
 			var binder = TestApp.StartInLobby(data);
-			ShowPopup(binder, Widget.GiftsPopup);
+			OpenGifts();
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<DailyGiftItemView>() != null && TestApp.Find<DailyGiftItemView>().DailyGift != null));
 			var gift = TestApp.Find<DailyGiftItemView>();
 			Assert.Equal(250.0, gift.DailyGift.GitfAmount);
@@ -146,7 +153,7 @@ namespace Game.Tests
 		private static IInjectionBinder GiftsPopup(string data)
 		{
 			var binder = TestApp.StartInLobby(data, login: "facebook");
-			ShowPopup(binder, Widget.GiftsPopup);
+			OpenGifts();
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftsDialogView>() != null));
 			return binder;
 		}
@@ -172,7 +179,7 @@ namespace Game.Tests
 			System.IO.File.Delete(System.IO.Path.Combine(data, "coupon/coupons/collect.json"));
 			TestApp.Find<GiftsDialogView>().Close();
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftsDialogView>() == null));
-			ShowPopup(binder, Widget.GiftsPopup);
+			OpenGifts();
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<GiftCollectItemView>() != null && TestApp.Find<GiftCollectItemView>().Coupon != null));
 			row = TestApp.Find<GiftCollectItemView>();
 			Tap(row, "_collectButton");
