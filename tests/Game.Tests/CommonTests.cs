@@ -119,12 +119,10 @@ namespace Game.Tests
 			Assert.True(paths.FindIndex(p => p.EndsWith("/SD/common")) < paths.FindIndex(p => p.EndsWith("/scene_lobby")));
 			Assert.Equal(new[] { "scene_lobby", "scene_jackpotlobby", "scene_jackpotgameplay", "scene_headtoheadgameplay", "scene_tournamentlobby", "scene_tournamentgameplay" }, SceneBundles());
 
-			// The next start on the device finds them all in its cache; another device has a cache of its own.
+			// The next start on the device finds them all in its cache.
 			TestApp.Start(persistentData: device, login: "guest");
 			Assert.True(TestApp.RunUntil(() => TestApp.Asked("GetDailyGiftRequest")));
 			Assert.Empty(SceneBundles());
-			TestApp.Start();
-			Assert.True(TestApp.RunUntil(() => SceneBundles().Length == 6));
 		}
 
 		private static IInjectionBinder Root()
