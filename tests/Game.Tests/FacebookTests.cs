@@ -10,7 +10,6 @@ using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.leaderboard;
 using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.lobby.bottompanel;
-using com.telrania.dice.legends.view.lobby.userbar;
 using com.telrania.dice.legends.view.pp;
 using Facebook.Unity;
 using Host;
@@ -48,14 +47,6 @@ namespace Game.Tests
 			return menu;
 		}
 
-		private static void Tap<T>(string button) where T : Component
-		{
-			Assert.True(TestApp.RunUntil(() => TestApp.Find<T>() != null));
-			// The popup takes its buttons once it has shown.
-			TestApp.RunFor(0.2);
-			SceneBuilder.Get<Button>(TestApp.Find<T>(), button).onClick.Invoke();
-		}
-
 		[Fact]
 		public void ConnectingFromTheMenuMergesTheGuestAccountAndLoggingOutGoesBackToAGuest()
 		{
@@ -66,28 +57,28 @@ namespace Game.Tests
 			Assert.True(OpenMenu().FbConnectButton.gameObject.activeSelf);
 			OpenMenu().FbConnectButton.onClick.Invoke();
 			Assert.Equal(FbState.ConnectPopup, fsm.State);
-			Tap<FbConnectView>("_connectButton");
+			TestApp.Tap<FbConnectView>("_connectButton");
 
 			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.Connected));
 			Assert.True(TestApp.Asked("LoginSocialNetworkAccountRequest"));
 			Assert.Equal(PlatformType.Facebook, platform.ActivePlatformType);
 			Assert.Contains("facebook_login", AppsFlyer.TrackedEvents);
 			// The server gave a bonus: the success popup shows; the game server session is opened again.
-			Tap<FbSuccessView>("_okButton");
+			TestApp.Tap<FbSuccessView>("_okButton");
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<FbSuccessView>() == null));
 			Assert.True(TestApp.RunUntil(() => GameServerLogins() == 2));
 
 			// Logging out asks first; keeping the gifts keeps Facebook.
 			Assert.True(OpenMenu().FbDisconnectButton.gameObject.activeSelf);
 			OpenMenu().FbDisconnectButton.onClick.Invoke();
-			Tap<Dialog>("_yesButton");
+			TestApp.Tap<Dialog>("_yesButton");
 			TestApp.RunFor(0.5);
 			Assert.False(TestApp.Asked("LogoutSocialNetworkAccountRequest"));
 			Assert.Equal(PlatformType.Facebook, platform.ActivePlatformType);
 
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<Dialog>() == null));
 			OpenMenu().FbDisconnectButton.onClick.Invoke();
-			Tap<Dialog>("_noButton");
+			TestApp.Tap<Dialog>("_noButton");
 			Assert.True(TestApp.RunUntil(() => platform.ActivePlatformType == PlatformType.Guest && GameServerLogins() == 3));
 			Assert.True(TestApp.Asked("LogoutSocialNetworkAccountRequest"));
 			Assert.Equal(FbState.Idle, fsm.State);
@@ -104,13 +95,12 @@ namespace Game.Tests
 		private static void BuyCoins()
 		{
 			OpenIAB.QueueTestPurchase("chips_1000");
-			SceneBuilder.Get<Button>(TestApp.Find<UserBar>(), "_getChipsButton").onClick.Invoke();
-			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentItemView>() != null));
-			SceneBuilder.Get<Button>(Object.FindObjectsOfType<PaymentItemView>().Single(i => i.Item.Sku == "chips_1000"), "_buttonBuy").onClick.Invoke();
+			TestApp.OpenPaymentPage();
+			TestApp.TapBuy();
 			Assert.True(TestApp.RunUntil(() => GameServerStandIn.HttpRequests.Any(r => r.Path.EndsWith("updateTransaction.do"))));
 			TestApp.RunFor(0.5);
 			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(6000, 1, 0), 1, 1000, 0, 2, 100, new ArrayList()));
-			Tap<PurchaseSuccessView>("_okBtn");
+			TestApp.Tap<PurchaseSuccessView>("_okBtn");
 		}
 
 		[Fact]
@@ -119,7 +109,7 @@ namespace Game.Tests
 			var fsm = TestApp.StartInLobby(Data()).GetInstance<FacebookConnectFsm>();
 			BuyCoins();
 			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.ReminderPopup));
-			Tap<FbConnectView>("_connectButton");
+			TestApp.Tap<FbConnectView>("_connectButton");
 			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.Connected));
 
 			fsm = TestApp.StartInLobby(Data(), login: "facebook").GetInstance<FacebookConnectFsm>();
@@ -158,7 +148,7 @@ namespace Game.Tests
 
 			var calls = FacebookCalls(() => SceneBuilder.Get<MagicButton>(TestApp.Find<LeaderboardView>(), "_inviteButton").onClick.Invoke());
 			Assert.StartsWith("Mobile.AppInvite http://127.0.0.1:", calls[0]);
-			Tap<Dialog>("_okButton");
+			TestApp.Tap<Dialog>("_okButton");
 		}
 
 		private static int GameServerLogins()

@@ -196,15 +196,6 @@ namespace Game.Tests
 			Assert.True(TestApp.Asked("LeaveRoomRequest"));
 		}
 
-		/// <summary>The player's tap on a view's button once the view has shown (its opening transition ended).</summary>
-		private static void Tap<T>(string button, System.Func<T, bool> which = null) where T : UnityEngine.Component
-		{
-			T view = null;
-			Assert.True(TestApp.RunUntil(() => (view = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(which ?? (v => true))) != null));
-			TestApp.RunFor(0.2);
-			Field<UnityEngine.UI.Button>(view, button).onClick.Invoke();
-		}
-
 		[Fact]
 		public void WithTooFewCoinsThePaymentPageInTheJackpotLobbyLeadsBackToTheLobbyUnpaidAndToTheGameWithAPurchase()
 		{
@@ -212,29 +203,29 @@ namespace Game.Tests
 			var login = File.ReadAllText(Path.Combine(TestApp.ServerData, "sfs/LoginRequest.json"));
 			TestApp.StartInLobby(TestApp.DataWith("sfs/LoginRequest.json", login.Replace("\"chips\": 5000.0", "\"chips\": 10.0")));
 			TestApp.TapGame(GameType.JACKPOT);
-			Tap<PaymentItemView>("_buttonBuy", i => i.Item.Sku == "chips_1000");
-			Tap<PurchaseSuccessView>("_okBtn");
+			TestApp.TapBuy();
+			TestApp.Tap<PurchaseSuccessView>("_okBtn");
 			Assert.Single(GameServerStandIn.HttpRequests, r => r.Path.EndsWith("createTransaction.do"));
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<PurchaseSuccessView>() == null));
-			Tap<PaymentPageView>("_closeButton");
+			TestApp.Tap<PaymentPageView>("_closeButton");
 			TestApp.RunFor(0.5);
 			Assert.Null(TestApp.Find<PaymentPageView>());
 			Assert.Equal("JackpotLobby", TestApp.ActiveScene);
 
 			// The navigation bar leads back to one lobby, whose carousel takes the jackpot again; a purchase covering the cost starts the game once its coins come.
-			Tap<NavigationBarView>("_lobbyButton");
+			TestApp.Tap<NavigationBarView>("_lobbyButton");
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "Lobby" && TestApp.Find<GameTemplateButton>() != null));
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<LobbyScreenView>());
 			OnePF.OpenIAB.QueueTestPurchase("chips_1000");
 			TestApp.TapGame(GameType.JACKPOT);
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "JackpotLobby"));
-			Tap<PaymentItemView>("_buttonBuy", i => i.Item.Sku == "chips_1000");
+			TestApp.TapBuy();
 			Assert.True(TestApp.RunUntil(() => GameServerStandIn.HttpRequests.Any(r => r.Path.EndsWith("updateTransaction.do"))));
 			TestApp.RunFor(0.5);
 			// The game server's part of the purchase: the PROFILE variable with the coins bought, then the progress push.
 			GameServerStandIn.Session.RunAnswer(login.Replace("\"chips\": 5000.0", "\"chips\": 1010.0"));
 			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(1010, 1, 0), 1, 1000, 0, 2, 100, new System.Collections.ArrayList()));
-			Tap<PurchaseSuccessView>("_okBtn");
+			TestApp.Tap<PurchaseSuccessView>("_okBtn");
 			Assert.True(TestApp.RunUntil(() => TestApp.ActiveScene == "JackpotGameplay"));
 		}
 

@@ -8,7 +8,6 @@ using com.telrania.dice.legends.model.user.api;
 using com.telrania.dice.legends.service.lobby.api;
 using com.telrania.dice.legends.view.common.components;
 using com.telrania.dice.legends.view.common.components.notification;
-using com.telrania.dice.legends.view.common.widgets;
 using com.telrania.dice.legends.view.gameplay.common;
 using com.telrania.dice.legends.view.gifts;
 using com.telrania.dice.legends.view.gifts.collect;
@@ -17,7 +16,6 @@ using com.telrania.dice.legends.view.inapps;
 using com.telrania.dice.legends.view.lobby;
 using com.telrania.dice.legends.view.lobby.bottompanel;
 using com.telrania.dice.legends.view.overlay;
-using com.telrania.dice.legends.view.overlay.popup;
 using com.telrania.dice.legends.view.pp;
 using Facebook.Unity;
 using Host;
@@ -35,11 +33,6 @@ namespace Game.Tests
 	public class LobbyServicesTests
 	{
 		private const string Messages = "inapp/messages.json";
-
-		private static void ShowPopup(IInjectionBinder binder, Widget widget)
-		{
-			binder.GetInstance<PopupSignal.ShowPopupSignal>().Dispatch(new PopupData { AssetName = widget.GetAssetName(), AssetBundleName = "prefabs" });
-		}
 
 		/// <summary>The player's tap on the lobby's bottom panel's gifts button.</summary>
 		private static void OpenGifts()
@@ -63,19 +56,12 @@ namespace Game.Tests
 			return view == null ? null : SceneBuilder.Get<TextMeshProUGUI>(view, field).text;
 		}
 
-		/// <summary>Opens the payment page and taps its first option (sku chips_1000).</summary>
-		private static void BuyFirstOption(IInjectionBinder binder)
-		{
-			ShowPopup(binder, Widget.PaymentPage);
-			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentItemView>() != null));
-			Tap(UnityEngine.Object.FindObjectsOfType<PaymentItemView>().Single(i => i.Item.Sku == "chips_1000"), "_buttonBuy");
-		}
-
 		[Fact]
 		public void AnUnpaidPurchaseOpensATransactionShowsTheFailureAndClosesThePreloaderWithoutUpdatingIt()
 		{
 			var binder = TestApp.StartInLobby();
-			BuyFirstOption(binder);
+			TestApp.OpenPaymentPage();
+			TestApp.TapBuy();
 			Assert.True(TestApp.RunUntil(() => PopupText<PurchaseSuccessView>("_text") != null));
 			var create = GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("createTransaction.do"));
 			Assert.Contains("paymentOptionId=1", create.Body);
@@ -94,7 +80,8 @@ namespace Game.Tests
 		{
 			var binder = TestApp.StartInLobby();
 			OpenIAB.QueueTestPurchase("chips_1000");
-			BuyFirstOption(binder);
+			TestApp.OpenPaymentPage();
+			TestApp.TapBuy();
 			Assert.True(TestApp.RunUntil(() => Posts("updateTransaction.do") == 1));
 			var update = GameServerStandIn.HttpRequests.Single(r => r.Path.EndsWith("updateTransaction.do"));
 			Assert.Contains("transactionTicket=70001", update.Body);
@@ -116,15 +103,15 @@ namespace Game.Tests
 		[Fact]
 		public void ThePaymentPageIsCachedForItsLifetimeThenLoadedAgain()
 		{
-			var binder = TestApp.StartInLobby();
+			TestApp.StartInLobby();
 			Assert.Equal(1, Posts("getPaymentPage.do"));
-			ShowPopup(binder, Widget.PaymentPage);
+			TestApp.OpenPaymentPage();
 			Assert.True(TestApp.RunUntil(() => TestApp.Find<PaymentItemView>() != null));
 			Assert.Equal(1, Posts("getPaymentPage.do"));
 
 			TestApp.Find<PaymentPageView>().Close();
 			PlayerLoop.RunFrame(301f);
-			ShowPopup(binder, Widget.PaymentPage);
+			TestApp.OpenPaymentPage();
 			Assert.True(TestApp.RunUntil(() => Posts("getPaymentPage.do") == 2));
 		}
 

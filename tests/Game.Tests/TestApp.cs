@@ -8,6 +8,8 @@ using com.telrania.dice.legends.model.dto;
 using com.telrania.dice.legends.view.gameplay.components;
 using com.telrania.dice.legends.view.lobby.gameselector;
 using com.telrania.dice.legends.view.lobby;
+using com.telrania.dice.legends.view.lobby.userbar;
+using com.telrania.dice.legends.view.pp;
 using LocalServer;
 using strange.extensions.context.impl;
 using strange.extensions.injector.api;
@@ -149,6 +151,28 @@ namespace Game.Tests
 			var button = Host.SceneBuilder.Get<Button>(game, "_button");
 			Assert.True(button.interactable, type + " is not interactable");
 			button.onClick.Invoke();
+		}
+
+		/// <summary>The player's tap on a view's button once the view shows; a popup takes its buttons once it has shown.</summary>
+		public static void Tap<T>(string button) where T : Component
+		{
+			Assert.True(RunUntil(() => Find<T>() != null));
+			RunFor(0.2);
+			Host.SceneBuilder.Get<Button>(Find<T>(), button).onClick.Invoke();
+		}
+
+		/// <summary>The player's tap on the user bar's coins button, which opens the payment page.</summary>
+		public static void OpenPaymentPage()
+		{
+			Host.SceneBuilder.Get<Button>(Find<UserBar>(), "_getChipsButton").onClick.Invoke();
+		}
+
+		/// <summary>The player's tap on the buy of the payment page's first option (sku chips_1000), once the page shows it.</summary>
+		public static void TapBuy()
+		{
+			PaymentItemView item = null;
+			Assert.True(RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<PaymentItemView>().FirstOrDefault(i => i.Item.Sku == "chips_1000")) != null));
+			Host.SceneBuilder.Get<Button>(item, "_buttonBuy").onClick.Invoke();
 		}
 
 		public static T Find<T>() where T : UnityEngine.Object
