@@ -200,7 +200,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Its callbacks run only when the code or a test calls them (no state machine drives them).</summary>
+	/// <summary>Its callbacks run as the Animator enters, stays in and leaves the controller state that holds it.</summary>
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
