@@ -15,13 +15,21 @@ namespace com.telrania.dice.legends.controller.application {
 
             string latestVersion = RuntimeConfig.NetworkConfig.GetServerVariable<string>(ServerVariables.LatestReleaseVersionClient);
 
-            if (string.Compare("0.4.1.2201", latestVersion, StringComparison.Ordinal) < 0) {
+            if (CompareVersions("0.4.1.2201", latestVersion) < 0) {
                 NewVersionSignal.Dispatch();
                 // Fail stops the rest of the command sequence; Release still runs after it.
                 Fail();
             }
 
             Release();
+        }
+
+        private static int CompareVersions(string current, string latest) {
+            try {
+                return new Version(current).CompareTo(new Version(latest));
+            } catch (Exception) {
+                return string.Compare(current, latest, StringComparison.Ordinal);
+            }
         }
 
     }
