@@ -51,6 +51,7 @@ namespace com.telrania.dice.legends.controller.network
         private void OnConnectionEstablish()
         {
             GameServer.ConnectionEstablish -= OnConnectionEstablish;
+            GameServer.ConnectionError -= OnConnectionError;
             Release();
         }
 
@@ -61,6 +62,7 @@ namespace com.telrania.dice.legends.controller.network
         private void OnConnectionError()
         {
             GameServer.ConnectionError -= OnConnectionError;
+            GameServer.ConnectionEstablish -= OnConnectionEstablish;
             MaintenanceModeSignal.Dispatch("7");
             Fail();
             Release();
