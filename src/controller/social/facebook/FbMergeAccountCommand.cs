@@ -69,9 +69,11 @@ namespace com.telrania.dice.legends.controller.social.facebook
             if (response.Result.ErrorCode != ErrorCode.NoError)
             {
 				Debug.LogError(string.Format("LoginSocialNetworkAccountResponse, errorCode: {0}, message: {1}", response.Result.ErrorCode, response.Result.ErrorMessage));
-                // A server error throws instead of calling Fail, so Release is not reached on that
-                // path.
-                throw new ArgumentOutOfRangeException();
+                // A server error steps the machine back, then fails and releases the command.
+                ConnectFsm.Fire(FacebookConnectFsm.FbTrigger.PreviousState);
+                Fail();
+                Release();
+                return;
             }
 
             ConnectFsm.Fire(FacebookConnectFsm.FbTrigger.NextState);
