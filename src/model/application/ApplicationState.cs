@@ -90,8 +90,9 @@ namespace com.telrania.dice.legends.model.application
             // The state left when pausing is remembered, so Unpause returns to Idle or Loading as
             // it was; a second Pause is ignored so the saved state is not overwritten.
             Configure(State.Paused).
-                OnEntry(t => { _stateBeforePause = t.Source; }).
+                OnEntry(t => { _stateBeforePause = t.Source == State.Paused ? State.Idle : t.Source; }).
                 Ignore(Trigger.Pause).
+                PermitReentry(Trigger.Complete).
                 PermitDynamic(Trigger.Unpause, () => _stateBeforePause);
 
             // LoadScene is not configured for Loading, so starting a scene load while another is
