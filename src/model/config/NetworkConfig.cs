@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json;
 
@@ -59,8 +60,8 @@ namespace com.telrania.dice.legends.model.config
         }
 
         /// <summary>
-        /// Parsing uses the current culture, so float and double text depends on locale; for
-        /// example "1.5" may fail where the comma is the decimal separator.
+        /// Float and double text is parsed with the invariant culture, so for example "1.5"
+        /// reads the same where the comma is the decimal separator.
         /// </summary>
         private static T ParseVariable<T>(string value)
         {
@@ -75,7 +76,7 @@ namespace com.telrania.dice.legends.model.config
             }
             if (type == typeof(float))
             {
-                return (T)(object)float.Parse(value);
+                return (T)(object)float.Parse(value, CultureInfo.InvariantCulture);
             }
             if (type == typeof(long))
             {
@@ -83,7 +84,7 @@ namespace com.telrania.dice.legends.model.config
             }
             if (type == typeof(double))
             {
-                return (T)(object)double.Parse(value);
+                return (T)(object)double.Parse(value, CultureInfo.InvariantCulture);
             }
             if (type == typeof(bool))
             {
