@@ -26,13 +26,15 @@ namespace com.telrania.dice.legends.model.dto {
 			// Builds a new dictionary on every read. Each key must be a String and each value a
 			// boxed double, or the cast throws.
 			get {
+				if (this.jackpotPrizes == null)
+					return null;
 				return this.jackpotPrizes.Cast<DictionaryEntry>()
 						.ToDictionary(e => (String)e.Key, e => (double)e.Value);
 			}
 			set {
 				// Copies the dictionary into a new Hashtable, so the caller's dictionary can
 				// change afterwards without effect here.
-				jackpotPrizes = new Hashtable(value);
+				jackpotPrizes = value == null ? null : new Hashtable(value);
 			}
 		}
 
