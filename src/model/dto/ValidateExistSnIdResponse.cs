@@ -34,8 +34,9 @@ namespace com.telrania.dice.legends.model.dto {
         [JsonProperty("snIds")]
         public Dictionary<string, int> SnIds {
             get {
-                // Throws when snIds is null, unlike the list DTOs, and also when a key is not a
-                // string or a value is not a boxed int; a long value would fail the unbox.
+                // Returns null when snIds is null; throws when a key is not a string or a value is
+                // not a boxed int; a long value would fail the unbox.
+                if (snIds == null) return null;
                 return snIds.Cast<DictionaryEntry>().ToDictionary(e => (string) e.Key, e => (int) e.Value);
             }
             set {
