@@ -12,8 +12,8 @@ namespace com.telrania.dice.legends.model.leaderboard
     public class LeaderboardModel : ScrollableListModel<LeaderboardItemDto>, ILeaderboardModel
     {
         /// <summary>
-        /// Page length used both for the request size and for the insert offset of a loaded page,
-        /// so page 2 lands at index 20.
+        /// Page length used for the request size; a loaded page is inserted after the rows of the
+        /// earlier pages that have arrived.
         /// </summary>
         private const int LeaderboardPageSize = 10;
 
@@ -21,6 +21,10 @@ namespace com.telrania.dice.legends.model.leaderboard
         private LeaderboardListContainerModel _leaderboardFriends;
 
         private LeaderboardListContainerModel _currentLeaderboardContainer;
+
+        // Row counts of the pages that have arrived, per board, keyed by page number.
+        private readonly Dictionary<LeaderboardListContainerModel, SortedDictionary<int, int>> _arrivedPageSizes =
+            new Dictionary<LeaderboardListContainerModel, SortedDictionary<int, int>>();
 
         [Inject]
         public IRequestBuidler<ClientServiceRequestBuilder.RequestType> RequestBuidler { get; set; }
@@ -88,7 +92,18 @@ namespace com.telrania.dice.legends.model.leaderboard
                 int insertPosition = 0;
                 if (currentModel.IsPagingEnabled)
                 {
-                    insertPosition = page*LeaderboardPageSize;
+                    SortedDictionary<int, int> arrived;
+                    if (!_arrivedPageSizes.TryGetValue(currentModel, out arrived))
+                    {
+                        arrived = new SortedDictionary<int, int>();
+                        _arrivedPageSizes[currentModel] = arrived;
+                    }
+                    if (currentModel.Leaderboard.Count == 0)
+                    {
+                        arrived.Clear();
+                    }
+                    insertPosition = Math.Min(arrived.Where(p => p.Key < page).Sum(p => p.Value), currentModel.Leaderboard.Count);
+                    arrived[page] = response.LeaderBoards.Count();
                 }
                 else
                 {
