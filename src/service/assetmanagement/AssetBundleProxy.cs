@@ -189,7 +189,7 @@ namespace com.telrania.dice.legends.service.assetmanagement
 
             if (!_dependencies.TryGetValue(bundleName, out dependencies))
             {
-                dependencies = Manifest.GetAllDependencies(bundleName).ToList();
+                dependencies = Manifest.GetAllDependencies(bundleName).Select(d => { RemapVariantName(ref d); return d; }).ToList();
                 _dependencies.Add(bundleName, dependencies);
             }
 
