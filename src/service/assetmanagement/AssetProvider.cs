@@ -50,6 +50,14 @@ namespace com.telrania.dice.legends.service.assetmanagement
                 yield return null;
             }
 
+            if (loaders.Any(l => l.Bundle == null))
+            {
+                _loadingAssets.Remove(GetAssetHash(assetName, assetBundleName));
+                AssetBundleProxy.UnloadBundle(assetBundleName);
+                onComplete(null);
+                yield break;
+            }
+
             var loadAssetRequest = assetBundleLoader.Bundle.LoadAssetWithSubAssetsAsync<T>(assetName);
 
             yield return loadAssetRequest;
@@ -88,6 +96,13 @@ namespace com.telrania.dice.legends.service.assetmanagement
             while (loaders.Any(l => l.Bundle == null && string.IsNullOrEmpty(l.Error)))
             {
                 yield return null;
+            }
+
+            if (loaders.Any(l => l.Bundle == null))
+            {
+                Debug.LogError("Scene asset bundle failed to load. Scene name: " + sceneName);
+                AssetBundleProxy.UnloadBundle(bundleName);
+                yield break;
             }
 
             // The scene is loaded by name after its bundle is ready, and the bundle is released
