@@ -34,13 +34,17 @@ namespace com.telrania.dice.legends.service.deeplink
             foreach(var arg in argumentList)
             {
                 var argStringSplit = arg.Split('=');
+                if(argStringSplit.Length < 2)
+                {
+                    DlLogger.LogWarning(DlLogger.LogCategory.Application, "Application received malformed deepLink Parameter: " + arg);
+                    continue;
+                }
 
                 try
                 {
                     DlLogger.LogInfo(DlLogger.LogCategory.Application, String.Format("Application received deepLink Parameter: {0} -> {1}", argStringSplit[0], argStringSplit[1]));
                     // Unknown keys and duplicates throw ArgumentException and are logged below. A
-                    // pair without "=" throws IndexOutOfRangeException, which this handler does
-                    // not catch.
+                    // pair without "=" is logged and skipped before reaching this point.
                     ReceivedDeepLinkParameters.Add((KnownDeepLinkKey) Enum.Parse(typeof(KnownDeepLinkKey), argStringSplit[0]), argStringSplit[1]);
                 }
                 catch(ArgumentException)
