@@ -133,7 +133,7 @@ namespace com.telrania.dice.legends.service.gift
 			// Friends are loaded only once; when already present they are validated against the
 			// server straight away.
 			if(SocialPlatform.localUser.friends == null)
-				SocialPlatform.localUser.LoadFriends(b => ValidateFriends());
+				SocialPlatform.localUser.LoadFriends(b => { if (b && SocialPlatform.localUser.friends != null) ValidateFriends(); });
 			else
 				ValidateFriends();
 		}
