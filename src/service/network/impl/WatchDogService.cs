@@ -49,6 +49,7 @@ namespace com.telrania.dice.legends.service.network.impl
 		void OnConnectionLost()
 		{
 			// Listens for login only after a drop, so ordinary logins do not report a restore.
+			GameServer.LoginSuccess -= OnLoginSuccess;
 			GameServer.LoginSuccess += OnLoginSuccess;
 			ConnectionLostSignal.Dispatch();
 		}
