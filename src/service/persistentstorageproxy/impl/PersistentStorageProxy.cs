@@ -22,6 +22,7 @@ namespace com.telrania.dice.legends.service.persistentstorageproxy.impl
 
         private readonly IFormatter _formatter;
         private string _localStoragePath;
+        private bool _migrating;
 
         public PersistentStorageProxy()
         {
@@ -114,11 +115,19 @@ namespace com.telrania.dice.legends.service.persistentstorageproxy.impl
                 }
                 catch (IsolatedStorageException)
                 {
-                    if (string.IsNullOrEmpty(_localStoragePath))
+                    if (string.IsNullOrEmpty(_localStoragePath) || _migrating)
                     {
                         throw;
                     }
-                    MigrateCache(GetCanonicalPath());
+                    _migrating = true;
+                    try
+                    {
+                        MigrateCache(GetCanonicalPath());
+                    }
+                    finally
+                    {
+                        _migrating = false;
+                    }
                     return GetObject(key);
                 }
             }
@@ -208,7 +217,11 @@ namespace com.telrania.dice.legends.service.persistentstorageproxy.impl
 
         private IEnumerator WaitForPersistantFolderReady(DirectoryInfo persistantStorageFolder, string name, object data)
         {
-            yield return new WaitUntil(() => persistantStorageFolder.Exists);
+            yield return new WaitUntil(() =>
+            {
+                persistantStorageFolder.Refresh();
+                return persistantStorageFolder.Exists;
+            });
             WriteFile(name, data);
         }
 
