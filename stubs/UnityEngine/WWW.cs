@@ -225,6 +225,12 @@ namespace UnityEngine
 			return slash >= 0 ? path.Substring(slash + 1) : path;
 		}
 
+		/// <summary>Escapes a query key or value, so that spaces, '&' and '=' reach the server as data.</summary>
+		public static string EscapeURL(string s)
+		{
+			return Uri.EscapeDataString(s);
+		}
+
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash)
 		{
 			return LoadFromCacheOrDownload(url, hash, 0u);

@@ -116,7 +116,7 @@ namespace com.telrania.dice.legends.service.restservice
                 return url;
             }
 
-            var result = parameters.Aggregate(url + "?", (c, a) => string.Format("{0}&{1}={2}", c, a.Key, a.Value as string ?? Serializer.SerializeObject(a.Value)));
+            var result = parameters.Aggregate(url + "?", (c, a) => string.Format("{0}&{1}={2}", c, WWW.EscapeURL(a.Key), WWW.EscapeURL(a.Value as string ?? Serializer.SerializeObject(a.Value))));
             result = result.Replace("?&", "?");
             DlLogger.LogInfo(DlLogger.LogCategory.Main, "RestService request url: " + result);
             return result;
