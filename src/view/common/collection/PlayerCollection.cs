@@ -43,7 +43,7 @@ namespace com.telrania.dice.legends.view.common.collection {
                 var userContainer = _gameObjectFactory.Create(_userContainerPrefab, _userContainer, true).GetComponent<IPlayerListItemView>();
                 UserContainers.Add(userContainer);
                 if(_separatorPrefab != null && i < count - 1) {
-                    _gameObjectFactory.Create(_separatorPrefab, _userContainer, true);
+                    _separators.Add(_gameObjectFactory.Create(_separatorPrefab, _userContainer, true));
                 }
             }
             
@@ -53,7 +53,7 @@ namespace com.telrania.dice.legends.view.common.collection {
                 UserContainers.Remove(userContainer);
                 _gameObjectFactory.DestroyInstance(_userContainerPrefab, userContainer.GameObject);
 
-                if (_separatorPrefab != null && i < _separators.Count - 1) {
+                if (_separatorPrefab != null && i - 1 < _separators.Count) {
                     var separator= _separators[i - 1];
                     _separators.Remove(separator);
                     _gameObjectFactory.DestroyInstance(_separatorPrefab, separator);
@@ -67,7 +67,7 @@ namespace com.telrania.dice.legends.view.common.collection {
                 Texture2D image;
                 // A cached null means a download is already running, so the default image shows
                 // until it finishes.
-                if (_imageCache.TryGetValue(container.ImageUrl, out image)) {
+                if (container.ImageUrl != null && _imageCache.TryGetValue(container.ImageUrl, out image)) {
                     container.SetImage(image ?? DefaultImage);
                 } else {
                     if (!string.IsNullOrEmpty(container.ImageUrl)) {
