@@ -195,7 +195,7 @@ namespace com.telrania.dice.legends.view.common.collection {
                 }
             }
 
-            for (int i = ScrollPosition; i >= newScrollPos; i--)
+            for (int i = ScrollPosition; i > newScrollPos; i--)
             {
                 var child = _container.GetChild(VisibleElementCount - 1);
                 child.SetAsFirstSibling();
