@@ -149,6 +149,7 @@ namespace com.telrania.dice.legends.view.ftue.gameplay
                 .To<CheckInternetConnectionCommand>()
                 .To<LoginClientServiceCommand>();
             commandBinder.Bind<StartApplicationCommand>()
+                .InSequence()
                 .To<CheckInternetConnectionCommand>()
                 .To<StartApplicationCommand>();
 
