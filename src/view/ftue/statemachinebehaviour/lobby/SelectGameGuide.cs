@@ -22,6 +22,7 @@ namespace com.telrania.dice.legends.view.ftue.statemachinebehaviour.lobby
         private Button _bigButton;
         private GameObject _originalBackground;
         private GameObject _tutorialBackground;                
+        private Coroutine _highlightRoutine;
 
         public override void OnStateEnter(Animator animator, UnityEngine.AnimatorStateInfo stateInfo, int layerIndex)
         {   
@@ -29,7 +30,7 @@ namespace com.telrania.dice.legends.view.ftue.statemachinebehaviour.lobby
             _controller = animator.GetComponent<LobbyTutorialController>();
             // Highlighting waits in a coroutine because the button and its background may not
             // exist yet when the state is entered.
-            _controller.StartCoroutine(HighlightButton());
+            _highlightRoutine = _controller.StartCoroutine(HighlightButton());
             
             _bigButton = animator.GetComponent<Button>();
             _bigButton.onClick.AddListener(OnAnyClick);            
@@ -42,11 +43,18 @@ namespace com.telrania.dice.legends.view.ftue.statemachinebehaviour.lobby
         public override void OnStateExit(Animator animator, UnityEngine.AnimatorStateInfo stateInfo, int layerIndex)
         {            
             base.OnStateExit(animator, stateInfo, layerIndex);
+            _bigButton.onClick.RemoveListener(OnAnyClick);
+            _controller.StopCoroutine(_highlightRoutine);
+            if (_tutorialBackground == null)
+            {
+                return;
+            }
             _controller.Button.ButtonClickTutor -= OnEnterH2H;
             UnbubbleGameObject(_controller.Button.gameObject);
 
             _originalBackground.SetActive(true);
             Destroy(_tutorialBackground);
+            _tutorialBackground = null;
         }        
 
         private IEnumerator HighlightButton()
