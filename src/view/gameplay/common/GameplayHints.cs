@@ -39,7 +39,7 @@ namespace com.telrania.dice.legends.view.gameplay.common
                 var highlight = highlightGo.Value;
                 var die = highlightGo.Key;
 
-                if (die.gameObject && die.gameObject.activeSelf)
+                if (die && die.gameObject.activeSelf)
                 {
                     if (!highlight.activeSelf)
                     {
