@@ -255,6 +255,7 @@ namespace com.telrania.dice.legends.view.gameplay.common.components.deck
             for (var x = 0; x < rows.Count; ++x)
             {
                 // Row x is filled from the left, and every cell past its faces is cleared.
+                CurrentRow = x;
                 var currentRow = rows[x].ToList();
                 var y = 0;
                 for (; y < currentRow.Count; ++y)
