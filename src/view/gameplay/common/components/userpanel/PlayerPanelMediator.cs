@@ -108,6 +108,7 @@ namespace com.telrania.dice.legends.view.gameplay.common.components.userpanel
             GameplayModel.RoundHistoryChanged -= OnRoundHistoryChanged;
             GameplayModel.TimerStart -= OnGameplayTimer;
             GameplayModel.TimerStop -= View.ResetTimer;
+            GameplayModel.PlayerJoinRoom -= OnPlayerJoinRoom;
             // Total score is observed only after the matching player has joined, so there may be
             // nothing to unsubscribe.
             if (_player == null)
