@@ -16,6 +16,8 @@ namespace com.telrania.dice.legends.view.gameplay.components
 		[Inject]
 		public TableView TableView { get; set; }
 
+		private bool _removed;
+
 		public override void OnRegister()
 		{
 			base.OnRegister();
@@ -33,16 +35,16 @@ namespace com.telrania.dice.legends.view.gameplay.components
 			GameplayState.Configure(com.telrania.dice.legends.model.game.api.State.Turn)
 				.OnEntry(() =>
 					{
-						TableView.ShakeCup(GameplayModel.CanRoll());
+						if (!_removed) TableView.ShakeCup(GameplayModel.CanRoll());
 					})
 				.OnExit(() =>
 					{
-						TableView.ShakeCup(false);
+						if (!_removed) TableView.ShakeCup(false);
 					})
-				.OnEntry(() => View.ButtonRoll.interactable = GameplayModel.CanRoll())
-				.OnExit(() => View.ButtonRoll.interactable = false)
-				.OnExit(() => View.ButtonSave.interactable = false)
-				.OnEntry(() => GameplayModel.ScoringCombinationsChanged += OnDeckChanged)
+				.OnEntry(() => { if (!_removed) View.ButtonRoll.interactable = GameplayModel.CanRoll(); })
+				.OnExit(() => { if (!_removed) View.ButtonRoll.interactable = false; })
+				.OnExit(() => { if (!_removed) View.ButtonSave.interactable = false; })
+				.OnEntry(() => { if (!_removed) GameplayModel.ScoringCombinationsChanged += OnDeckChanged; })
 				.OnExit(() => GameplayModel.ScoringCombinationsChanged -= OnDeckChanged);
 		}
 
@@ -54,6 +56,9 @@ namespace com.telrania.dice.legends.view.gameplay.components
 			View.ButtonSave.onClick.RemoveListener(OnButtonSave);
 
 			TableView.TouchCup -= OnTouchCup;
+
+			_removed = true;
+			GameplayModel.ScoringCombinationsChanged -= OnDeckChanged;
 		}
 
 		private void OnButtonSave()
