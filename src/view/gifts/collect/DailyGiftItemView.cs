@@ -77,6 +77,8 @@ namespace com.telrania.dice.legends.view.gifts.collect
             }
             _spinner.gameObject.SetActive(false);
             _giftsWereCollected.gameObject.SetActive(false);
+            _collectButton.gameObject.SetActive(true);
+            IsCollected = false;
         }
 
         public void SetAvatar(Texture2D texture)
