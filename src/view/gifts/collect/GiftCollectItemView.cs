@@ -95,6 +95,11 @@ namespace com.telrania.dice.legends.view.gifts.collect
             // Shown amount is quantity times multiplier, e.g. 50 with multiplier 3 shows "sent you
             // 150 coins".
             _giftInfo.text = String.Format("sent you {0:N0} coins", gift.Quantity * gift.Multiplier);
+            if (Coupon != null)
+            {
+                Coupon.Collected -= Collected;
+                Coupon.GiftBackSent -= GiftBackDisallow;
+            }
             Coupon = gift;
             if (CouponReceived != null)
             {
@@ -108,8 +113,8 @@ namespace com.telrania.dice.legends.view.gifts.collect
             _background.color = c;
             _spinner.gameObject.SetActive(false);
             _giftsWereCollected.gameObject.SetActive(false);
-            // Setup on a pooled row adds these handlers again, and OnDestroy removes only one
-            // subscription per coupon.
+            // Setup on a pooled row first removes the handlers from the previous coupon, so only
+            // the current coupon holds a subscription.
             Coupon.Collected += Collected;
             Coupon.GiftBackSent += GiftBackDisallow;
             // When gift-back is allowed, only the collect-and-send-back button is shown.
