@@ -22,9 +22,10 @@ namespace com.telrania.dice.legends.view.lobby.gameselector
             UserModel.LevelChanged += OnUserLevelChanged;
             View.TemplateChanged += ViewOnTemplateChanged;
             UpdateLock();
-            // Play is enabled only when coins cover the cost, e.g. balance 500 and cost 500
-            // enables it.
-            View.TogglePlayButton(UserModel.CoinsBalance >= View.GameTemplate.Cost);
+            // Play is enabled only when coins cover the cost and the level is reached, e.g.
+            // balance 500 and cost 500 enable it at the game's level.
+            if (View.GameTemplate != null)
+                View.TogglePlayButton(UserModel.CoinsBalance >= View.GameTemplate.Cost && View.GameTemplate.GameLevel <= UserModel.Level);
         }
 
         public override void OnRemove()
@@ -37,13 +38,13 @@ namespace com.telrania.dice.legends.view.lobby.gameselector
         private void ViewOnTemplateChanged(GameTemplateButton gameTemplateButton, GameTemplate gameTemplate)
         {
             UpdateLock();
-            View.TogglePlayButton(UserModel.CoinsBalance >= View.GameTemplate.Cost);
+            View.TogglePlayButton(UserModel.CoinsBalance >= View.GameTemplate.Cost && View.GameTemplate.GameLevel <= UserModel.Level);
         }
 
         private void OnUserBalanceChanged(double j)
         {
             UpdateLock();
-            View.TogglePlayButton(UserModel.CoinsBalance >= View.GameTemplate.Cost);
+            View.TogglePlayButton(UserModel.CoinsBalance >= View.GameTemplate.Cost && View.GameTemplate.GameLevel <= UserModel.Level);
         }
 
         /// <summary>
