@@ -84,7 +84,7 @@ namespace com.telrania.dice.legends.view.lobby.gameselector
             }
             // Scrolling left moves the rightmost slot to the front and shows slots that were
             // hidden at the end.
-            for (var i = ScrollPosition; i >= newScrollPosition; i--)
+            for (var i = ScrollPosition; i > newScrollPosition; i--)
             {
                 var button = GetButton(PageSize - 1);
                 button.transform.SetAsFirstSibling();
