@@ -81,7 +81,9 @@ namespace strange.extensions.context.impl
 				firstContext = this;
 			}
 			LiveContexts.Add(this);
-			contextView = view;
+			_view = view;
+			var component = view as Component;
+			contextView = component != null ? component.gameObject : view;
 			autoStartup = flags;
 			addCoreComponents();
 			if ((flags & ContextStartupFlags.MANUAL_MAPPING) != ContextStartupFlags.MANUAL_MAPPING)
@@ -90,7 +92,9 @@ namespace strange.extensions.context.impl
 			}
 		}
 
-		/// <summary>The ContextView (MonoBehaviour) the context was made for.</summary>
+		protected readonly object _view;
+
+		/// <summary>The GameObject of the ContextView the context was made for.</summary>
 		public object contextView { get; set; }
 
 		/// <summary>
@@ -287,7 +291,7 @@ namespace strange.extensions.context.impl
 			binder.Bind<IEventDispatcher>().ToName(ContextKeys.CONTEXT_DISPATCHER).ToValue(_dispatcher);
 			binder.Bind<ICommandBinder>().ToValue(_commandBinder);
 			binder.Bind<IMediationBinder>().ToValue(_mediationBinder);
-			var view = contextView as Component;
+			var view = _view as Component;
 			if (view != null)
 			{
 				binder.Bind<GameObject>().ToName(ContextKeys.CONTEXT_VIEW).ToValue(view.gameObject);
@@ -310,7 +314,7 @@ namespace strange.extensions.context.impl
 		internal override void onBindingsPosted()
 		{
 			MediateWaitingViews();
-			object view = contextView;
+			object view = _view;
 			if (view != null && Injector.MarkInjected(view))
 			{
 				((Injector)injectionBinder.injector).InjectInto(view, null, null);
@@ -333,7 +337,7 @@ namespace strange.extensions.context.impl
 					_mediationBinder.Mediate(view);
 				}
 			}
-			var root = contextView as Component;
+			var root = _view as Component;
 			if (root == null)
 			{
 				return;

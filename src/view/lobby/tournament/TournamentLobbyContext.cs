@@ -47,7 +47,7 @@ namespace com.telrania.dice.legends.view.lobby.tournament
 
         protected override void mapBindings()
         {
-            injectionBinder.Bind<IAssetRegistry>().ToValue(_popupAssetRegistry);
+            injectionBinder.Bind<IAssetRegistry>().ToValue(((UnityEngine.GameObject)contextView).GetComponent<TournamentLobby>().PopupAssetRegistry);
             // A single model bound as a value, so every injection and SetTournamentTemplate share
             // the same instance.
             injectionBinder.Bind<ITournamentLobbyModel>().ToValue(new TournamentLobbyModel());
