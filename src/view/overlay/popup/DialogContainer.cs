@@ -73,8 +73,13 @@ namespace com.telrania.dice.legends.view.overlay.popup
                     dialog.Data.Prefab = p;
 
                     // A load that finishes after its dialog stopped being current only caches the
-                    // prefab for later reuse.
-                    if (_state.CurrentDialog != dialog) return;
+                    // prefab for later reuse and ends the loading notice.
+                    if (_state.CurrentDialog != dialog)
+                    {
+                        if (LoadingEnd != null)
+                            LoadingEnd(dialog.Data.AssetName);
+                        return;
+                    }
                     
                     // Release moves Loading to OpenDialog, which instantiates the prefab stored
                     // just above.
@@ -118,6 +123,7 @@ namespace com.telrania.dice.legends.view.overlay.popup
         {
             // Unsubscribes first so destroying on request does not also report back through
             // OnDialogDestroyed.
+            if (dialog.Dialog == null) return;
             dialog.Dialog.Destroyed -= OnDialogDestroyed;
             dialog.Dialog.DestroySelf();
         }
