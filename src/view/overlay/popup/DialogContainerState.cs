@@ -137,6 +137,13 @@ namespace com.telrania.dice.legends.view.overlay.popup
             {
                 // Only stacked dialogs are looked up; queued ones with that name are left alone.
                 var dialog = _hiddenDialogs.FirstOrDefault(d => d.Data.AssetName == assetName);
+                if (dialog != null)
+                {
+                    var remaining = _hiddenDialogs.Where(d => d != dialog).Reverse().ToArray();
+                    _hiddenDialogs.Clear();
+                    foreach (var d in remaining)
+                        _hiddenDialogs.Push(d);
+                }
                 if (dialog != null && DestroyDialog != null)
                     DestroyDialog(dialog);
             }
