@@ -49,7 +49,6 @@ namespace com.telrania.dice.legends.view.tournament.components
                 var container = UserContainers[i];
                 var item = container.GameObject.GetComponent<JackpotHallOfFameUser>();
                 item.SetPayload(i + 1, players[i]);
-                UserContainers.Add(item);
             }
         }
     }
