@@ -133,7 +133,7 @@ namespace com.telrania.dice.legends.service.restclient
             {
                 return result;
             }
-            result = parameters.Aggregate(result, (c, a) => string.Format("{0}&{1}={2}", c, a.Key, a.Value as string ?? Serializer.SerializeObject(a.Value)));
+            result = parameters.Aggregate(result, (c, a) => string.Format("{0}&{1}={2}", c, WWW.EscapeURL(a.Key), WWW.EscapeURL(a.Value as string ?? Serializer.SerializeObject(a.Value))));
             result = result.Replace("?&", "?");
             DlLogger.LogInfo(DlLogger.LogCategory.Main, "RestService request url: " + result);
             return result;
