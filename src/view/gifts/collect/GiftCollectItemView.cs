@@ -113,6 +113,7 @@ namespace com.telrania.dice.legends.view.gifts.collect
             _background.color = c;
             _spinner.gameObject.SetActive(false);
             _giftsWereCollected.gameObject.SetActive(false);
+            IsCollected = false;
             // Setup on a pooled row first removes the handlers from the previous coupon, so only
             // the current coupon holds a subscription.
             Coupon.Collected += Collected;
