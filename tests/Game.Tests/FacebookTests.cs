@@ -88,6 +88,21 @@ namespace Game.Tests
 			Assert.Equal(3, LocalServer.GameServerStandIn.HttpRequests.Count(r => r.Path.EndsWith("api/client/login")));
 		}
 
+		[Fact]
+		public void AMergeTheServerRefusesGoesBackToTheConnectPopupAndKeepsTheSession()
+		{
+			var data = TestApp.DataWith(FacebookStandIn.FileName, User, "sfs/LoginSocialNetworkAccountRequest.json",
+				"{\"response\": {\"$C\": \"LoginSocialNetworkAccountResponse\", \"result\": {\"errorCode\": 1, \"errorMessage\": \"refused\"}}}");
+			var fsm = TestApp.StartInLobby(data).GetInstance<FacebookConnectFsm>();
+			OpenMenu().FbConnectButton.onClick.Invoke();
+			TestApp.Tap<FbConnectView>("_connectButton");
+
+			Assert.True(TestApp.RunUntil(() => TestApp.Asked("LoginSocialNetworkAccountRequest")));
+			Assert.True(TestApp.RunUntil(() => fsm.State == FbState.ConnectPopup && TestApp.Find<FbConnectView>() != null));
+			TestApp.RunFor(0.5);
+			Assert.Equal(1, GameServerLogins());
+		}
+
 		/// <summary>
 		/// The player buys coins: the user bar's chips button opens the payment page, the first option's buy is paid by the
 		/// store (a test purchase), the server pushes the new balance and the player closes the success popup.
