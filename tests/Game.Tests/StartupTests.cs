@@ -37,6 +37,7 @@ namespace Game.Tests
 		[InlineData("network-config.json", null, "(5)")]
 		[InlineData("network-config.json", "{\"variables\": {\"MaintenanceMode\": \"true\", \"LatestReleaseVersionClient\": \"0.4.1.2201\"}}", "(1)")]
 		[InlineData("network-config.json", "{\"variables\": {\"MaintenanceMode\": \"false\", \"LatestReleaseVersionClient\": \"0.9.0\"}}", "new version")]
+		[InlineData("network-config.json", "{\"variables\": {\"MaintenanceMode\": \"false\", \"LatestReleaseVersionClient\": \"0.10.0\"}}", "new version")]
 		public void TheLaunchStopsOnAMissingConfigMaintenanceOrANewerClient(string file, string content, string shown)
 		{
 			TestApp.Start(TestApp.DataWith(file, content));
