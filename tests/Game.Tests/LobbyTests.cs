@@ -105,6 +105,11 @@ namespace Game.Tests
 			Assert.False(Get(Button(2), "_button").interactable);
 			Assert.Null(Button(1).GetComponentInChildren<Lock>());
 			Assert.NotNull(Button(3).GetComponentInChildren<Lock>());
+
+			// Coins that now cover both costs enable the dearer game, while the locked one stays disabled.
+			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(6000, 1, 0), BalanceTransactionType.LEVEL_UP_BONUS, 5880, 0, 2, 100, new ArrayList()));
+			Assert.True(TestApp.RunUntil(() => Get(Button(2), "_button").interactable));
+			Assert.False(Get(Button(3), "_button").interactable);
 		}
 
 		[Fact]
