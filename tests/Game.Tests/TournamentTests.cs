@@ -82,7 +82,7 @@ namespace Game.Tests
 			Assert.Equal("Overcome 6 players in 2 rounds", Text(bar, "_labelDescriptionTotalRounds"));
 			Assert.Equal("200", Text(bar, "_currentRoundCost"));
 			var fame = TestApp.Find<HallOfFameView>();
-			Assert.Equal(new[] { "1 Ann", "2 Bob", "3 Cid" }, fame.UserContainers.Take(3).Select(c => Text((Component)c, "_position") + " " + Text((Component)c, "_name")));
+			Assert.Equal(new[] { "1 Ann", "2 Bob", "3 Cid" }, fame.UserContainers.Select(c => Text((Component)c, "_position") + " " + Text((Component)c, "_name")));
 		}
 
 		[Fact]
