@@ -15,7 +15,7 @@ namespace com.telrania.dice.legends.controller.application {
 
             string latestVersion = RuntimeConfig.NetworkConfig.GetServerVariable<string>(ServerVariables.LatestReleaseVersionClient);
 
-            if (CompareVersions("0.4.1.2201", latestVersion) < 0) {
+            if (CompareVersions(RuntimeConfig.VersionLabel, latestVersion) < 0) {
                 NewVersionSignal.Dispatch();
                 // Fail stops the rest of the command sequence; Release still runs after it.
                 Fail();

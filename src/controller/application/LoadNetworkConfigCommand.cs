@@ -26,7 +26,7 @@ namespace com.telrania.dice.legends.controller.application {
             Retain();
 
             // Used only when the login model gives no ConfigPath.
-            string configPath = LoginModel.ConfigPath ?? "https://www.game.example/network-config-0.2.23.json";
+            string configPath = LoginModel.ConfigPath ?? RuntimeConfig.ConfigUrl;
 
             WWW www = new WWW(configPath);
 

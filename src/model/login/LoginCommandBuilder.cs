@@ -29,8 +29,8 @@ namespace com.telrania.dice.legends.model.login
             {
                 new OptionParameter("carrier", null),
                 new OptionParameter("game_type_id", 11.ToString()),
-                new OptionParameter("client_version", "0.4.1"),
-                new OptionParameter("client_version_build", "0.4.1.2201"),
+                new OptionParameter("client_version", RuntimeConfig.Version),
+                new OptionParameter("client_version_build", RuntimeConfig.VersionLabel),
                 new OptionParameter("device", UnityEngine.SystemInfo.deviceModel),
                 new OptionParameter("os", UnityEngine.SystemInfo.operatingSystem),
                 new OptionParameter("tz", TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).Hours.ToString()),

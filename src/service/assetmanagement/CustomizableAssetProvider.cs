@@ -32,7 +32,7 @@ namespace com.telrania.dice.legends.service.assetmanagement
 
             var bundleName = dice.ItemTemplate.BundleName;
 
-            AssetProvider.LoadAsset<GameplayDiceAsset>("Dice", bundleName, asset =>
+            AssetProvider.LoadAsset<GameplayDiceAsset>(GameplayDiceAsset.AssetName, bundleName, asset =>
             {
                 if (asset == null)
                 {

@@ -140,7 +140,7 @@ namespace com.telrania.dice.legends.view.common
                     PopupAssetRegistry.GetAssetBundle(AssetName.GetAssetName(Widget.AboutPopup)),
                 Payload =
                     new AboutDialog.Settings(UserModel.UserId,
-                        string.Format("{0}?user_id={1}&user_name={2}", "https://support.example/dice_legends_support_pc_main.do", UserModel.UserId, UserModel.Name))
+                        string.Format("{0}?user_id={1}&user_name={2}", RuntimeConfig.CustomerSupport, UserModel.UserId, UserModel.Name))
             };
             ShowPopupSignal.Dispatch(popupData);
             View.Hide();

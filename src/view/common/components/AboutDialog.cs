@@ -43,7 +43,7 @@ namespace com.telrania.dice.legends.view.common.components {
         protected override void Awake() {
             base.Awake();
             // The version text is fixed here, not read from the build.
-            _version.text = string.Format("Version {0}", "0.4.1.2201");
+            _version.text = string.Format("Version {0}", RuntimeConfig.VersionLabel);
             _closeButton.onClick.AddListener(Close);
         }
         
@@ -52,12 +52,12 @@ namespace com.telrania.dice.legends.view.common.components {
         /// </summary>
         public void Setup(object data) {
             var settings = (Settings)data;
-            _telraniaLink.onClick.AddListener(() => Application.OpenURL("http://www.publisher.example"));
+            _telraniaLink.onClick.AddListener(() => Application.OpenURL(RuntimeConfig.TelraniaUrl));
             // The support url is taken from the settings given to Setup, so callers can replace
             // it.
             _customerSupport.onClick.AddListener(() => Application.OpenURL(settings.CustomerSupport));
-            _termsOfService.onClick.AddListener(() => Application.OpenURL("https://www.publisher.example/terms-of-service.html"));
-            _privacyPolicy.onClick.AddListener(() => Application.OpenURL("https://www.publisher.example/privacy-policy.html"));
+            _termsOfService.onClick.AddListener(() => Application.OpenURL(RuntimeConfig.TermsOfService));
+            _privacyPolicy.onClick.AddListener(() => Application.OpenURL(RuntimeConfig.PrivacyPolicy));
 
             _userId.text = string.Format("UserId {0}", settings.UserId);
         }
