@@ -30,7 +30,7 @@ namespace com.telrania.dice.legends.service.restclient
 
         public void Get<TResponse>(string url, IDictionary<string, object> parameters, Action<TResponse> responseHandler) where TResponse : class
         {
-            RestService.Get(url, AddSessionParameters(parameters), (IDictionary<string,string>)_defaultHeaders, www =>
+            RestService.Get(url, AddSessionParameters(parameters), _defaultHeaders, www =>
             {
                 CoroutineCallback(www, responseHandler);
             });
