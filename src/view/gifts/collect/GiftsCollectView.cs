@@ -149,13 +149,12 @@ namespace com.telrania.dice.legends.view.gifts.collect
         private void UpdateView()
         {
             SetLimit(_limit);
-            // Despite its name, noGifts is true when at least one row is active.
-            bool noGifts = (_giftsPool != null && _giftsPool.Any()) || (_dailyGiftsPool != null && _dailyGiftsPool.Any());
+            bool hasGifts = (_giftsPool != null && _giftsPool.Any()) || (_dailyGiftsPool != null && _dailyGiftsPool.Any());
             _noPermissionsContent.SetActive(UserState == GiftUserState.NoPermissions);
             // The footer shows only with rows present; the empty message shows only with none, and
             // both wait until loading ends.
-            _footer.SetActive(UserState == GiftUserState.General && !IsListLoading && noGifts);
-            _noGiftsToCollect.SetActive(UserState == GiftUserState.General && !IsListLoading && !noGifts);
+            _footer.SetActive(UserState == GiftUserState.General && !IsListLoading && hasGifts);
+            _noGiftsToCollect.SetActive(UserState == GiftUserState.General && !IsListLoading && !hasGifts);
             _spinner.SetActive(UserState == GiftUserState.Loading || UserState == GiftUserState.General && IsListLoading);
         }
 
