@@ -110,6 +110,10 @@ namespace Game.Tests
 			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(6000, 1, 0), BalanceTransactionType.LEVEL_UP_BONUS, 5880, 0, 2, 100, new ArrayList()));
 			Assert.True(TestApp.RunUntil(() => Get(Button(2), "_button").interactable));
 			Assert.False(Get(Button(3), "_button").interactable);
+			// A level-up that reaches the locked game unlocks it, but coins below its cost keep it disabled.
+			GameServerStandIn.Session.Push("PROFILE", new ProgressDataPush(new UserBalance(60, 2, 0), BalanceTransactionType.LEVEL_UP_BONUS, 0, 0, 2, 100, new ArrayList()));
+			Assert.True(TestApp.RunUntil(() => Button(3).GetComponentInChildren<Lock>().Unlocked));
+			Assert.False(Get(Button(3), "_button").interactable);
 		}
 
 		[Fact]

@@ -48,11 +48,12 @@ namespace com.telrania.dice.legends.view.lobby.gameselector
         }
 
         /// <summary>
-        /// Level changes affect the lock only; affordability depends on the balance.
+        /// Unlock enables the button, so play is set again from the balance after it.
         /// </summary>
         private void OnUserLevelChanged(int j)
         {
             UpdateLock();
+            View.TogglePlayButton(UserModel.CoinsBalance >= View.GameTemplate.Cost && View.GameTemplate.GameLevel <= UserModel.Level);
         }
 
         private void UpdateLock()
