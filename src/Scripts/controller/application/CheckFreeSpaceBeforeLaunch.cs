@@ -12,9 +12,7 @@ namespace com.telrania.dice.legends.Scripts.controller.application
 
         public override void Execute()
         {
-            // The second call inside try overwrites this one, but this first call has no try
-            // around it, so a failure here escapes the handler.
-            long availableSpace = DiskUtils.CheckAvailableSpace(true);
+            long availableSpace;
 
             try
             {
